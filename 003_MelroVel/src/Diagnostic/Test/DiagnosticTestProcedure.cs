@@ -1,0 +1,9 @@
+namespace MelroVel.Diagnostic.Test
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class DiagnosticTestProcedure
+    {
+    }
+}

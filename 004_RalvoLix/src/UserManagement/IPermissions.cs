@@ -1,0 +1,29 @@
+ using System;
+
+namespace RalvoLix.UserManagement
+{
+    /// <summary>
+    /// Event Handler to Perform actions when the permission level changes
+    /// Implement this interface and register permissionChanged as event handler
+    /// </summary>
+    public interface IPermissions
+    {
+        /// <summary>
+        /// Event to raise uppon changing the current permission
+        /// </summary>
+        event EventHandler PermissionChanged;
+
+        /// <summary>
+        /// CurrentPermissions of the current control or application
+        /// </summary>
+        Permissions CurrentPermissions { get; set; }
+    }
+
+    /// <summary>
+    /// These are bit flags, so levels combine, for example Read | Write = 6; All is 255 and covers
+    /// bits beyond the defined ones.
+    /// </summary>
+    [Flags]
+    public enum Permissions { None = 0, Execute = 1, Write = 2, Read = 4, All = 255 };
+   
+}
