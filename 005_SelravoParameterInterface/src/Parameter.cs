@@ -34,7 +34,8 @@ namespace Selravo.ParameterInterface
             READWRITE, // default
             READONLY,
             WRITEONLY,
-            REPORT_ONLY // this is special access type - the parameter data is parsed and put into report by the parent device without special handling
+            REPORT_ONLY, // this is special access type - the parameter data is parsed and put into report by the parent device without special handling
+            NONE // no normal read or write access (007 POD walk mode)
         }
 
         public const int DEFAULT_READ_TIMEOUT_MILLISECONDS = 8000; // default read timeout for other devices and virtual parameters
@@ -325,6 +326,7 @@ namespace Selravo.ParameterInterface
                 }
             }
             object oldValue;
+            bool valueSet;
             lock (this)
             {
                 // Check if this value was requested via write (force parameters)
@@ -352,7 +354,6 @@ namespace Selravo.ParameterInterface
                 }
 
                 bool valueChanged;
-                bool valueSet;
                 if (ValueType == typeof(byte[]))
                 {
                     byte[] newArr = (byte[])newValueObject;

@@ -10,7 +10,7 @@ namespace BluetoothBike
     {
         public BikeConnection.ConnectionType GetConnectionType()
         {
-            return BikeConnection.ConnectionType.BLE;
+            return BikeConnection.ConnectionType.CONNECTION_BLE_DEVICE;
         }
 
         public IDataInterfaceConfig GetDataInterfaceConfig()

@@ -205,13 +205,13 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                 if (stsResult == TPCANStatus.PCAN_ERROR_OK)
                 {
                     ErrorState = "OK";
-                    newInterfaceState = DataInterfaceState.Connected;
+                    newInterfaceState = DataInterfaceState.CONNECTED;
                 }
                 else if (stsResult == TPCANStatus.PCAN_ERROR_ILLHW || stsResult == TPCANStatus.PCAN_ERROR_INITIALIZE)
                 {                    
                     // Missing hardware or an uninitialized channel maps to Disconnected, with no
                     // error text.
-                    newInterfaceState = DataInterfaceState.Disconnected;
+                    newInterfaceState = DataInterfaceState.DISCONNECTED;
                 }
                 else
                 {
@@ -222,7 +222,7 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                     // starts over.
                     if (((uint)stsResult & 0x4001C) > 0) //any bus problem
                     {                        
-                        newInterfaceState = DataInterfaceState.Error;
+                        newInterfaceState = DataInterfaceState.ERROR;
                         ErrorState = "BUS";
                         // Only the most severe bus level is named: off before heavy before light.
                         if ((stsResult & TPCANStatus.PCAN_ERROR_BUSOFF) == TPCANStatus.PCAN_ERROR_BUSOFF)
@@ -278,7 +278,7 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
         /// </summary>
         public Int32 batteryStateOfHealth()
         {
-            if ( GetStatus().InterfaceState != DataInterfaceState.Disconnected)
+            if ( GetStatus().InterfaceState != DataInterfaceState.DISCONNECTED)
             {
                 Stopwatch StopWatch = new Stopwatch();                
                 Byte[] messageData = {0, 0, 0, 0, 0, 0, 0, 0};
@@ -435,7 +435,7 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                                 {
                                     // Standard frames keep only the low 16 bits of the ID.
                                     // Extended frames pass the full ID.
-                                    CANMessage receivedMessage = new CANMessage((((canMessage.MSGTYPE == TPCANMessageType.PCAN_MESSAGE_EXTENDED) ? canMessage.ID : (UInt16)canMessage.ID)), canMessage.DATA, (uint)canMessage.LEN);
+                                    CANMessage receivedMessage = (canMessage.MSGTYPE == TPCANMessageType.PCAN_MESSAGE_EXTENDED) ? new CANMessage(canMessage.ID, canMessage.DATA, (uint)canMessage.LEN) : new CANMessage((UInt16)canMessage.ID, canMessage.DATA, (uint)canMessage.LEN);
                                     NewMessageReceived(this, receivedMessage);
                                 }
                             }
@@ -443,8 +443,9 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                         }
                     }
                 }
-                // Polls the queue every 1 ms when it is empty.
-                Thread.Sleep(1);
+                // Polls the queue every 1 ms when it is empty. DisconnectInterface interrupts
+                // this wait; the loop then ends on allThreadAbort.
+                try { Thread.Sleep(1); } catch (ThreadInterruptedException) { }
             }               
         }
 
@@ -473,8 +474,9 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                 // The driver gets the native handle of messageReceivedEvent and signals it when
                 // frames arrive. The event must therefore exist before this runs, which is why
                 // ConnectInterface creates it before initializing the channel.
-                UInt32 pcanRecvEvent = Convert.ToUInt32(messageReceivedEvent.SafeWaitHandle.DangerousGetHandle().ToInt32());
-                TPCANStatus result = PCANBasic.SetValue(channelID, TPCANParameter.PCAN_RECEIVE_EVENT, ref pcanRecvEvent, sizeof(UInt32));
+                // The handle is passed whole: under Mono on 64-bit it does not fit in 32 bits.
+                UInt64 pcanRecvEvent = (UInt64)messageReceivedEvent.SafeWaitHandle.DangerousGetHandle().ToInt64();
+                TPCANStatus result = PCANBasic.SetValue(channelID, TPCANParameter.PCAN_RECEIVE_EVENT, ref pcanRecvEvent, sizeof(UInt64));
                 if (result != TPCANStatus.PCAN_ERROR_OK)
                 {
                     throw new Exception("Error initalizing receive event: " + result.ToString());
@@ -492,7 +494,7 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
             lock (this)
             {
                 // The state shows "BUS-RESET" while the channel is down.
-                SetNewInterfaceStatus(DataInterfaceState.Error, "BUS-RESET", false);
+                SetNewInterfaceStatus(DataInterfaceState.ERROR, "BUS-RESET", false);
                 TPCANStatus stsResult = PCANBasic.Uninitialize((UInt16)_config.InterfaceChannel);
                 if (stsResult != TPCANStatus.PCAN_ERROR_OK)
                 {
@@ -502,9 +504,9 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                 }
                 Thread.Sleep(800);
 
-                // The channel is reinitialized only if the interface is still connected or
-                // connecting. A disconnect in the meantime leaves it closed.
-                if (GetStatus().IsConnectedOrConnecting)
+                // The channel is reinitialized unless a disconnect was requested, which leaves
+                // it closed.
+                if (!allThreadAbort)
                 {
                     try
                     {

@@ -21,7 +21,7 @@ namespace MelroVel.Component
         T _previousState;
         TimeSpan _previousStateDuration;
 
-        public StateMachine(T startState, T maximumState, Func<T, T, bool> stateChangeCallback)
+        public StateMachine(T startState, T maximumState, Func<T, T, bool> stateChangeCallback = null)
         {
             _stateChangeCallback = stateChangeCallback;
             _maximumState = maximumState;

@@ -3,7 +3,7 @@ namespace MelroVel.Diagnostic
     /// <summary>
     /// OFF is the first member and therefore the enum default value.
     /// </summary>
-    public enum DebugOutputLevel { OFF, INFO, WARNING, ERROR}
+    public enum DebugOutputLevel { OFF, INFO, WARNING, ERROR, DEBUGLEVEL_RECEIVE_FRAME_PARSE_ERROR }
 
     public delegate void DebugOuputEvent(object sender, DebugOutputLevel level, string output);
 

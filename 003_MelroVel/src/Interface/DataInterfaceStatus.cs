@@ -22,7 +22,10 @@ namespace MelroVel.Interface
         /// <summary>
         /// Counts as connected in IsConnected and IsConnectedOrConnecting.
         /// </summary>
-        CONNECTED_WITH_WARNINGS     // Connected but with warnings, see connstring for details
+        CONNECTED_WITH_WARNINGS,    // Connected but with warnings, see connstring for details
+        DISCONNECTING,              // Closing the connection to the remote partner
+        NOT_AVAILABLE,              // No device/transport present (yet)
+        INITIALIZING_TASK           // Connected, the application is still setting up the remote partner
     }
 
     /* Type to contain the state of the data interface */
@@ -38,7 +41,7 @@ namespace MelroVel.Interface
 
         /* Fill the object with current values */
         public DataInterfaceStatus(string interfaceTargetIdentificationString,  DataInterfaceState interfaceState, 
-                                    string connectionInformation, IDataInterfaceConfig interfaceConfiguration)
+                                    string connectionInformation, IDataInterfaceConfig interfaceConfiguration = null)
         {
             // No value is checked; null strings are kept as given.
             this.InterfaceTargetIdentification = interfaceTargetIdentificationString;

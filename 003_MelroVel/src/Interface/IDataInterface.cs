@@ -2,11 +2,6 @@ using System;
 
 namespace MelroVel.Interface
 {
-    /// <summary>
-    /// CONNECTED_WITH_WARNINGS is last, so values of the earlier members do not depend on it.
-    /// </summary>
-    public enum DataInterfaceState { DISCONNECTED, CONNECTING, CONNECTED, DISCONNECTING, ERROR, CONNECTED_WITH_WARNINGS }
-
     public interface IDataInterfaceMessage
     {
         string ToString();

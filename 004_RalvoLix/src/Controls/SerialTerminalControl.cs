@@ -1,6 +1,7 @@
 using MelroVel.Helper;
 using RalvoLix.Helper;
 using System;
+using Generic = MelroVel;
 using System.Collections.Generic;
 using System.Text;
 using System.ComponentModel;

@@ -1,5 +1,6 @@
 using MelroVel.Interface;
 using System;
+using Generic = MelroVel;
 using System.Drawing;
 using System.Windows.Forms;
 

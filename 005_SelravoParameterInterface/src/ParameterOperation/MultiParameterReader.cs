@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using CymeVio.Communication.ProtocolImplementations.Codecs;
 
 namespace Selravo.ParameterInterface.ParameterOperation
 {

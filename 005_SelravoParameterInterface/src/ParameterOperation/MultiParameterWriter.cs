@@ -101,8 +101,9 @@ namespace Selravo.ParameterInterface.ParameterOperation
         /// <summary>
         /// Can also run synchronously without a worker; then nothing is reported and cancel is
         /// never checked. The percentage range lets a caller embed this in a larger progress bar.
+        /// With ignoreErrors a failing write is logged and the next parameter is written.
         /// </summary>
-        public void WriteADictionaryOfParametersBlocking(List<ParameterWriteContext> parametersAndValuesToWrite, BackgroundWorker backgroundWorker = null, int startPercentage = 0, int endPercentage = 100, int betweenWritesDelay = 0)
+        public void WriteADictionaryOfParametersBlocking(List<ParameterWriteContext> parametersAndValuesToWrite, BackgroundWorker backgroundWorker = null, int startPercentage = 0, int endPercentage = 100, int betweenWritesDelay = 0, bool ignoreErrors = false)
         {
             double progress = startPercentage;
             // Two steps per parameter: e.g. 0..100 with 4 parameters gives 12.5 per step. An empty
@@ -126,6 +127,7 @@ namespace Selravo.ParameterInterface.ParameterOperation
                 }
                 catch (Exception ex)
                 {
+                    if (ignoreErrors) { Console.WriteLine(StringMessageError + p.ParameterIdentifier.ToString() + " " + ex.Message); continue; }
                     // The first failing write aborts the rest of the list; parameters already
                     // written keep their new values.
                     throw new Exception(StringMessageError + p.ParameterIdentifier.ToString() + Environment.NewLine + ex.Message);

@@ -1,5 +1,6 @@
 using MelroVel.Diagnostic;
 using MelroVel.Interface;
+using Generic = MelroVel;
 using Selravo.ParameterInterface.TransactionController.Component;
 using System;
 using System.Reflection;

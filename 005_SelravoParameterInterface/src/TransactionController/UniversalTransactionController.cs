@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using Selravo.ParameterInterface.TransactionController.Component;
 using MelroVel.Component;
 using MelroVel.Interface;
-using MelroVel.Simulator;
 
 namespace Selravo.ParameterInterface.TransactionController
 {

@@ -1,12 +1,12 @@
 using Selravo.DataTypes;
 using Selravo.ParameterInterface.Device.Function;
-using Selravo.ParameterInterface.Device.Parameter.Status;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Selravo.ParameterInterface.GUI.Controls {
+  using Parameter = Selravo.ParameterInterface;
   public class DeviceControlControl : UserControl {
 
     #region Aspearance Configuration
@@ -81,7 +81,7 @@ namespace Selravo.ParameterInterface.GUI.Controls {
 
     // Set Bootloader Firmware Version
     private void FirmwareInfoBootloader_NewValueEvent(Parameter.Parameter sender, Parameter.Parameter.NewValueEventArgs e) {
-      Firmware.Header.CymeVioHeader fwh = (Firmware.Header.CymeVioHeader)e.newValue;
+      CymeVio.Header.CymeVioHeader fwh = (CymeVio.Header.CymeVioHeader)e.newValue;
       RalvoLix.Helper.GUIHelper.InvokeIfRequired(lblBootloaderVersion, () => {
         lblBootloaderVersion.Text = "Bootloader version: " + fwh.firmwareVersion.Major.ToString() + "." + fwh.firmwareVersion.Minor.ToString() + "." + fwh.firmwareVersion.Build.ToString();
         toolTip.SetToolTip(lblBootloaderVersion, fwh.ToString());
@@ -90,7 +90,7 @@ namespace Selravo.ParameterInterface.GUI.Controls {
     }
     // Set Application Firmware Version
     private void FirmwareInfoApplication_NewValueEvent(Parameter.Parameter sender, Parameter.Parameter.NewValueEventArgs e) {
-      Firmware.Header.CymeVioHeader fwh = (Firmware.Header.CymeVioHeader)e.newValue;
+      CymeVio.Header.CymeVioHeader fwh = (CymeVio.Header.CymeVioHeader)e.newValue;
       RalvoLix.Helper.GUIHelper.InvokeIfRequired(lblApplicationVersion, () => {
         lblApplicationVersion.Text = "Application version: " + fwh.firmwareVersion.Major.ToString() + "." + fwh.firmwareVersion.Minor.ToString() + "." + fwh.firmwareVersion.Build.ToString();
         toolTip.SetToolTip(lblApplicationVersion, fwh.ToString());

@@ -11,7 +11,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
     using RalvoLix.Controls;
     using RalvoLix.Helper;
     using RalvoLix.UserManagement;
-    using Selravo.Parameter;
+    using Parameter = Selravo.ParameterInterface;
     using Selravo.ParameterInterface.GUI.Properties;
 
     public class ParameterEditControl : UserControlPermissions
@@ -737,7 +737,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
                     this._parameterBinding = value;
                     // A read-only parameter forces READONLY regardless of the edit type set in the
                     // designer.
-                    if (this._parameterBinding.AccessType == Parameter.Parameter.Access.ACCESS_READ_ONLY)
+                    if (this._parameterBinding.AccessType == Parameter.Parameter.Access.READONLY)
                     {
                         this.EditType = EDIT_TYPE.READONLY;
                     }
@@ -1043,8 +1043,8 @@ namespace Selravo.ParameterInterface.GUI.Controls
             // changes are ignored.
             if (this.ValueStatus == VALUESTATUS.PROCESSING)
             {
-                if (e.newStatus == Parameter.Parameter.ParameterStatus.STATUS_WRITE_EXCEPTION ||
-                    e.newStatus == Parameter.Parameter.ParameterStatus.STATUS_READ_EXCEPTION)
+                if (e.newStatus == Parameter.Parameter.ParameterStatus.WRITE_TIMEOUT ||
+                    e.newStatus == Parameter.Parameter.ParameterStatus.READ_TIMEOUT)
                 {
                     if (this.comboBox != null)
                     {
@@ -1250,7 +1250,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
 
                         // Write-only parameters send no value back, so the field is cleared and
                         // set to OK here instead of on a value event.
-                        if (this.ParameterBinding.AccessType == Parameter.Parameter.Access.ACCESS_WRITE_ONLY)
+                        if (this.ParameterBinding.AccessType == Parameter.Parameter.Access.WRITEONLY)
                         {
                             if (this.txtObjectValue != null) this.txtObjectValue.Clear();
                             this.ValueStatus = VALUESTATUS.OK;
@@ -1316,11 +1316,11 @@ namespace Selravo.ParameterInterface.GUI.Controls
 
         public void ReadParameterValueFromDevice()
         {
-            if (this.ParameterBinding != null && this.ParameterBinding.AccessType != Parameter.Parameter.Access.ACCESS_WRITE_ONLY)
+            if (this.ParameterBinding != null && this.ParameterBinding.AccessType != Parameter.Parameter.Access.WRITEONLY)
             {
                 // A read cannot run while a write is in progress; the user either aborts the write
                 // or the read is skipped.
-                if (this.ParameterBinding.Status == Parameter.Parameter.ParameterStatus.STATUS_WRITING)
+                if (this.ParameterBinding.Status == Parameter.Parameter.ParameterStatus.WRITE_PENDING)
                 {
                     if (MessageBox.Show("Kan niet lezen tijdens het schrijven." + Environment.NewLine + Environment.NewLine + "Schrijven annuleren?", "Aan het schirjven.", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                     {

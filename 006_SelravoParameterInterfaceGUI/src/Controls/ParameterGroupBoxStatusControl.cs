@@ -208,8 +208,8 @@ namespace Selravo.ParameterInterface.GUI.Controls
             {
                 // A manual re-read is offered only for these access types; other types ignore the
                 // double-click.
-                if (_parameterBinding.AccessType == Parameter.Access.WriteOnly ||
-                    _parameterBinding.AccessType == Parameter.Access.Undefined)
+                if (_parameterBinding.AccessType == Parameter.Access.WRITEONLY ||
+                    _parameterBinding.AccessType == Parameter.Access.REPORT_ONLY)
                 {
                     _currentStatus = Status.Processing;
                     // Frame changes repaint only the icon box; the handler must be stopped again
@@ -243,7 +243,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
                 {
                     // The guards make each transition fire once, so repeated statuses neither
                     // restart the spinner nor re-enable child controls.
-                    case Parameter.ParameterStatus.Ok when _currentStatus != Status.Ok:
+                    case Parameter.ParameterStatus.OK when _currentStatus != Status.Ok:
                         _toolTipText = "";
                         _currentStatus = Status.Ok;
                         ImageAnimator.StopAnimate(_loader, OnFrameChangedHandler);
@@ -253,17 +253,17 @@ namespace Selravo.ParameterInterface.GUI.Controls
                         Invalidate();
                         break;
 
-                    case Parameter.ParameterStatus.Rejected when _currentStatus != Status.Rejected:
-                    // Exception is shown the same as Rejected, so a later Exception after a
-                    // Rejected is ignored and the tooltip keeps the first description.
-                    case Parameter.ParameterStatus.Exception when _currentStatus != Status.Rejected:
+                    case Parameter.ParameterStatus.WRITE_TIMEOUT when _currentStatus != Status.Rejected:
+                    // A read timeout is shown the same as a write timeout, so a later one after a
+                    // failure is ignored and the tooltip keeps the first description.
+                    case Parameter.ParameterStatus.READ_TIMEOUT when _currentStatus != Status.Rejected:
                         _toolTipText = e.statusDescription;
                         _currentStatus = Status.Rejected;
                         ImageAnimator.StopAnimate(_loader, OnFrameChangedHandler);
                         Invalidate();
                         break;
 
-                    case Parameter.ParameterStatus.Busy when _currentStatus != Status.Processing:
+                    case Parameter.ParameterStatus.WRITE_PENDING when _currentStatus != Status.Processing:
                         _toolTipText = e.statusDescription;
                         _currentStatus = Status.Processing;
                         ImageAnimator.Animate(_loader, OnFrameChangedHandler);
@@ -271,9 +271,9 @@ namespace Selravo.ParameterInterface.GUI.Controls
                         Invalidate();
                         break;
 
-                    // Timeout only repaints; the spinner keeps running and the status stays
-                    // Processing.
-                    case Parameter.ParameterStatus.Timeout when _currentStatus == Status.Processing:
+                    // A read during a write only repaints; the spinner keeps running and the
+                    // status stays Processing.
+                    case Parameter.ParameterStatus.READ_PENDING when _currentStatus == Status.Processing:
                         Invalidate();
                         break;
                 }

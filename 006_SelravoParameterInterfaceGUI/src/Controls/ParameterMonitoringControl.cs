@@ -15,6 +15,8 @@ using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.GUI.Properties;
 using ZedGraph;
 using Timer = System.Windows.Forms.Timer;
+using Label = System.Windows.Forms.Label;
+using Generic = MelroVel;
 
 namespace Selravo.ParameterInterface.GUI.Controls
 {

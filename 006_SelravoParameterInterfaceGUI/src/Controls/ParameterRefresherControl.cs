@@ -114,7 +114,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
             // InvokeIfRequired.
             this.InvokeIfRequired(delegate ()
                 {
-                    if (newState == ParameterRefresher.RefresherState.RUNNING)
+                    if (newState == ParameterRefresher.RefresherState.ACTIVE)
                     {
                         btnPlayPause.Image = Resources.control_pause;
                         lblStatusImage.Image = Resources.bullet_green;
@@ -126,7 +126,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
                         btnPlayPause.Image = Resources.control_play;
                         cmbRefreshInterval.ForeColor = Color.DimGray;
                     }
-                    else if (newState == ParameterRefresher.RefresherState.STOPPED)
+                    else if (newState == ParameterRefresher.RefresherState.PAUSED)
                     {
                         lblStatusImage.Image = Resources.bullet_gray;
                         btnPlayPause.Image = Resources.cancel;
@@ -162,7 +162,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
             // With no refresher, or in STOPPED, the button does nothing.
             if (_ParameterRefresher != null)
             {
-                if (_ParameterRefresher.RefresherStatus == ParameterRefresher.RefresherState.RUNNING)
+                if (_ParameterRefresher.RefresherStatus == ParameterRefresher.RefresherState.ACTIVE)
                 {
                     _ParameterRefresher.Pause();
                 }

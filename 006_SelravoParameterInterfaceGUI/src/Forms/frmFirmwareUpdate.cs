@@ -165,7 +165,7 @@ namespace Selravo.ParameterInterface.GUI.Forms {
                             lblStatusText.Text = "Select a firmware file to start...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.READING_LOCAL_FIRMWARE_FILE: {
+                    case FIRMWARE_UPGRADE_STATUS.OPENING_FIRMARE_FILE: {
                             lblStatusText.Text = "Reading local firmware file";
                             break;
                         }
@@ -173,31 +173,31 @@ namespace Selravo.ParameterInterface.GUI.Forms {
                             lblStatusText.Text = "Switching to " + _deviceName + " bootloader...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.CONNECTING_TO_DEVICE: {
+                    case FIRMWARE_UPGRADE_STATUS.CONNECTING: {
                             lblStatusText.Text = "Connecting to " + _deviceName + " ...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.ERASING: {
+                    case FIRMWARE_UPGRADE_STATUS.STARTING: {
                             lblStatusText.Text = "Initializing upgrade on " + _deviceName + " ...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.UPLOAD_DATA: {
+                    case FIRMWARE_UPGRADE_STATUS.UPLOADING_DATA: {
                             lblStatusText.Text = "Uploading data to " + _deviceName + "..." + System.Environment.NewLine + e.BytesTransferred.ToString() + " bytes of " + e.TotalBytes + " bytes sent";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.READBACK_DATA: {
+                    case FIRMWARE_UPGRADE_STATUS.READING_DATA: {
                             lblStatusText.Text = "Reading data from " + _deviceName + "..." + System.Environment.NewLine + e.BytesTransferred.ToString() + " bytes of " + e.TotalBytes + " bytes read";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.VERIFY_DATA: {
+                    case FIRMWARE_UPGRADE_STATUS.VERIFIYING_DATA_ON_TARGET: {
                             lblStatusText.Text = "Verifying data on " + _deviceName + "...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.EXECUTE: {
+                    case FIRMWARE_UPGRADE_STATUS.BOOTLOADING: {
                             lblStatusText.Text = "Restarting " + _deviceName + " to install new firmware...";
                             break;
                         }
-                    case FIRMWARE_UPGRADE_STATUS.COMPLETE: {
+                    case FIRMWARE_UPGRADE_STATUS.COMPLETED: {
                             lblStatusText.Text = "Upgrade of " + _deviceName + " completed";
 
                             if(!String.IsNullOrWhiteSpace(_upgradeCompleteUserInstruction)) {

@@ -236,7 +236,7 @@ namespace Selravo.ParameterInterface.GUI.Forms
                 {
                     // All exceptions in this delegate are swallowed. A failure part-way leaves the
                     // status display partly updated.
-                    if (e.Status == ListReader.ListStatus.NotBusy)
+                    if (e.Status == ListReader.ListStatus.IDLE)
                     {
                         SetGUIOperationInProgress(false);
                         lblStatusText.Text = "";
@@ -265,7 +265,7 @@ namespace Selravo.ParameterInterface.GUI.Forms
 
                         listViewDataGrid.AutoSizeColumnsToContent();
                     }
-                    else if (e.Status == ListReader.ListStatus.Error)
+                    else if (e.Status == ListReader.ListStatus.ERROR)
                     {
                         SetGUIOperationInProgress(false);
                         // Set after SetGUIOperationInProgress(false) so the error icon replaces
@@ -284,7 +284,7 @@ namespace Selravo.ParameterInterface.GUI.Forms
 
                         switch (e.Status)
                         {
-                            case ListReader.ListStatus.QueryingListSize:
+                            case ListReader.ListStatus.READING_SIZE:
                                 lblStatusText.Text = "Reading list size...";
                                 // Value is reset before Maximum drops to 1 so it stays in range.
                                 // This shows an empty bar for phases without an entry count.
@@ -292,13 +292,13 @@ namespace Selravo.ParameterInterface.GUI.Forms
                                 prgLoadingStatusBar.Maximum = 1;
                                 break;
 
-                            case ListReader.ListStatus.ErasingList:
+                            case ListReader.ListStatus.ERASING:
                                 lblStatusText.Text = "Erasing list on device...";
                                 prgLoadingStatusBar.Value = 0;
                                 prgLoadingStatusBar.Maximum = 1;
                                 break;
 
-                            case ListReader.ListStatus.RefreshingList:
+                            case ListReader.ListStatus.REFRESHING:
                                 lblStatusText.Text = "Refreshing list on device...";
                                 prgLoadingStatusBar.Value = 0;
                                 prgLoadingStatusBar.Maximum = 1;

@@ -20,7 +20,7 @@ namespace Selravo.Programs.Brabemex.Connection
             return new PEAKCANInterfaceConfig()
             {
                 AutoSelectCANInterface = true,
-                BaudRate = PEAKCANInterface.BaudRate.Pedelec_250kbit
+                BaudRate = PEAKCANInterface.BaudRate.BAUDRATE_250KILOBIT
             };
         }
     }

@@ -2,6 +2,7 @@ using Selravo.DataTypes;
 using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.Device.Function;
+using Device = Selravo.ParameterInterface.Device;
 using System;
 using System.Reflection;
 
@@ -140,7 +141,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
                 int index = 0;
                 // Only entries built locally can be serialized. An entry that came from the reader
                 // keeps its index and status, and is refused here.
-                if (EntryIndex != long.MinValue || EntryStatus != Datalogger.DataLoggerReadResult.DatalogEntryStatus.NotSet)
+                if (EntryIndex != long.MinValue || EntryStatus != StandardResultCode.ErrorNumbers.STATUS_IGNORE)
                     throw new NotImplementedException();
 
                 writeData = new byte[10];
@@ -366,10 +367,10 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
 
             // These four values are calculated from other parameters rather than read from the
             // device. SIMPLIFIED_BATTERY_STATUS reads STATE_OF_HEALTH and CELL_IMBALANCE in turn.
-            this.AddParameter(BATTERY_PARAMETERS.CELL_IMBALANCE, new SimulatedParameter(this, BATTERY_PARAMETERS.CELL_IMBALANCE, getCellImbalance, Parameter.Access.R, typeof(UInt16)));
-            this.AddParameter(BATTERY_PARAMETERS.STATE_OF_HEALTH, new SimulatedParameter(this, BATTERY_PARAMETERS.STATE_OF_HEALTH, getCalculatedSOH, Parameter.Access.R, typeof(UInt16)));
-            this.AddParameter(BATTERY_PARAMETERS.SIMPLIFIED_BATTERY_STATUS, new SimulatedParameter(this, BATTERY_PARAMETERS.SIMPLIFIED_BATTERY_STATUS, getGlobalBatteryState, Parameter.Access.R, typeof(UInt16)));
-            this.AddParameter(BATTERY_PARAMETERS.COMPENSATED_CYCLE_COUNT, new SimulatedParameter(this, BATTERY_PARAMETERS.COMPENSATED_CYCLE_COUNT, getCompensatedCycleCount, Parameter.Access.R, typeof(UInt16)));
+            this.AddParameter(BATTERY_PARAMETERS.CELL_IMBALANCE, new SimulatedParameter(this, BATTERY_PARAMETERS.CELL_IMBALANCE, getCellImbalance, Parameter.Access.READONLY, typeof(UInt16)));
+            this.AddParameter(BATTERY_PARAMETERS.STATE_OF_HEALTH, new SimulatedParameter(this, BATTERY_PARAMETERS.STATE_OF_HEALTH, getCalculatedSOH, Parameter.Access.READONLY, typeof(UInt16)));
+            this.AddParameter(BATTERY_PARAMETERS.SIMPLIFIED_BATTERY_STATUS, new SimulatedParameter(this, BATTERY_PARAMETERS.SIMPLIFIED_BATTERY_STATUS, getGlobalBatteryState, Parameter.Access.READONLY, typeof(UInt16)));
+            this.AddParameter(BATTERY_PARAMETERS.COMPENSATED_CYCLE_COUNT, new SimulatedParameter(this, BATTERY_PARAMETERS.COMPENSATED_CYCLE_COUNT, getCompensatedCycleCount, Parameter.Access.READONLY, typeof(UInt16)));
         }
 
         private object getCellImbalance(object readParameter)

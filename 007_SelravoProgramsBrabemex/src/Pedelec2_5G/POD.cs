@@ -1,7 +1,7 @@
 using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.Device.Function;
-using Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
+using static Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
 using Selravo.Programs.Brabemex.Pedelec2_5G.Protocol.ParmeterIdentifier;
 using System;
 

@@ -240,8 +240,14 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
         private void PedelecDetectAndInitComponents()
         {
             XMLSignKey = new RSACryptoServiceProvider();
-            XMLSignKey.FromXmlString(
-                @"<RSAKeyValue><Modulus>XML_SIGN_KEY_MODULUS_PLACEHOLDER</Modulus><Exponent>XML_SIGN_KEY_EXPONENT_PLACEHOLDER</Exponent></RSAKeyValue>");
+            // The key text is hidden in this build; when it does not load, the fresh key stays and
+            // no XML file verifies, so ImportXMLSettings refuses every file.
+            try
+            {
+                XMLSignKey.FromXmlString(
+                    @"<RSAKeyValue><Modulus>XML_SIGN_KEY_MODULUS_PLACEHOLDER</Modulus><Exponent>XML_SIGN_KEY_EXPONENT_PLACEHOLDER</Exponent></RSAKeyValue>");
+            }
+            catch (FormatException) { }
             // Order matters: the motor controller and pod come first, then the battery, and the
             // user interface last, because it registers with the motor controller's refresher.
             motorController = new MotorController(_parameterInterfaceController, this);
@@ -283,10 +289,11 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             UserInterfaceInitHook();
 
             DiagnosticsTests = new PedelecDiagnostics(this);
-            DiagnosticsTests.ImportDiagnosticDescriptionsXML(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + @"\Resources\Advices.xml");
+            // The program's folder, as the application base (no entry assembly where a host loads the program).
+            DiagnosticsTests.ImportDiagnosticDescriptionsXML(AppDomain.CurrentDomain.BaseDirectory + @"\Resources\Advices.xml");
 
             // Parameter timeing patch for BLE
-            if (_transactionController.GetTypeOfConnection() == ConnectionType.CONNECTION_CAN_PEAK)
+            if (_transactionController.GetTypeOfConnection() == ConnectionType.CONNECTION_CAN_BUS)
                 motorController.SetGlobalParameterTimouts(PARAMETER_READ_TIMEOUT_CAN, PARAMETER_WRITE_TIMEOUT_CAN, PARAMETER_WRITE_RETRIES_CAN);
             else
                 motorController.SetGlobalParameterTimouts(PARAMETER_READ_TIMEOUT_BLE, PARAMETER_WRITE_TIMEOUT_BLE, PARAMETER_WRITE_RETRIES_BLE);
@@ -309,7 +316,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             SelravoParameterIdentifier parameterIdentifierVoltage = new SelravoParameterIdentifier(
             (ushort)Pedelec.PedelecProtocolID.CANID_BATTERY_PHYLION_V2_PARAMETER_REQUEST, (ushort)Pedelec.PedelecProtocolID.CANID_BATTERY_PHYLION_V2_PARAMETER_REPLY, Battery.BATTERY_PARAMETERS.VOLTAGE);
             Parameter BMSPresent = new Parameter(_parameterInterfaceController, null, parameterIdentifierVoltage,
-                Parameter.Access.READ_ONLY, typeof(ushort));
+                Parameter.Access.READONLY, typeof(ushort));
             BMSPresent.ReadTimeout = BATTERY_DETECT_TIMEOUT;
             object result = null;
 
@@ -628,14 +635,14 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             Thread.Sleep(400);//Give MC some time to finnish...
 
             List<ParameterSerializer.CustomParameterXMLImportSort> customParameterSort = new List<ParameterSerializer.CustomParameterXMLImportSort>();
-            customParameterSort.Add(new ParameterSerializer.CustomParameterXMLImportSort(motorController.GetType(), MotorController.MOTORCONTROLLER_PARAMETERS.CAN_GENERIC_CONFIGURATION_NAME, ParameterSerializer.CustomDeviceXMLImportSort.SORT_OPTION.WRITE_FIRST));
+            customParameterSort.Add(new ParameterSerializer.CustomParameterXMLImportSort(motorController.GetType(), MotorController.MOTORCONTROLLER_PARAMETERS.CAN_GENERIC_CONFIGURATION_NAME, ParameterSerializer.CustomDeviceXMLImportSort.SORT_OPTION.TO_FRONT));
 
             List<ParameterSerializer.CustomDeviceXMLImportSort> customDeviceSort = new List<ParameterSerializer.CustomDeviceXMLImportSort>();
-            customDeviceSort.Add(new ParameterSerializer.CustomDeviceXMLImportSort(motorController.GetType(), ParameterSerializer.CustomDeviceXMLImportSort.SORT_OPTION.WRITE_FIRST));
+            customDeviceSort.Add(new ParameterSerializer.CustomDeviceXMLImportSort(motorController.GetType(), ParameterSerializer.CustomDeviceXMLImportSort.SORT_OPTION.TO_FRONT));
 
             // Errors on single parameters are ignored, so a partial import still goes on to the
             // reinit step.
-            xmlSerialHelper.ImportXMLSettings(bicicleSubsystemsForImport, XMLDocument, backgroundWorker, ignoreErrors: true, customDeviceXMLImportSort: customDeviceSort, customParameterXMLImportSort: customParameterSort);
+            xmlSerialHelper.ImportXMLSettings(bicicleSubsystemsForImport, XMLDocument, backgroundWorker, ignoreErrors: true, customDeviceXMLImportOrder: customDeviceSort, customParameterXMLImportOrder: customParameterSort);
 
             mpw.StringMessageCompleted = "Controller config re-initialized";
             List<MultiParameterWriter.ParameterWriteContext> lmcr = new List<MultiParameterWriter.ParameterWriteContext>()

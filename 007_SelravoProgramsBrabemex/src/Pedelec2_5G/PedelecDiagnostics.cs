@@ -1,14 +1,12 @@
 namespace Selravo.Programs.Brabemex.Pedelec2_5G
 {
     using System;
-    using Selravo.Communication;
     using Selravo.DataTypes;
     using Selravo.DataTypes.DotNet;
     using MelroVel;
     using MelroVel.Diagnostic.Test;
     using MelroVel.XMLUpdater;
-    using Selravo.Parameters.Interface;
-    using Selravo.Utils.Micro;
+    using Selravo.ParameterInterface;
 
     /// <summary>
     /// This class registers diagnostic rules for a Pedelec. The numbers group the rules: single

@@ -70,6 +70,14 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             COLOUR_DISPLAY_A = 8,               /**< Colour display - M1 (And unsupported v1.2 colourdisplay)*/
             COLOUR_DISPLAY_B = 9,               /**< Colour display - M2 */
             GRIP_PRO_DISPLAY = 16,              /**< Colour display - M1 */
+            MDF001 = 17,
+            MDFxxx = 18,
+            LCD850EnterMUA = 19,
+            HighGradeMat = 20,
+            SmartInter = 21,
+            LCD022FlowMags = 22,
+            LCD900Curve = 23,
+            LCD900FlowMags = 24,
             UNKOWN_DISPLAY = 255,               /**< Unidentified device in the UI slot */
         }
 
@@ -98,7 +106,9 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             NORMAL_MODE = 1,
             TEST_MODE = 2,
             ERROR_MODE = 3,
-            POWER_DOWN = 4
+            POWER_DOWN = 4,
+            NOT_CONNECTED = 5,
+            OK = NORMAL_MODE
         }
 
         public enum HMI_SELECTION : int
@@ -133,7 +143,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             // controller an owner of this device, so it must exist before this one is created.
             _motorControllerParent = motorController;
             // Required for boot sequence
-            motorController.ParameterRefresher.AddParameter(Parameters, 1);
+            motorController.ParameterRefresher.AddParameter((System.Collections.Generic.IDictionary<System.Enum, Parameter>)Parameters, 1);
         }
         #endregion
     }

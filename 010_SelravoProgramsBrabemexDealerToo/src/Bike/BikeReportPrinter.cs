@@ -1,7 +1,6 @@
 using RalvoLix.ControlsReflection;
 using Selravo.ParameterInterface;
 using Selravo.Programs.Brabemex.DealerTool.Bike;
-using Selravo.Programs.Brabemex.DealerTool.Utilities;
 using Selravo.Programs.Brabemex.Pedelec2_5G;
 using System;
 using System.Collections.Generic;
@@ -11,6 +10,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GUI = RalvoLix;
 
 namespace Selravo.Programs.Brabemex.DealerTool.Bike
 {
@@ -779,6 +779,15 @@ namespace Selravo.Programs.Brabemex.DealerTool.Bike
                 }
             }
             return destImage;
+        }
+
+        /// <summary>
+        /// The parameter's value as text, or "Not available" when it has none.
+        /// </summary>
+        private static string GetParameterValueAsString(Parameter parameter)
+        {
+            object value = parameter.Get();
+            return value == null ? "Not available" : parameter.ToString("");
         }
     }
 }

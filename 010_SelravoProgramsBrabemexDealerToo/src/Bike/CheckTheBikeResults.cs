@@ -1,7 +1,6 @@
 using Selravo.DataTypes;
 using Selravo.ParameterInterface;
-using Selravo.ParameterInterface.Device.Function.ListReader;
-using Selravo.ParameterInterface.GUI.Parameter;
+using static Selravo.ParameterInterface.Device.Function.ListReader;
 using System.Collections;
 using System.ComponentModel;
 

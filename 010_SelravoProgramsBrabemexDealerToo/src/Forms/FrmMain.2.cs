@@ -1,22 +1,14 @@
-using Selravo.Datainterfaces.PEAKCANInterface.Connection;
 using MelroVel.Diagnostic.Test;
 using MelroVel.Filetransfer.Interface;
 using MelroVel.Interface;
 using RalvoLix.Helper;
-using Selravo.Programs.Brabemex.DealerTool.Messages;
-using Selravo.Programs.Brabemex.DealerTool.Test;
-using Selravo.Programs.Brabemex.DealerTool.UserControls;
-using Selravo.Programs.Brabemex.DealerTool.UserControls.Battery;
 using Selravo.Programs.Brabemex.Pedelec2_5G;
-using Selravo.Programs.Brabemex.Pedelec2_5G.Connection;
-using Selravo.Programs.Brabemex.Pedelec2_5G.Diagnostics.Commands;
-using Selravo.Programs.Brabemex.Pedelec2_5G.Firmware;
-using mbrControl;
 using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using static MelroVel.Interface.IDataInterfaceDevice;
+using GUI = RalvoLix;
 
 namespace Selravo.Programs.Brabemex.DealerTool.Forms
 {
@@ -57,7 +49,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                     // Setting DETECTING here happens before the handler below is attached, so this
                     // change cannot reach that handler. The zone colour changes only on a later
                     // status change.
-                    _currentlyConnectedBike.motorController.FagSensorStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.FagSensorStatus = Pedelec.PedelecPartStatus.UNKNOWN;
 
                     // The torque sensor handler below also writes bbSensorClickZone, so the zone's
                     // colour and tooltip come from whichever of the two status events fired last.
@@ -65,11 +57,11 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         
                         bbSensorClickZone.color = setColorAccordingToDeviceState(status);
 
-                        if (status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if (status == Pedelec.PedelecPartStatus.OK)
                         {
                             bbSensorClickZone.toolTipText = "RPM Gedetecteerd.";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             bbSensorClickZone.toolTipText = "RPM niet gedecteerd";
                         }
@@ -79,16 +71,16 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.BatteryStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.BatteryStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     _currentlyConnectedBike.motorController.batteryStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) => {
                         
                         batteryClickZone.color = setColorAccordingToDeviceState(status);
 
-                        if (status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if (status == Pedelec.PedelecPartStatus.OK)
                         {
                             batteryClickZone.toolTipText = "Communicatie met battery goed.";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             batteryClickZone.toolTipText = "Geen communicatie met battery.";
                         }
@@ -98,18 +90,18 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.TorqueSensorStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.TorqueSensorStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     // This is an empty prefix captured by the torque handler, so its tooltips read
                     // exactly as the literal texts.
                     String torqueSensorToolTipTextStart = "";
                     _currentlyConnectedBike.motorController.TorqueSensorStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) =>
                     {
                         bbSensorClickZone.color = setColorAccordingToDeviceState(status);
-                        if(status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if(status == Pedelec.PedelecPartStatus.OK)
                         {
                             bbSensorClickZone.toolTipText = torqueSensorToolTipTextStart + "Torque sensor detected";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             bbSensorClickZone.toolTipText = torqueSensorToolTipTextStart + "Torque sensor not detected";
                         }
@@ -119,15 +111,15 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.SpeedSensorStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.SpeedSensorStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     _currentlyConnectedBike.motorController.SpeedSensorStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) =>
                     {
                         speedSensorClickZone.color = setColorAccordingToDeviceState(status);
-                        if (status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if (status == Pedelec.PedelecPartStatus.OK)
                         {
                             speedSensorClickZone.toolTipText = "Snelheid gedetecteerd";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             speedSensorClickZone.toolTipText = "Geen snelheid gedetecteerd";
                         }
@@ -137,15 +129,15 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.ButtonStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.ButtonStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     _currentlyConnectedBike.motorController.ButtonStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) =>
                     {
                         ButtonClickZone.color = setColorAccordingToDeviceState(status);
-                        if (status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if (status == Pedelec.PedelecPartStatus.OK)
                         {
                             ButtonClickZone.toolTipText = "Knoppen system ok";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             ButtonClickZone.toolTipText = "Knoppensystem defect";
                         }
@@ -155,15 +147,15 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.MotorStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.MotorStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     _currentlyConnectedBike.motorController.MotorStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) =>
                     {
                         motorClickZone.color = setColorAccordingToDeviceState(status);
-                        if (status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if (status == Pedelec.PedelecPartStatus.OK)
                         {
                             motorClickZone.toolTipText = "Motor rotatie gedetecteerd";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             motorClickZone.toolTipText = "Motor rotatie niet gedetecteerd";
 
@@ -185,19 +177,19 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                         }
                     };
 
-                    _currentlyConnectedBike.motorController.LightStatus = Pedelec.PedelecPartStatus.PART_STATUS_DETECTING;
+                    _currentlyConnectedBike.motorController.LightStatus = Pedelec.PedelecPartStatus.UNKNOWN;
                     _currentlyConnectedBike.motorController.LightStatusChanged += (Pedelec.PedelecPartStatus status, Pedelec.PedelecPartStatus previousStatus) =>
                     {
                         // One light status drives both the head and tail zones, so they always
                         // show the same colour and text.
                         headLightClickZone.color = setColorAccordingToDeviceState(status);
                         tailLightClickZone.color = setColorAccordingToDeviceState(status);
-                        if(status == Pedelec.PedelecPartStatus.PART_STATUS_OK)
+                        if(status == Pedelec.PedelecPartStatus.OK)
                         {
                             headLightClickZone.toolTipText = "OK";
                             tailLightClickZone.toolTipText = "OK";
                         }
-                        else if (status == Pedelec.PedelecPartStatus.PART_STATUS_ERROR)
+                        else if (status == Pedelec.PedelecPartStatus.ERRORS)
                         {
                             headLightClickZone.toolTipText = "Fout";
                             tailLightClickZone.toolTipText = "Fout";
@@ -272,7 +264,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             valHMILayoutMode.Visible = false;
                             valHMISupportMode.Visible = false;
                             valHMILayoutMode.ComboboxOptionsEnum =  typeof(UserInterface.LAYOUT_MODE);
-                            valHMISupportFactor.EditType = ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.EDIT;
+                            valHMISupportFactor.EditType = ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
                             // MDF001 shows the support factor but makes it read-only, and it hides
                             // the device info and support recording.
                             if(displayType == UserInterface.DISPLAY_TYPE.MDF001)
@@ -281,7 +273,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                                 valHMIDistanceUnit.Visible = false;
                                 btnSupportLevelRecording.Visible = false;
                                 pnlSupportLevelRecording.Visible = btnSupportLevelRecording.Visible;
-                                valHMISupportFactor.EditType = ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.EDIT_DISABLED;
+                                valHMISupportFactor.EditType = ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
                             }
                             else if (displayType == UserInterface.DISPLAY_TYPE.LCD850EnterMUA)
                             {

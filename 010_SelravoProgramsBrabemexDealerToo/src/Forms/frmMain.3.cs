@@ -505,7 +505,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valPulses.AllowDrag = true;
             this.valPulses.AllowModifyingValueText = false;
-            this.valPulses.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valPulses.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valPulses.BackColor = System.Drawing.Color.White;
             this.valPulses.ButtonFont = null;
             this.valPulses.ButtonForeColor = System.Drawing.Color.Empty;
@@ -516,7 +516,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             ranges1.Minimum = 0D;
             this.valPulses.CurrentValueRange = ranges1;
             this.valPulses.DisableWriteRetries = false;
-            this.valPulses.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valPulses.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valPulses.Enabled = false;
             this.valPulses.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valPulses.LabelWidthOffsetOverride = 140;
@@ -537,7 +537,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valPulses.TrackbarMinimum = 0F;
             this.valPulses.TrackbarStepPrecision = 1F;
             this.valPulses.ValueName = "Pulsen:";
-            this.valPulses.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valPulses.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valPulses.ValueText = "";
             this.valPulses.ValueUnit = "";
             this.valPulses.Visible = false;
@@ -591,7 +591,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valMotorControllerBootloaderVersion.AllowDrag = true;
             this.valMotorControllerBootloaderVersion.AllowModifyingValueText = false;
-            this.valMotorControllerBootloaderVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valMotorControllerBootloaderVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorControllerBootloaderVersion.BackColor = System.Drawing.Color.White;
             this.valMotorControllerBootloaderVersion.ButtonFont = null;
             this.valMotorControllerBootloaderVersion.ButtonForeColor = System.Drawing.Color.Empty;
@@ -601,7 +601,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerBootloaderVersion.CurrentValueRange = null;
             this.valMotorControllerBootloaderVersion.DisableWriteRetries = false;
             this.valMotorControllerBootloaderVersion.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valMotorControllerBootloaderVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valMotorControllerBootloaderVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valMotorControllerBootloaderVersion.Enabled = false;
             this.valMotorControllerBootloaderVersion.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorControllerBootloaderVersion.LabelWidthOffsetOverride = 120;
@@ -634,7 +634,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerBootloaderVersion.UserPermissionsList.Add(userPermission1);
             this.valMotorControllerBootloaderVersion.UserPermissionsList.Add(userPermission2);
             this.valMotorControllerBootloaderVersion.ValueName = "Bootloader Version:";
-            this.valMotorControllerBootloaderVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valMotorControllerBootloaderVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valMotorControllerBootloaderVersion.ValueText = "";
             this.valMotorControllerBootloaderVersion.ValueUnit = "";
             // 
@@ -642,7 +642,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valMotorControllerSoftwareVersion.AllowDrag = true;
             this.valMotorControllerSoftwareVersion.AllowModifyingValueText = false;
-            this.valMotorControllerSoftwareVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valMotorControllerSoftwareVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorControllerSoftwareVersion.BackColor = System.Drawing.Color.White;
             this.valMotorControllerSoftwareVersion.ButtonFont = null;
             this.valMotorControllerSoftwareVersion.ButtonForeColor = System.Drawing.Color.Empty;
@@ -652,7 +652,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerSoftwareVersion.CurrentValueRange = null;
             this.valMotorControllerSoftwareVersion.DisableWriteRetries = false;
             this.valMotorControllerSoftwareVersion.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valMotorControllerSoftwareVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valMotorControllerSoftwareVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valMotorControllerSoftwareVersion.Enabled = false;
             this.valMotorControllerSoftwareVersion.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorControllerSoftwareVersion.LabelWidthOffsetOverride = 120;
@@ -673,7 +673,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerSoftwareVersion.TrackbarMinimum = 0F;
             this.valMotorControllerSoftwareVersion.TrackbarStepPrecision = 1F;
             this.valMotorControllerSoftwareVersion.ValueName = "Firmware versie:";
-            this.valMotorControllerSoftwareVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valMotorControllerSoftwareVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valMotorControllerSoftwareVersion.ValueText = "";
             this.valMotorControllerSoftwareVersion.ValueUnit = "";
             this.valMotorControllerSoftwareVersion.NewValue += new Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.NewValueEvent(this.newSoftwareValue);
@@ -682,7 +682,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valMotorControllerHardwareRevision.AllowDrag = true;
             this.valMotorControllerHardwareRevision.AllowModifyingValueText = false;
-            this.valMotorControllerHardwareRevision.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valMotorControllerHardwareRevision.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorControllerHardwareRevision.BackColor = System.Drawing.Color.White;
             this.valMotorControllerHardwareRevision.ButtonFont = null;
             this.valMotorControllerHardwareRevision.ButtonForeColor = System.Drawing.Color.Empty;
@@ -694,7 +694,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerHardwareRevision.CurrentValueRange = ranges4;
             this.valMotorControllerHardwareRevision.DisableWriteRetries = false;
             this.valMotorControllerHardwareRevision.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valMotorControllerHardwareRevision.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valMotorControllerHardwareRevision.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valMotorControllerHardwareRevision.Enabled = false;
             this.valMotorControllerHardwareRevision.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorControllerHardwareRevision.LabelWidthOffsetOverride = 120;
@@ -731,7 +731,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerHardwareRevision.UserPermissionsList.Add(userPermission4);
             this.valMotorControllerHardwareRevision.UserPermissionsList.Add(userPermission5);
             this.valMotorControllerHardwareRevision.ValueName = "Hardware revisie:";
-            this.valMotorControllerHardwareRevision.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valMotorControllerHardwareRevision.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valMotorControllerHardwareRevision.ValueText = "";
             this.valMotorControllerHardwareRevision.ValueUnit = "";
             // 
@@ -739,7 +739,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valMotorControllerSerialNumber.AllowDrag = true;
             this.valMotorControllerSerialNumber.AllowModifyingValueText = false;
-            this.valMotorControllerSerialNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valMotorControllerSerialNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorControllerSerialNumber.BackColor = System.Drawing.Color.White;
             this.valMotorControllerSerialNumber.ButtonFont = null;
             this.valMotorControllerSerialNumber.ButtonForeColor = System.Drawing.Color.Empty;
@@ -749,7 +749,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerSerialNumber.CurrentValueRange = null;
             this.valMotorControllerSerialNumber.DisableWriteRetries = false;
             this.valMotorControllerSerialNumber.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valMotorControllerSerialNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valMotorControllerSerialNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valMotorControllerSerialNumber.Enabled = false;
             this.valMotorControllerSerialNumber.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorControllerSerialNumber.LabelWidthOffsetOverride = 120;
@@ -770,7 +770,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorControllerSerialNumber.TrackbarMinimum = 0F;
             this.valMotorControllerSerialNumber.TrackbarStepPrecision = 1F;
             this.valMotorControllerSerialNumber.ValueName = "Serie nummer:";
-            this.valMotorControllerSerialNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valMotorControllerSerialNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valMotorControllerSerialNumber.ValueText = "";
             this.valMotorControllerSerialNumber.ValueUnit = "";
             // 
@@ -793,7 +793,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.parODOManufacture.AllowDrag = true;
             this.parODOManufacture.AllowModifyingValueText = false;
-            this.parODOManufacture.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.parODOManufacture.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parODOManufacture.BackColor = System.Drawing.Color.White;
             this.parODOManufacture.ButtonFont = null;
             this.parODOManufacture.ButtonForeColor = System.Drawing.Color.Empty;
@@ -805,7 +805,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parODOManufacture.CurrentValueRange = ranges7;
             this.parODOManufacture.DisableWriteRetries = false;
             this.parODOManufacture.Dock = System.Windows.Forms.DockStyle.Top;
-            this.parODOManufacture.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.parODOManufacture.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.parODOManufacture.Enabled = false;
             this.parODOManufacture.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parODOManufacture.LabelWidthOffsetOverride = 140;
@@ -848,7 +848,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parODOManufacture.UserPermissionsList.Add(userPermission8);
             this.parODOManufacture.UserPermissionsList.Add(userPermission9);
             this.parODOManufacture.ValueName = "ODO manufacture:";
-            this.parODOManufacture.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.parODOManufacture.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.parODOManufacture.ValueText = "";
             this.parODOManufacture.ValueUnit = "km";
             // 
@@ -856,7 +856,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valODO.AllowDrag = true;
             this.valODO.AllowModifyingValueText = false;
-            this.valODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valODO.BackColor = System.Drawing.Color.White;
             this.valODO.ButtonFont = null;
             this.valODO.ButtonForeColor = System.Drawing.Color.Empty;
@@ -868,7 +868,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valODO.CurrentValueRange = ranges11;
             this.valODO.DisableWriteRetries = false;
             this.valODO.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valODO.Enabled = false;
             this.valODO.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valODO.LabelWidthOffsetOverride = 140;
@@ -889,7 +889,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valODO.TrackbarMinimum = 0F;
             this.valODO.TrackbarStepPrecision = 1F;
             this.valODO.ValueName = "Gereden kilometers:";
-            this.valODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valODO.ValueText = "";
             this.valODO.ValueUnit = "km";
             // 
@@ -897,7 +897,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valFrameNumber.AllowDrag = false;
             this.valFrameNumber.AllowModifyingValueText = false;
-            this.valFrameNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valFrameNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valFrameNumber.BackColor = System.Drawing.Color.White;
             this.valFrameNumber.ButtonFont = null;
             this.valFrameNumber.ButtonForeColor = System.Drawing.Color.Empty;
@@ -907,7 +907,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valFrameNumber.CurrentValueRange = null;
             this.valFrameNumber.DisableWriteRetries = false;
             this.valFrameNumber.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valFrameNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valFrameNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valFrameNumber.Enabled = false;
             this.valFrameNumber.Font = new System.Drawing.Font("Segoe UI", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valFrameNumber.LabelWidthOffsetOverride = 140;
@@ -946,7 +946,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valFrameNumber.UserPermissionsList.Add(userPermission11);
             this.valFrameNumber.UserPermissionsList.Add(userPermission12);
             this.valFrameNumber.ValueName = "Frame nummer:";
-            this.valFrameNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valFrameNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valFrameNumber.ValueText = "";
             this.valFrameNumber.ValueUnit = "";
             // 
@@ -1002,7 +1002,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valProposedNextServiceODO.AllowDrag = true;
             this.valProposedNextServiceODO.AllowModifyingValueText = false;
-            this.valProposedNextServiceODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valProposedNextServiceODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valProposedNextServiceODO.BackColor = System.Drawing.Color.White;
             this.valProposedNextServiceODO.ButtonFont = null;
             this.valProposedNextServiceODO.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1012,7 +1012,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valProposedNextServiceODO.CurrentValueRange = null;
             this.valProposedNextServiceODO.DisableWriteRetries = false;
             this.valProposedNextServiceODO.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valProposedNextServiceODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valProposedNextServiceODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
             this.valProposedNextServiceODO.Enabled = false;
             this.valProposedNextServiceODO.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valProposedNextServiceODO.LabelWidthOffsetOverride = 140;
@@ -1033,7 +1033,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valProposedNextServiceODO.TrackbarMinimum = 0F;
             this.valProposedNextServiceODO.TrackbarStepPrecision = 1F;
             this.valProposedNextServiceODO.ValueName = "Volgende servicebeurt:";
-            this.valProposedNextServiceODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valProposedNextServiceODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valProposedNextServiceODO.ValueText = "";
             this.valProposedNextServiceODO.ValueUnit = "km";
             // 
@@ -1041,7 +1041,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valCurrentServiceODO.AllowDrag = true;
             this.valCurrentServiceODO.AllowModifyingValueText = false;
-            this.valCurrentServiceODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valCurrentServiceODO.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valCurrentServiceODO.BackColor = System.Drawing.Color.White;
             this.valCurrentServiceODO.ButtonFont = null;
             this.valCurrentServiceODO.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1051,7 +1051,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valCurrentServiceODO.CurrentValueRange = null;
             this.valCurrentServiceODO.DisableWriteRetries = false;
             this.valCurrentServiceODO.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valCurrentServiceODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valCurrentServiceODO.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valCurrentServiceODO.Enabled = false;
             this.valCurrentServiceODO.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valCurrentServiceODO.LabelWidthOffsetOverride = 140;
@@ -1084,7 +1084,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valCurrentServiceODO.UserPermissionsList.Add(userPermission13);
             this.valCurrentServiceODO.UserPermissionsList.Add(userPermission14);
             this.valCurrentServiceODO.ValueName = "Servicebeurt bij:";
-            this.valCurrentServiceODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valCurrentServiceODO.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valCurrentServiceODO.ValueText = "";
             this.valCurrentServiceODO.ValueUnit = "km";
             // 
@@ -1105,7 +1105,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valUserInterfaceSerialNumber.AllowDrag = true;
             this.valUserInterfaceSerialNumber.AllowModifyingValueText = false;
-            this.valUserInterfaceSerialNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valUserInterfaceSerialNumber.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valUserInterfaceSerialNumber.BackColor = System.Drawing.Color.White;
             this.valUserInterfaceSerialNumber.ButtonFont = null;
             this.valUserInterfaceSerialNumber.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1117,7 +1117,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceSerialNumber.CurrentValueRange = ranges17;
             this.valUserInterfaceSerialNumber.DisableWriteRetries = false;
             this.valUserInterfaceSerialNumber.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valUserInterfaceSerialNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valUserInterfaceSerialNumber.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valUserInterfaceSerialNumber.Enabled = false;
             this.valUserInterfaceSerialNumber.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valUserInterfaceSerialNumber.LabelWidthOffsetOverride = 100;
@@ -1138,7 +1138,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceSerialNumber.TrackbarMinimum = 0F;
             this.valUserInterfaceSerialNumber.TrackbarStepPrecision = 1F;
             this.valUserInterfaceSerialNumber.ValueName = "Serie nummer:";
-            this.valUserInterfaceSerialNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valUserInterfaceSerialNumber.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valUserInterfaceSerialNumber.ValueText = "";
             this.valUserInterfaceSerialNumber.ValueUnit = "";
             // 
@@ -1146,7 +1146,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valUserInterfaceSoftwareVersion.AllowDrag = true;
             this.valUserInterfaceSoftwareVersion.AllowModifyingValueText = false;
-            this.valUserInterfaceSoftwareVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valUserInterfaceSoftwareVersion.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valUserInterfaceSoftwareVersion.BackColor = System.Drawing.Color.White;
             this.valUserInterfaceSoftwareVersion.ButtonFont = null;
             this.valUserInterfaceSoftwareVersion.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1158,7 +1158,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceSoftwareVersion.CurrentValueRange = ranges18;
             this.valUserInterfaceSoftwareVersion.DisableWriteRetries = false;
             this.valUserInterfaceSoftwareVersion.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valUserInterfaceSoftwareVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valUserInterfaceSoftwareVersion.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valUserInterfaceSoftwareVersion.Enabled = false;
             this.valUserInterfaceSoftwareVersion.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valUserInterfaceSoftwareVersion.LabelWidthOffsetOverride = 120;
@@ -1189,7 +1189,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceSoftwareVersion.UserPermissionsList.Add(userPermission15);
             this.valUserInterfaceSoftwareVersion.UserPermissionsList.Add(userPermission16);
             this.valUserInterfaceSoftwareVersion.ValueName = "Software version:";
-            this.valUserInterfaceSoftwareVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valUserInterfaceSoftwareVersion.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valUserInterfaceSoftwareVersion.ValueText = "";
             this.valUserInterfaceSoftwareVersion.ValueUnit = "";
             // 
@@ -1197,7 +1197,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valUserInterfaceHardwareRevision.AllowDrag = true;
             this.valUserInterfaceHardwareRevision.AllowModifyingValueText = false;
-            this.valUserInterfaceHardwareRevision.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valUserInterfaceHardwareRevision.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valUserInterfaceHardwareRevision.BackColor = System.Drawing.Color.White;
             this.valUserInterfaceHardwareRevision.ButtonFont = null;
             this.valUserInterfaceHardwareRevision.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1209,7 +1209,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceHardwareRevision.CurrentValueRange = ranges20;
             this.valUserInterfaceHardwareRevision.DisableWriteRetries = false;
             this.valUserInterfaceHardwareRevision.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valUserInterfaceHardwareRevision.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valUserInterfaceHardwareRevision.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valUserInterfaceHardwareRevision.Enabled = false;
             this.valUserInterfaceHardwareRevision.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valUserInterfaceHardwareRevision.LabelWidthOffsetOverride = 120;
@@ -1240,7 +1240,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceHardwareRevision.UserPermissionsList.Add(userPermission17);
             this.valUserInterfaceHardwareRevision.UserPermissionsList.Add(userPermission18);
             this.valUserInterfaceHardwareRevision.ValueName = "Hardware Revision:";
-            this.valUserInterfaceHardwareRevision.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valUserInterfaceHardwareRevision.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valUserInterfaceHardwareRevision.ValueText = "";
             this.valUserInterfaceHardwareRevision.ValueUnit = "";
             // 
@@ -1398,7 +1398,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.parHMIPassword.AllowDrag = true;
             this.parHMIPassword.AllowModifyingValueText = false;
-            this.parHMIPassword.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.parHMIPassword.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parHMIPassword.BackColor = System.Drawing.Color.White;
             this.parHMIPassword.ButtonFont = null;
             this.parHMIPassword.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1410,7 +1410,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parHMIPassword.CurrentValueRange = ranges22;
             this.parHMIPassword.DisableWriteRetries = false;
             this.parHMIPassword.Dock = System.Windows.Forms.DockStyle.Top;
-            this.parHMIPassword.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.parHMIPassword.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
             this.parHMIPassword.Enabled = false;
             this.parHMIPassword.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parHMIPassword.LabelWidthOffsetOverride = 109;
@@ -1437,7 +1437,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             userPermission19.UserRole = RalvoLix.UserManagement.UserManager.UserRoles.DEALER;
             this.parHMIPassword.UserPermissionsList.Add(userPermission19);
             this.parHMIPassword.ValueName = "Set Password:";
-            this.parHMIPassword.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.parHMIPassword.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.parHMIPassword.ValueText = "";
             this.parHMIPassword.ValueUnit = "";
             this.parHMIPassword.Visible = false;
@@ -1446,7 +1446,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.parHMIPasswordOnOff.AllowDrag = true;
             this.parHMIPasswordOnOff.AllowModifyingValueText = false;
-            this.parHMIPasswordOnOff.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TAGGROUP;
+            this.parHMIPasswordOnOff.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parHMIPasswordOnOff.BackColor = System.Drawing.Color.White;
             this.parHMIPasswordOnOff.ButtonFont = null;
             this.parHMIPasswordOnOff.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1458,7 +1458,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parHMIPasswordOnOff.CurrentValueRange = ranges24;
             this.parHMIPasswordOnOff.DisableWriteRetries = false;
             this.parHMIPasswordOnOff.Dock = System.Windows.Forms.DockStyle.Top;
-            this.parHMIPasswordOnOff.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.parHMIPasswordOnOff.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
             this.parHMIPasswordOnOff.Enabled = false;
             this.parHMIPasswordOnOff.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parHMIPasswordOnOff.LabelWidthOffsetOverride = 109;
@@ -1485,7 +1485,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             userPermission20.UserRole = RalvoLix.UserManagement.UserManager.UserRoles.DEALER;
             this.parHMIPasswordOnOff.UserPermissionsList.Add(userPermission20);
             this.parHMIPasswordOnOff.ValueName = "Password:";
-            this.parHMIPasswordOnOff.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.parHMIPasswordOnOff.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.parHMIPasswordOnOff.ValueText = "";
             this.parHMIPasswordOnOff.ValueUnit = "";
             // 
@@ -1493,7 +1493,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valHMILayoutMode.AllowDrag = true;
             this.valHMILayoutMode.AllowModifyingValueText = false;
-            this.valHMILayoutMode.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TAGGROUP;
+            this.valHMILayoutMode.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valHMILayoutMode.BackColor = System.Drawing.Color.White;
             this.valHMILayoutMode.ButtonFont = null;
             this.valHMILayoutMode.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1505,7 +1505,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMILayoutMode.CurrentValueRange = ranges26;
             this.valHMILayoutMode.DisableWriteRetries = false;
             this.valHMILayoutMode.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valHMILayoutMode.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valHMILayoutMode.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
             this.valHMILayoutMode.Enabled = false;
             this.valHMILayoutMode.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valHMILayoutMode.LabelWidthOffsetOverride = 109;
@@ -1532,7 +1532,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             userPermission21.UserRole = RalvoLix.UserManagement.UserManager.UserRoles.DEALER;
             this.valHMILayoutMode.UserPermissionsList.Add(userPermission21);
             this.valHMILayoutMode.ValueName = "Layout mode:";
-            this.valHMILayoutMode.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valHMILayoutMode.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valHMILayoutMode.ValueText = "";
             this.valHMILayoutMode.ValueUnit = "";
             // 
@@ -1540,7 +1540,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valHMISupportFactor.AllowDrag = true;
             this.valHMISupportFactor.AllowModifyingValueText = false;
-            this.valHMISupportFactor.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valHMISupportFactor.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valHMISupportFactor.BackColor = System.Drawing.Color.White;
             this.valHMISupportFactor.ButtonFont = null;
             this.valHMISupportFactor.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1552,7 +1552,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMISupportFactor.CurrentValueRange = ranges28;
             this.valHMISupportFactor.DisableWriteRetries = false;
             this.valHMISupportFactor.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valHMISupportFactor.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valHMISupportFactor.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valHMISupportFactor.Enabled = false;
             this.valHMISupportFactor.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valHMISupportFactor.LabelWidthOffsetOverride = 109;
@@ -1583,7 +1583,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMISupportFactor.UserPermissionsList.Add(userPermission22);
             this.valHMISupportFactor.UserPermissionsList.Add(userPermission23);
             this.valHMISupportFactor.ValueName = "Support Factor:";
-            this.valHMISupportFactor.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valHMISupportFactor.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valHMISupportFactor.ValueText = "";
             this.valHMISupportFactor.ValueUnit = "";
             // 
@@ -1591,7 +1591,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valHMISupportMode.AllowDrag = true;
             this.valHMISupportMode.AllowModifyingValueText = false;
-            this.valHMISupportMode.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valHMISupportMode.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valHMISupportMode.BackColor = System.Drawing.Color.White;
             this.valHMISupportMode.ButtonFont = null;
             this.valHMISupportMode.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1603,7 +1603,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMISupportMode.CurrentValueRange = ranges30;
             this.valHMISupportMode.DisableWriteRetries = false;
             this.valHMISupportMode.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valHMISupportMode.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valHMISupportMode.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valHMISupportMode.Enabled = false;
             this.valHMISupportMode.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valHMISupportMode.LabelWidthOffsetOverride = 109;
@@ -1624,7 +1624,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMISupportMode.TrackbarMinimum = 0F;
             this.valHMISupportMode.TrackbarStepPrecision = 1F;
             this.valHMISupportMode.ValueName = "Support Mode:";
-            this.valHMISupportMode.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valHMISupportMode.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valHMISupportMode.ValueText = "";
             this.valHMISupportMode.ValueUnit = "";
             // 
@@ -1632,7 +1632,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valHMIDistanceUnit.AllowDrag = true;
             this.valHMIDistanceUnit.AllowModifyingValueText = false;
-            this.valHMIDistanceUnit.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TAGGROUP;
+            this.valHMIDistanceUnit.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valHMIDistanceUnit.BackColor = System.Drawing.Color.White;
             this.valHMIDistanceUnit.ButtonFont = null;
             this.valHMIDistanceUnit.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1644,7 +1644,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMIDistanceUnit.CurrentValueRange = ranges31;
             this.valHMIDistanceUnit.DisableWriteRetries = false;
             this.valHMIDistanceUnit.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valHMIDistanceUnit.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valHMIDistanceUnit.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READONLY;
             this.valHMIDistanceUnit.Enabled = false;
             this.valHMIDistanceUnit.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valHMIDistanceUnit.LabelWidthOffsetOverride = 109;
@@ -1675,7 +1675,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMIDistanceUnit.UserPermissionsList.Add(userPermission24);
             this.valHMIDistanceUnit.UserPermissionsList.Add(userPermission25);
             this.valHMIDistanceUnit.ValueName = "Distance unit:";
-            this.valHMIDistanceUnit.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valHMIDistanceUnit.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valHMIDistanceUnit.ValueText = "";
             this.valHMIDistanceUnit.ValueUnit = "";
             // 
@@ -1691,7 +1691,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valHMIDisplayType.AllowDrag = true;
             this.valHMIDisplayType.AllowModifyingValueText = false;
-            this.valHMIDisplayType.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valHMIDisplayType.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valHMIDisplayType.BackColor = System.Drawing.Color.White;
             this.valHMIDisplayType.ButtonFont = null;
             this.valHMIDisplayType.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1703,7 +1703,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMIDisplayType.CurrentValueRange = ranges33;
             this.valHMIDisplayType.DisableWriteRetries = false;
             this.valHMIDisplayType.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valHMIDisplayType.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valHMIDisplayType.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valHMIDisplayType.Enabled = false;
             this.valHMIDisplayType.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valHMIDisplayType.LabelWidthOffsetOverride = 100;
@@ -1724,7 +1724,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valHMIDisplayType.TrackbarMinimum = 0F;
             this.valHMIDisplayType.TrackbarStepPrecision = 1F;
             this.valHMIDisplayType.ValueName = "Display Type:";
-            this.valHMIDisplayType.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valHMIDisplayType.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valHMIDisplayType.ValueText = "";
             this.valHMIDisplayType.ValueUnit = "";
             // 
@@ -1732,7 +1732,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // 
             this.valUserInterfaceStatus.AllowDrag = true;
             this.valUserInterfaceStatus.AllowModifyingValueText = false;
-            this.valUserInterfaceStatus.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.TEXTBOX;
+            this.valUserInterfaceStatus.AppearanceType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valUserInterfaceStatus.BackColor = System.Drawing.Color.White;
             this.valUserInterfaceStatus.ButtonFont = null;
             this.valUserInterfaceStatus.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1744,7 +1744,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceStatus.CurrentValueRange = ranges34;
             this.valUserInterfaceStatus.DisableWriteRetries = false;
             this.valUserInterfaceStatus.Dock = System.Windows.Forms.DockStyle.Top;
-            this.valUserInterfaceStatus.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.READ_WRITE_EDITOR;
+            this.valUserInterfaceStatus.EditType = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.valUserInterfaceStatus.Enabled = false;
             this.valUserInterfaceStatus.Font = new System.Drawing.Font("Segoe UI", 15F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valUserInterfaceStatus.LabelWidthOffsetOverride = 100;
@@ -1775,7 +1775,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valUserInterfaceStatus.UserPermissionsList.Add(userPermission26);
             this.valUserInterfaceStatus.UserPermissionsList.Add(userPermission27);
             this.valUserInterfaceStatus.ValueName = "Status:";
-            this.valUserInterfaceStatus.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.NOTSET;
+            this.valUserInterfaceStatus.ValueStatus = Selravo.ParameterInterface.GUI.Controls.ParameterEditControl.VALUESTATUS.OK;
             this.valUserInterfaceStatus.ValueText = "";
             this.valUserInterfaceStatus.ValueUnit = "";
             // 

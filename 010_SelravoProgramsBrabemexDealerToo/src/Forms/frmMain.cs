@@ -12,14 +12,11 @@ using MelroVel.Interface;
 using RalvoLix.ControlsReflection;
 using RalvoLix.Controls;
 using RalvoLix.Forms;
-using RalvoLix.Graphs;
 using RalvoLix.UserManagement;
 using Selravo.ParameterInterface.GUI;
 using Selravo.ParameterInterface.GUI.Controls;
 using Selravo.Programs.Brabemex.Connection;
-using Selravo.Programs.Brabemex.Connection.BluetoothConnections;
 using Selravo.Programs.Brabemex.DealerTool.Forms;
-using Selravo.Programs.Brabemex.DealerTool.Forms.ParameterForms;
 using Selravo.Programs.Brabemex.DealerTool.Properties;
 using Selravo.Programs.Brabemex.Pedelec2_5G;
 using ZedGraph;
@@ -246,7 +243,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
             legendaBikeOverviewErrors = _interactiveOverviewPicture.AddLabelZone(
                 new InteractivePicturebox.PictureboxSquareZone(new Point(235, 530), new Size(190, 40)),
-                this.setColorAccordingToDeviceState(Pedelec.PedelecPartStatus.ERROR),
+                this.setColorAccordingToDeviceState(Pedelec.PedelecPartStatus.ERRORS),
                 "Fout", null, "");
 
             legendaBikeOverviewNoComm = _interactiveOverviewPicture.AddLabelZone(

@@ -365,9 +365,9 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             this.parameterRefresher.OnlyRefreshSubset(null, int.MaxValue, int.MaxValue);
                             break;
                         }
-                    // The button stays disabled until RUNNING turns it into Abort. The click
+                    // The button stays disabled until LEARNING turns it into Abort. The click
                     // handler aborts whenever the state is not IDLE.
-                    case MotorLearning.MOTOR_LEARNER_STATE.REQUESTING_CONTROL:
+                    case MotorLearning.MOTOR_LEARNER_STATE.INITIALIZING:
                         {
                             // Disable information box input.
                             groupBoxAdvise.Enabled = false;
@@ -382,7 +382,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             picLearningProgressSpinner.Enabled = true;
                             LearningProgressBar.Visible = true;
                             // Maximum is left as it is, the designer's 8 or the previous run's
-                            // total, until the first RUNNING event sets it.
+                            // total, until the first LEARNING event sets it.
                             LearningProgressBar.Value = 0;
 
                             // Stop motor test sets (which also disable DirectCurrentControl - and cannot/should not run whilst doing autolearn)
@@ -393,7 +393,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             _motorlearningHasRun = true;
                         }
                         break;
-                    case MotorLearning.MOTOR_LEARNER_STATE.RUNNING:
+                    case MotorLearning.MOTOR_LEARNER_STATE.LEARNING:
                         {
                             // Disable information box input.
                             groupBoxAdvise.Enabled = false;
@@ -418,7 +418,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             _motorlearningHasRun = true;
                         }
                         break;
-                    case MotorLearning.MOTOR_LEARNER_STATE.FINISH:
+                    case MotorLearning.MOTOR_LEARNER_STATE.ABORTING:
                         {
                             // Disable information box input.
                             groupBoxAdvise.Enabled = false;
@@ -427,7 +427,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                             txtLearningErrorInformation.Text = "";
 
                             btnAutomaticLearning.Text = "Aborting...";
-                            // While in FINISH the button is disabled, so no click can reach
+                            // While in ABORTING the button is disabled, so no click can reach
                             // AbortMotorLearning until IDLE or ERROR.
                             btnAutomaticLearning.Enabled = false;
 
@@ -1076,7 +1076,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // parMaxMotorTemp
             this.parMaxMotorTemp.AllowDrag = true;
             this.parMaxMotorTemp.AllowModifyingValueText = false;
-            this.parMaxMotorTemp.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.parMaxMotorTemp.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parMaxMotorTemp.BackColor = System.Drawing.Color.White;
             this.parMaxMotorTemp.ButtonFont = null;
             this.parMaxMotorTemp.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1087,7 +1087,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMaxMotorTemp.Minimum = 0D;
             this.parMaxMotorTemp.CurrentValueRange = rangesMaxMotorTemp;
             this.parMaxMotorTemp.DisableWriteRetries = false;
-            this.parMaxMotorTemp.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.parMaxMotorTemp.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.parMaxMotorTemp.Enabled = false;
             this.parMaxMotorTemp.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parMaxMotorTemp.LabelWidthOffsetOverride = 0;
@@ -1108,7 +1108,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parMaxMotorTemp.TrackbarMinimum = 0F;
             this.parMaxMotorTemp.TrackbarStepPrecision = 1F;
             this.parMaxMotorTemp.ValueName = "Max Motor temp";
-            this.parMaxMotorTemp.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.parMaxMotorTemp.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.parMaxMotorTemp.ValueText = "";
             this.parMaxMotorTemp.ValueUnit = "°C";
             // checkBoxLimitBatteryCurrent
@@ -1169,7 +1169,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // powerReductionPowerPercentage
             this.powerReductionPowerPercentage.AllowDrag = true;
             this.powerReductionPowerPercentage.AllowModifyingValueText = false;
-            this.powerReductionPowerPercentage.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.powerReductionPowerPercentage.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.powerReductionPowerPercentage.BackColor = System.Drawing.Color.White;
             this.powerReductionPowerPercentage.ButtonFont = null;
             this.powerReductionPowerPercentage.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1180,7 +1180,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesPowerPercentage.Minimum = 0D;
             this.powerReductionPowerPercentage.CurrentValueRange = rangesPowerPercentage;
             this.powerReductionPowerPercentage.DisableWriteRetries = false;
-            this.powerReductionPowerPercentage.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.powerReductionPowerPercentage.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.powerReductionPowerPercentage.Enabled = false;
             this.powerReductionPowerPercentage.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.powerReductionPowerPercentage.LabelWidthOffsetOverride = 60;
@@ -1201,13 +1201,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.powerReductionPowerPercentage.TrackbarMinimum = 0F;
             this.powerReductionPowerPercentage.TrackbarStepPrecision = 1F;
             this.powerReductionPowerPercentage.ValueName = "Power";
-            this.powerReductionPowerPercentage.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.powerReductionPowerPercentage.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.powerReductionPowerPercentage.ValueText = "";
             this.powerReductionPowerPercentage.ValueUnit = "%";
             // powerReductionSpeed
             this.powerReductionSpeed.AllowDrag = true;
             this.powerReductionSpeed.AllowModifyingValueText = false;
-            this.powerReductionSpeed.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.powerReductionSpeed.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.powerReductionSpeed.BackColor = System.Drawing.Color.White;
             this.powerReductionSpeed.ButtonFont = null;
             this.powerReductionSpeed.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1218,7 +1218,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesPowerSpeed.Minimum = 0D;
             this.powerReductionSpeed.CurrentValueRange = rangesPowerSpeed;
             this.powerReductionSpeed.DisableWriteRetries = false;
-            this.powerReductionSpeed.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.powerReductionSpeed.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.powerReductionSpeed.Enabled = false;
             this.powerReductionSpeed.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.powerReductionSpeed.LabelWidthOffsetOverride = 0;
@@ -1239,7 +1239,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.powerReductionSpeed.TrackbarMinimum = 0F;
             this.powerReductionSpeed.TrackbarStepPrecision = 1F;
             this.powerReductionSpeed.ValueName = "Speed";
-            this.powerReductionSpeed.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.powerReductionSpeed.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.powerReductionSpeed.ValueText = "";
             this.powerReductionSpeed.ValueUnit = "km/h";
             // groupBox7
@@ -1257,7 +1257,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // motorConfigurationBoostCurrent
             this.motorConfigurationBoostCurrent.AllowDrag = true;
             this.motorConfigurationBoostCurrent.AllowModifyingValueText = false;
-            this.motorConfigurationBoostCurrent.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationBoostCurrent.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationBoostCurrent.BackColor = System.Drawing.Color.White;
             this.motorConfigurationBoostCurrent.ButtonFont = null;
             this.motorConfigurationBoostCurrent.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1268,7 +1268,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesBoostCurrent.Minimum = 0D;
             this.motorConfigurationBoostCurrent.CurrentValueRange = rangesBoostCurrent;
             this.motorConfigurationBoostCurrent.DisableWriteRetries = false;
-            this.motorConfigurationBoostCurrent.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationBoostCurrent.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationBoostCurrent.Enabled = false;
             this.motorConfigurationBoostCurrent.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationBoostCurrent.LabelWidthOffsetOverride = 60;
@@ -1289,13 +1289,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationBoostCurrent.TrackbarMinimum = 0F;
             this.motorConfigurationBoostCurrent.TrackbarStepPrecision = 1F;
             this.motorConfigurationBoostCurrent.ValueName = "Current";
-            this.motorConfigurationBoostCurrent.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationBoostCurrent.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationBoostCurrent.ValueText = "";
             this.motorConfigurationBoostCurrent.ValueUnit = "A";
             // motorConfigurationBoostTime
             this.motorConfigurationBoostTime.AllowDrag = true;
             this.motorConfigurationBoostTime.AllowModifyingValueText = false;
-            this.motorConfigurationBoostTime.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationBoostTime.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationBoostTime.BackColor = System.Drawing.Color.White;
             this.motorConfigurationBoostTime.ButtonFont = null;
             this.motorConfigurationBoostTime.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1306,7 +1306,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesBoostTime.Minimum = 0D;
             this.motorConfigurationBoostTime.CurrentValueRange = rangesBoostTime;
             this.motorConfigurationBoostTime.DisableWriteRetries = false;
-            this.motorConfigurationBoostTime.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationBoostTime.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationBoostTime.Enabled = false;
             this.motorConfigurationBoostTime.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationBoostTime.LabelWidthOffsetOverride = 60;
@@ -1327,13 +1327,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationBoostTime.TrackbarMinimum = 0F;
             this.motorConfigurationBoostTime.TrackbarStepPrecision = 1F;
             this.motorConfigurationBoostTime.ValueName = "Time";
-            this.motorConfigurationBoostTime.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationBoostTime.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationBoostTime.ValueText = "";
             this.motorConfigurationBoostTime.ValueUnit = "msec";
             // motorConfigurationBoostEnable
             this.motorConfigurationBoostEnable.AllowDrag = true;
             this.motorConfigurationBoostEnable.AllowModifyingValueText = false;
-            this.motorConfigurationBoostEnable.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationBoostEnable.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationBoostEnable.BackColor = System.Drawing.Color.White;
             this.motorConfigurationBoostEnable.ButtonFont = null;
             this.motorConfigurationBoostEnable.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1344,7 +1344,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesBoostEnable.Minimum = 0D;
             this.motorConfigurationBoostEnable.CurrentValueRange = rangesBoostEnable;
             this.motorConfigurationBoostEnable.DisableWriteRetries = false;
-            this.motorConfigurationBoostEnable.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationBoostEnable.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationBoostEnable.Enabled = false;
             this.motorConfigurationBoostEnable.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationBoostEnable.LabelWidthOffsetOverride = 0;
@@ -1365,7 +1365,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationBoostEnable.TrackbarMinimum = 0F;
             this.motorConfigurationBoostEnable.TrackbarStepPrecision = 1F;
             this.motorConfigurationBoostEnable.ValueName = "Enable";
-            this.motorConfigurationBoostEnable.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationBoostEnable.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationBoostEnable.ValueText = "";
             this.motorConfigurationBoostEnable.ValueUnit = "";
             // groupBox8
@@ -1403,7 +1403,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // motorConfigurationKpIq
             this.motorConfigurationKpIq.AllowDrag = true;
             this.motorConfigurationKpIq.AllowModifyingValueText = false;
-            this.motorConfigurationKpIq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationKpIq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationKpIq.BackColor = System.Drawing.Color.White;
             this.motorConfigurationKpIq.ButtonFont = null;
             this.motorConfigurationKpIq.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1415,7 +1415,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKpIq.CurrentValueRange = rangesKpIq;
             this.motorConfigurationKpIq.DisableWriteRetries = false;
             this.motorConfigurationKpIq.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationKpIq.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationKpIq.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationKpIq.Enabled = false;
             this.motorConfigurationKpIq.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationKpIq.LabelWidthOffsetOverride = 50;
@@ -1436,13 +1436,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKpIq.TrackbarMinimum = 0F;
             this.motorConfigurationKpIq.TrackbarStepPrecision = 1F;
             this.motorConfigurationKpIq.ValueName = "Iq";
-            this.motorConfigurationKpIq.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationKpIq.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationKpIq.ValueText = "";
             this.motorConfigurationKpIq.ValueUnit = "";
             // motorConfigurationKpId
             this.motorConfigurationKpId.AllowDrag = true;
             this.motorConfigurationKpId.AllowModifyingValueText = false;
-            this.motorConfigurationKpId.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationKpId.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationKpId.BackColor = System.Drawing.Color.White;
             this.motorConfigurationKpId.ButtonFont = null;
             this.motorConfigurationKpId.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1454,7 +1454,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKpId.CurrentValueRange = rangesKpId;
             this.motorConfigurationKpId.DisableWriteRetries = false;
             this.motorConfigurationKpId.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationKpId.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationKpId.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationKpId.Enabled = false;
             this.motorConfigurationKpId.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationKpId.LabelWidthOffsetOverride = 50;
@@ -1475,13 +1475,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKpId.TrackbarMinimum = 0F;
             this.motorConfigurationKpId.TrackbarStepPrecision = 1F;
             this.motorConfigurationKpId.ValueName = "Id";
-            this.motorConfigurationKpId.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationKpId.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationKpId.ValueText = "";
             this.motorConfigurationKpId.ValueUnit = "";
             // motorConfigurationSpeedKp
             this.motorConfigurationSpeedKp.AllowDrag = true;
             this.motorConfigurationSpeedKp.AllowModifyingValueText = false;
-            this.motorConfigurationSpeedKp.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationSpeedKp.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationSpeedKp.BackColor = System.Drawing.Color.White;
             this.motorConfigurationSpeedKp.ButtonFont = null;
             this.motorConfigurationSpeedKp.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1493,7 +1493,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationSpeedKp.CurrentValueRange = rangesSpeedKp;
             this.motorConfigurationSpeedKp.DisableWriteRetries = false;
             this.motorConfigurationSpeedKp.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationSpeedKp.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationSpeedKp.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationSpeedKp.Enabled = false;
             this.motorConfigurationSpeedKp.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationSpeedKp.LabelWidthOffsetOverride = 50;
@@ -1514,7 +1514,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationSpeedKp.TrackbarMinimum = 0F;
             this.motorConfigurationSpeedKp.TrackbarStepPrecision = 1F;
             this.motorConfigurationSpeedKp.ValueName = "Speed";
-            this.motorConfigurationSpeedKp.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationSpeedKp.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationSpeedKp.ValueText = "";
             this.motorConfigurationSpeedKp.ValueUnit = "";
             // groupBox10
@@ -1533,7 +1533,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // motorConfigurationKiIq
             this.motorConfigurationKiIq.AllowDrag = true;
             this.motorConfigurationKiIq.AllowModifyingValueText = false;
-            this.motorConfigurationKiIq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationKiIq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationKiIq.BackColor = System.Drawing.Color.White;
             this.motorConfigurationKiIq.ButtonFont = null;
             this.motorConfigurationKiIq.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1545,7 +1545,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKiIq.CurrentValueRange = rangesKiIq;
             this.motorConfigurationKiIq.DisableWriteRetries = false;
             this.motorConfigurationKiIq.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationKiIq.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationKiIq.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationKiIq.Enabled = false;
             this.motorConfigurationKiIq.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationKiIq.LabelWidthOffsetOverride = 50;
@@ -1566,13 +1566,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKiIq.TrackbarMinimum = 0F;
             this.motorConfigurationKiIq.TrackbarStepPrecision = 1F;
             this.motorConfigurationKiIq.ValueName = "Iq";
-            this.motorConfigurationKiIq.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationKiIq.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationKiIq.ValueText = "";
             this.motorConfigurationKiIq.ValueUnit = "";
             // motorConfigurationKiId
             this.motorConfigurationKiId.AllowDrag = true;
             this.motorConfigurationKiId.AllowModifyingValueText = false;
-            this.motorConfigurationKiId.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationKiId.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationKiId.BackColor = System.Drawing.Color.White;
             this.motorConfigurationKiId.ButtonFont = null;
             this.motorConfigurationKiId.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1584,7 +1584,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKiId.CurrentValueRange = rangesKiId;
             this.motorConfigurationKiId.DisableWriteRetries = false;
             this.motorConfigurationKiId.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationKiId.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationKiId.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationKiId.Enabled = false;
             this.motorConfigurationKiId.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationKiId.LabelWidthOffsetOverride = 50;
@@ -1605,13 +1605,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationKiId.TrackbarMinimum = 0F;
             this.motorConfigurationKiId.TrackbarStepPrecision = 1F;
             this.motorConfigurationKiId.ValueName = "Id";
-            this.motorConfigurationKiId.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationKiId.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationKiId.ValueText = "";
             this.motorConfigurationKiId.ValueUnit = "";
             // motorConfigurationSpeedKi
             this.motorConfigurationSpeedKi.AllowDrag = true;
             this.motorConfigurationSpeedKi.AllowModifyingValueText = false;
-            this.motorConfigurationSpeedKi.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationSpeedKi.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationSpeedKi.BackColor = System.Drawing.Color.White;
             this.motorConfigurationSpeedKi.ButtonFont = null;
             this.motorConfigurationSpeedKi.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1623,7 +1623,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationSpeedKi.CurrentValueRange = rangesSpeedKi;
             this.motorConfigurationSpeedKi.DisableWriteRetries = false;
             this.motorConfigurationSpeedKi.Dock = System.Windows.Forms.DockStyle.Top;
-            this.motorConfigurationSpeedKi.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationSpeedKi.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationSpeedKi.Enabled = false;
             this.motorConfigurationSpeedKi.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationSpeedKi.LabelWidthOffsetOverride = 50;
@@ -1644,7 +1644,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationSpeedKi.TrackbarMinimum = 0F;
             this.motorConfigurationSpeedKi.TrackbarStepPrecision = 1F;
             this.motorConfigurationSpeedKi.ValueName = "Speed";
-            this.motorConfigurationSpeedKi.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationSpeedKi.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationSpeedKi.ValueText = "";
             this.motorConfigurationSpeedKi.ValueUnit = "";
             // panel1
@@ -1677,7 +1677,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMotorType.Minimum = 0D;
             this.parMotorType.CurrentValueRange = rangesMotorType;
             this.parMotorType.DisableWriteRetries = false;
-            this.parMotorType.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.parMotorType.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.parMotorType.Enabled = false;
             this.parMotorType.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parMotorType.LabelWidthOffsetOverride = 120;
@@ -1698,7 +1698,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parMotorType.TrackbarMinimum = 0F;
             this.parMotorType.TrackbarStepPrecision = 1F;
             this.parMotorType.ValueName = "Motor Selection";
-            this.parMotorType.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.parMotorType.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.parMotorType.ValueText = "";
             this.parMotorType.ValueUnit = "";
             // motorConfigurationMotorPosition
@@ -1715,7 +1715,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMotorPosition.Minimum = 0D;
             this.motorConfigurationMotorPosition.CurrentValueRange = rangesMotorPosition;
             this.motorConfigurationMotorPosition.DisableWriteRetries = false;
-            this.motorConfigurationMotorPosition.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationMotorPosition.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationMotorPosition.Enabled = false;
             this.motorConfigurationMotorPosition.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationMotorPosition.LabelWidthOffsetOverride = 120;
@@ -1736,13 +1736,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationMotorPosition.TrackbarMinimum = 0F;
             this.motorConfigurationMotorPosition.TrackbarStepPrecision = 1F;
             this.motorConfigurationMotorPosition.ValueName = "Motor Position";
-            this.motorConfigurationMotorPosition.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationMotorPosition.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationMotorPosition.ValueText = "";
             this.motorConfigurationMotorPosition.ValueUnit = "";
             // parameterEditControlSetLimits
             this.parameterEditControlSetLimits.AllowDrag = true;
             this.parameterEditControlSetLimits.AllowModifyingValueText = false;
-            this.parameterEditControlSetLimits.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.parameterEditControlSetLimits.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parameterEditControlSetLimits.BackColor = System.Drawing.Color.White;
             this.parameterEditControlSetLimits.ButtonFont = null;
             this.parameterEditControlSetLimits.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1753,7 +1753,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesSetLimits.Minimum = 0D;
             this.parameterEditControlSetLimits.CurrentValueRange = rangesSetLimits;
             this.parameterEditControlSetLimits.DisableWriteRetries = false;
-            this.parameterEditControlSetLimits.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.parameterEditControlSetLimits.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.parameterEditControlSetLimits.Enabled = false;
             this.parameterEditControlSetLimits.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parameterEditControlSetLimits.LabelWidthOffsetOverride = 120;
@@ -1774,13 +1774,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parameterEditControlSetLimits.TrackbarMinimum = 0F;
             this.parameterEditControlSetLimits.TrackbarStepPrecision = 1F;
             this.parameterEditControlSetLimits.ValueName = "Limits";
-            this.parameterEditControlSetLimits.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.parameterEditControlSetLimits.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.parameterEditControlSetLimits.ValueText = "";
             this.parameterEditControlSetLimits.ValueUnit = "";
             // motorConfigurationMaxPhaseCurrent
             this.motorConfigurationMaxPhaseCurrent.AllowDrag = true;
             this.motorConfigurationMaxPhaseCurrent.AllowModifyingValueText = false;
-            this.motorConfigurationMaxPhaseCurrent.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationMaxPhaseCurrent.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationMaxPhaseCurrent.BackColor = System.Drawing.Color.White;
             this.motorConfigurationMaxPhaseCurrent.ButtonFont = null;
             this.motorConfigurationMaxPhaseCurrent.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1791,7 +1791,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMaxPhaseCurrent.Minimum = 0D;
             this.motorConfigurationMaxPhaseCurrent.CurrentValueRange = rangesMaxPhaseCurrent;
             this.motorConfigurationMaxPhaseCurrent.DisableWriteRetries = false;
-            this.motorConfigurationMaxPhaseCurrent.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationMaxPhaseCurrent.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationMaxPhaseCurrent.Enabled = false;
             this.motorConfigurationMaxPhaseCurrent.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationMaxPhaseCurrent.LabelWidthOffsetOverride = 120;
@@ -1812,13 +1812,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationMaxPhaseCurrent.TrackbarMinimum = 0F;
             this.motorConfigurationMaxPhaseCurrent.TrackbarStepPrecision = 1F;
             this.motorConfigurationMaxPhaseCurrent.ValueName = "Max Phase Current";
-            this.motorConfigurationMaxPhaseCurrent.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationMaxPhaseCurrent.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationMaxPhaseCurrent.ValueText = "";
             this.motorConfigurationMaxPhaseCurrent.ValueUnit = "A";
             // motorConfigurationGearRatio
             this.motorConfigurationGearRatio.AllowDrag = true;
             this.motorConfigurationGearRatio.AllowModifyingValueText = false;
-            this.motorConfigurationGearRatio.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationGearRatio.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationGearRatio.BackColor = System.Drawing.Color.White;
             this.motorConfigurationGearRatio.ButtonFont = null;
             this.motorConfigurationGearRatio.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1829,7 +1829,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesGearRatio.Minimum = 0D;
             this.motorConfigurationGearRatio.CurrentValueRange = rangesGearRatio;
             this.motorConfigurationGearRatio.DisableWriteRetries = false;
-            this.motorConfigurationGearRatio.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationGearRatio.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationGearRatio.Enabled = false;
             this.motorConfigurationGearRatio.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationGearRatio.LabelWidthOffsetOverride = 70;
@@ -1850,13 +1850,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationGearRatio.TrackbarMinimum = 0F;
             this.motorConfigurationGearRatio.TrackbarStepPrecision = 1F;
             this.motorConfigurationGearRatio.ValueName = "Gear Ratio";
-            this.motorConfigurationGearRatio.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationGearRatio.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationGearRatio.ValueText = "";
             this.motorConfigurationGearRatio.ValueUnit = ":1";
             // motorConfigurationPolePairs
             this.motorConfigurationPolePairs.AllowDrag = true;
             this.motorConfigurationPolePairs.AllowModifyingValueText = false;
-            this.motorConfigurationPolePairs.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationPolePairs.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationPolePairs.BackColor = System.Drawing.Color.White;
             this.motorConfigurationPolePairs.ButtonFont = null;
             this.motorConfigurationPolePairs.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1867,7 +1867,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesPolePairs.Minimum = 0D;
             this.motorConfigurationPolePairs.CurrentValueRange = rangesPolePairs;
             this.motorConfigurationPolePairs.DisableWriteRetries = false;
-            this.motorConfigurationPolePairs.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationPolePairs.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationPolePairs.Enabled = false;
             this.motorConfigurationPolePairs.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationPolePairs.LabelWidthOffsetOverride = 120;
@@ -1888,13 +1888,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationPolePairs.TrackbarMinimum = 0F;
             this.motorConfigurationPolePairs.TrackbarStepPrecision = 1F;
             this.motorConfigurationPolePairs.ValueName = "Pole Pairs";
-            this.motorConfigurationPolePairs.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationPolePairs.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationPolePairs.ValueText = "";
             this.motorConfigurationPolePairs.ValueUnit = "";
             // motorConfigurationLq
             this.motorConfigurationLq.AllowDrag = true;
             this.motorConfigurationLq.AllowModifyingValueText = false;
-            this.motorConfigurationLq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationLq.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationLq.BackColor = System.Drawing.Color.White;
             this.motorConfigurationLq.ButtonFont = null;
             this.motorConfigurationLq.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1905,7 +1905,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesLq.Minimum = 0D;
             this.motorConfigurationLq.CurrentValueRange = rangesLq;
             this.motorConfigurationLq.DisableWriteRetries = false;
-            this.motorConfigurationLq.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationLq.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationLq.Enabled = false;
             this.motorConfigurationLq.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationLq.LabelWidthOffsetOverride = 70;
@@ -1926,13 +1926,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationLq.TrackbarMinimum = 0F;
             this.motorConfigurationLq.TrackbarStepPrecision = 1F;
             this.motorConfigurationLq.ValueName = "LQ";
-            this.motorConfigurationLq.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationLq.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationLq.ValueText = "";
             this.motorConfigurationLq.ValueUnit = "";
             // motorConfigurationFlux
             this.motorConfigurationFlux.AllowDrag = true;
             this.motorConfigurationFlux.AllowModifyingValueText = false;
-            this.motorConfigurationFlux.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationFlux.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationFlux.BackColor = System.Drawing.Color.White;
             this.motorConfigurationFlux.ButtonFont = null;
             this.motorConfigurationFlux.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1943,7 +1943,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesFlux.Minimum = 0D;
             this.motorConfigurationFlux.CurrentValueRange = rangesFlux;
             this.motorConfigurationFlux.DisableWriteRetries = false;
-            this.motorConfigurationFlux.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationFlux.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationFlux.Enabled = false;
             this.motorConfigurationFlux.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationFlux.LabelWidthOffsetOverride = 70;
@@ -1964,13 +1964,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationFlux.TrackbarMinimum = 0F;
             this.motorConfigurationFlux.TrackbarStepPrecision = 1F;
             this.motorConfigurationFlux.ValueName = "Flux";
-            this.motorConfigurationFlux.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationFlux.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationFlux.ValueText = "";
             this.motorConfigurationFlux.ValueUnit = "Φ";
             // motorConfigurationStatorResistance
             this.motorConfigurationStatorResistance.AllowDrag = true;
             this.motorConfigurationStatorResistance.AllowModifyingValueText = false;
-            this.motorConfigurationStatorResistance.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationStatorResistance.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationStatorResistance.BackColor = System.Drawing.Color.White;
             this.motorConfigurationStatorResistance.ButtonFont = null;
             this.motorConfigurationStatorResistance.ButtonForeColor = System.Drawing.Color.Empty;
@@ -1981,7 +1981,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesStatorResistance.Minimum = 0D;
             this.motorConfigurationStatorResistance.CurrentValueRange = rangesStatorResistance;
             this.motorConfigurationStatorResistance.DisableWriteRetries = false;
-            this.motorConfigurationStatorResistance.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationStatorResistance.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationStatorResistance.Enabled = false;
             this.motorConfigurationStatorResistance.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationStatorResistance.LabelWidthOffsetOverride = 120;
@@ -2002,13 +2002,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationStatorResistance.TrackbarMinimum = 0F;
             this.motorConfigurationStatorResistance.TrackbarStepPrecision = 1F;
             this.motorConfigurationStatorResistance.ValueName = "Stator Resistance";
-            this.motorConfigurationStatorResistance.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationStatorResistance.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationStatorResistance.ValueText = "";
             this.motorConfigurationStatorResistance.ValueUnit = "Ω";
             // motorConfigurationLd
             this.motorConfigurationLd.AllowDrag = true;
             this.motorConfigurationLd.AllowModifyingValueText = false;
-            this.motorConfigurationLd.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.motorConfigurationLd.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.motorConfigurationLd.BackColor = System.Drawing.Color.White;
             this.motorConfigurationLd.ButtonFont = null;
             this.motorConfigurationLd.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2019,7 +2019,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesLd.Minimum = 0D;
             this.motorConfigurationLd.CurrentValueRange = rangesLd;
             this.motorConfigurationLd.DisableWriteRetries = false;
-            this.motorConfigurationLd.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.motorConfigurationLd.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.motorConfigurationLd.Enabled = false;
             this.motorConfigurationLd.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.motorConfigurationLd.LabelWidthOffsetOverride = 70;
@@ -2040,7 +2040,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.motorConfigurationLd.TrackbarMinimum = 0F;
             this.motorConfigurationLd.TrackbarStepPrecision = 1F;
             this.motorConfigurationLd.ValueName = "LD";
-            this.motorConfigurationLd.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.motorConfigurationLd.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.motorConfigurationLd.ValueText = "";
             this.motorConfigurationLd.ValueUnit = "";
             // grpImportConfiguration
@@ -2098,7 +2098,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // parCurrentConfigurationName
             this.parCurrentConfigurationName.AllowDrag = true;
             this.parCurrentConfigurationName.AllowModifyingValueText = false;
-            this.parCurrentConfigurationName.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.parCurrentConfigurationName.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.parCurrentConfigurationName.BackColor = System.Drawing.Color.White;
             this.parCurrentConfigurationName.ButtonFont = null;
             this.parCurrentConfigurationName.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2110,7 +2110,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parCurrentConfigurationName.CurrentValueRange = rangesConfigurationName;
             this.parCurrentConfigurationName.DisableWriteRetries = false;
             this.parCurrentConfigurationName.Dock = System.Windows.Forms.DockStyle.Top;
-            this.parCurrentConfigurationName.EditType = ParameterEditControl.EDIT_TYPE.NORMAL;
+            this.parCurrentConfigurationName.EditType = ParameterEditControl.EDIT_TYPE.FREE_EDIT;
             this.parCurrentConfigurationName.Enabled = false;
             this.parCurrentConfigurationName.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.parCurrentConfigurationName.LabelWidthOffsetOverride = 150;
@@ -2140,7 +2140,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.parCurrentConfigurationName.UserPermissionsList.Add(permissionService);
             this.parCurrentConfigurationName.UserPermissionsList.Add(permissionDefault);
             this.parCurrentConfigurationName.ValueName = "Current Configuration";
-            this.parCurrentConfigurationName.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.parCurrentConfigurationName.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.parCurrentConfigurationName.ValueText = "";
             this.parCurrentConfigurationName.ValueUnit = null;
             // grpDefaultConfiguration
@@ -2285,7 +2285,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorMonitoringLQ.AllowDrag = true;
             this.valMotorMonitoringLQ.AllowModifyingValueText = false;
             this.valMotorMonitoringLQ.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.valMotorMonitoringLQ.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.valMotorMonitoringLQ.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorMonitoringLQ.BackColor = System.Drawing.Color.White;
             this.valMotorMonitoringLQ.ButtonFont = null;
             this.valMotorMonitoringLQ.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2296,7 +2296,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMonitoringLQ.Minimum = 0D;
             this.valMotorMonitoringLQ.CurrentValueRange = rangesMonitoringLQ;
             this.valMotorMonitoringLQ.DisableWriteRetries = false;
-            this.valMotorMonitoringLQ.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valMotorMonitoringLQ.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.valMotorMonitoringLQ.Enabled = false;
             this.valMotorMonitoringLQ.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorMonitoringLQ.LabelWidthOffsetOverride = 0;
@@ -2317,13 +2317,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorMonitoringLQ.TrackbarMinimum = 0F;
             this.valMotorMonitoringLQ.TrackbarStepPrecision = 1F;
             this.valMotorMonitoringLQ.ValueName = "LQ";
-            this.valMotorMonitoringLQ.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.valMotorMonitoringLQ.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.valMotorMonitoringLQ.ValueText = "";
             this.valMotorMonitoringLQ.ValueUnit = "H";
             // valMotorMonitoringStatorResistance
             this.valMotorMonitoringStatorResistance.AllowDrag = true;
             this.valMotorMonitoringStatorResistance.AllowModifyingValueText = false;
-            this.valMotorMonitoringStatorResistance.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.valMotorMonitoringStatorResistance.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorMonitoringStatorResistance.BackColor = System.Drawing.Color.White;
             this.valMotorMonitoringStatorResistance.ButtonFont = null;
             this.valMotorMonitoringStatorResistance.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2334,7 +2334,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMonitoringStatorResistance.Minimum = 0D;
             this.valMotorMonitoringStatorResistance.CurrentValueRange = rangesMonitoringStatorResistance;
             this.valMotorMonitoringStatorResistance.DisableWriteRetries = false;
-            this.valMotorMonitoringStatorResistance.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valMotorMonitoringStatorResistance.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.valMotorMonitoringStatorResistance.Enabled = false;
             this.valMotorMonitoringStatorResistance.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorMonitoringStatorResistance.LabelWidthOffsetOverride = 0;
@@ -2355,14 +2355,14 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorMonitoringStatorResistance.TrackbarMinimum = 0F;
             this.valMotorMonitoringStatorResistance.TrackbarStepPrecision = 1F;
             this.valMotorMonitoringStatorResistance.ValueName = "Stator Resistance";
-            this.valMotorMonitoringStatorResistance.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.valMotorMonitoringStatorResistance.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.valMotorMonitoringStatorResistance.ValueText = "";
             this.valMotorMonitoringStatorResistance.ValueUnit = "Ω";
             // valMotorMonitoringLD
             this.valMotorMonitoringLD.AllowDrag = true;
             this.valMotorMonitoringLD.AllowModifyingValueText = false;
             this.valMotorMonitoringLD.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.valMotorMonitoringLD.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.valMotorMonitoringLD.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorMonitoringLD.BackColor = System.Drawing.Color.White;
             this.valMotorMonitoringLD.ButtonFont = null;
             this.valMotorMonitoringLD.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2373,7 +2373,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMonitoringLD.Minimum = 0D;
             this.valMotorMonitoringLD.CurrentValueRange = rangesMonitoringLD;
             this.valMotorMonitoringLD.DisableWriteRetries = false;
-            this.valMotorMonitoringLD.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valMotorMonitoringLD.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.valMotorMonitoringLD.Enabled = false;
             this.valMotorMonitoringLD.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorMonitoringLD.LabelWidthOffsetOverride = 0;
@@ -2394,13 +2394,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorMonitoringLD.TrackbarMinimum = 0F;
             this.valMotorMonitoringLD.TrackbarStepPrecision = 1F;
             this.valMotorMonitoringLD.ValueName = "LD";
-            this.valMotorMonitoringLD.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.valMotorMonitoringLD.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.valMotorMonitoringLD.ValueText = "";
             this.valMotorMonitoringLD.ValueUnit = "H";
             // valMotorMonitoringFlux
             this.valMotorMonitoringFlux.AllowDrag = true;
             this.valMotorMonitoringFlux.AllowModifyingValueText = false;
-            this.valMotorMonitoringFlux.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.valMotorMonitoringFlux.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valMotorMonitoringFlux.BackColor = System.Drawing.Color.White;
             this.valMotorMonitoringFlux.ButtonFont = null;
             this.valMotorMonitoringFlux.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2411,7 +2411,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesMonitoringFlux.Minimum = 0D;
             this.valMotorMonitoringFlux.CurrentValueRange = rangesMonitoringFlux;
             this.valMotorMonitoringFlux.DisableWriteRetries = false;
-            this.valMotorMonitoringFlux.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valMotorMonitoringFlux.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.valMotorMonitoringFlux.Enabled = false;
             this.valMotorMonitoringFlux.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valMotorMonitoringFlux.LabelWidthOffsetOverride = 105;
@@ -2432,7 +2432,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valMotorMonitoringFlux.TrackbarMinimum = 0F;
             this.valMotorMonitoringFlux.TrackbarStepPrecision = 1F;
             this.valMotorMonitoringFlux.ValueName = "Flux";
-            this.valMotorMonitoringFlux.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.valMotorMonitoringFlux.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.valMotorMonitoringFlux.ValueText = "";
             this.valMotorMonitoringFlux.ValueUnit = "Φ";
             // groupBox2
@@ -2495,7 +2495,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             // valDirectMotorControllerStatus
             this.valDirectMotorControllerStatus.AllowDrag = true;
             this.valDirectMotorControllerStatus.AllowModifyingValueText = false;
-            this.valDirectMotorControllerStatus.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.DEFAULT;
+            this.valDirectMotorControllerStatus.AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE;
             this.valDirectMotorControllerStatus.BackColor = System.Drawing.Color.White;
             this.valDirectMotorControllerStatus.ButtonFont = null;
             this.valDirectMotorControllerStatus.ButtonForeColor = System.Drawing.Color.Empty;
@@ -2506,7 +2506,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             rangesControllerStatus.Minimum = 0D;
             this.valDirectMotorControllerStatus.CurrentValueRange = rangesControllerStatus;
             this.valDirectMotorControllerStatus.DisableWriteRetries = false;
-            this.valDirectMotorControllerStatus.EditType = ParameterEditControl.EDIT_TYPE.READ_ONLY;
+            this.valDirectMotorControllerStatus.EditType = ParameterEditControl.EDIT_TYPE.READONLY;
             this.valDirectMotorControllerStatus.Enabled = false;
             this.valDirectMotorControllerStatus.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.valDirectMotorControllerStatus.LabelWidthOffsetOverride = 0;
@@ -2527,7 +2527,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.valDirectMotorControllerStatus.TrackbarMinimum = 0F;
             this.valDirectMotorControllerStatus.TrackbarStepPrecision = 1F;
             this.valDirectMotorControllerStatus.ValueName = "Motor Controller Status:";
-            this.valDirectMotorControllerStatus.ValueStatus = ParameterEditControl.VALUESTATUS.NORMAL;
+            this.valDirectMotorControllerStatus.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
             this.valDirectMotorControllerStatus.ValueText = "";
             this.valDirectMotorControllerStatus.ValueUnit = "";
             // frmMotorConfiguration

@@ -49,7 +49,9 @@ namespace CymeVio.Formats
                             // gets one contiguous block.
                             if (curLastByteOffset + data.Count != iHexData.address)
                             {
-                                firmwareFile.AddData(offsetAddress + hexFileBaseAddress + curLastByteOffset, data.ToArray(), sectionName);
+                                // Nothing to store when the first record of a page does not start at its offset 0.
+                                if (data.Count > 0)
+                                    firmwareFile.AddData(offsetAddress + hexFileBaseAddress + curLastByteOffset, data.ToArray(), sectionName);
 
                                 data = new List<byte>();
                                 curLastByteOffset = iHexData.address;

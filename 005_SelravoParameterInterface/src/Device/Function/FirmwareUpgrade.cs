@@ -207,10 +207,10 @@ namespace Selravo.ParameterInterface.Device.Function
                     // bytes that dataWriteCounter adds up.
                     dataTotalCounter = inputFirmware.GetStorageSize();
 
-                    OnDebugNewOutput(DebugOutputLevel.Verbose, "Opened file " + filePath + " containing " + inputFirmware.FileSections.Count.ToString() + " sections with a total of " + dataTotalCounter.ToString() + " bytes of firmare data");
+                    OnDebugNewOutput(DebugOutputLevel.INFO, "Opened file " + filePath + " containing " + inputFirmware.FileSections.Count.ToString() + " sections with a total of " + dataTotalCounter.ToString() + " bytes of firmare data");
                     foreach (var fileSection in inputFirmware.FileSections)
                     {
-                        OnDebugNewOutput(DebugOutputLevel.Verbose, " - Section - Start address: 0x" + fileSection.SectionStartAddress.ToString("X8") + " length: " + fileSection.SectionData.Length);
+                        OnDebugNewOutput(DebugOutputLevel.INFO, " - Section - Start address: 0x" + fileSection.SectionStartAddress.ToString("X8") + " length: " + fileSection.SectionData.Length);
                     }
 
                     if (AdvancedProcessControl.DoSwitchToBootloaderCommand)
@@ -234,7 +234,7 @@ namespace Selravo.ParameterInterface.Device.Function
                                 }
                                 catch (Exception ex)
                                 {
-                                    OnDebugNewOutput(DebugOutputLevel.Error, "Switch to bootloader exception: " + ex.Message);
+                                    OnDebugNewOutput(DebugOutputLevel.ERROR, "Switch to bootloader exception: " + ex.Message);
                                     // Only the last attempt rethrows. Earlier failures are logged
                                     // and the loop tries again.
                                     if (tryCounter >= FirmwareUpgradeConfiguration.SwitchToBootloaderRetryCount)
@@ -272,7 +272,7 @@ namespace Selravo.ParameterInterface.Device.Function
                         }
                         catch (Exception ex)
                         {
-                            OnDebugNewOutput(DebugOutputLevel.Error, "Bootloader connecting failed: " + ex.Message);
+                            OnDebugNewOutput(DebugOutputLevel.ERROR, "Bootloader connecting failed: " + ex.Message);
                             if (tryCounter >= FirmwareUpgradeConfiguration.ConnectToDevicePingRetryCount)
                             {
                                 throw new System.Exception("Connect: " + ex.Message);
@@ -304,7 +304,7 @@ namespace Selravo.ParameterInterface.Device.Function
                             }
                             catch (Exception ex)
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Error, "Start exception: " + ex.Message);
+                                OnDebugNewOutput(DebugOutputLevel.ERROR, "Start exception: " + ex.Message);
                                 if (tryCounter >= FirmwareUpgradeConfiguration.StartRetryCount)
                                 {
                                     throw new System.Exception("Start: " + ex.Message);
@@ -405,7 +405,7 @@ namespace Selravo.ParameterInterface.Device.Function
                                     }
                                     catch (Exception ex)
                                     {
-                                        OnDebugNewOutput(DebugOutputLevel.Error, "Data exception: " + ex.Message);
+                                        OnDebugNewOutput(DebugOutputLevel.ERROR, "Data exception: " + ex.Message);
                                         if (tryCounter >= FirmwareUpgradeConfiguration.BlockDataRetryCount)
                                         {
                                             // The address in this message is the offset within the
@@ -452,7 +452,7 @@ namespace Selravo.ParameterInterface.Device.Function
                             }
                             catch (Exception ex)
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Error, "Verify exception: " + ex.Message);
+                                OnDebugNewOutput(DebugOutputLevel.ERROR, "Verify exception: " + ex.Message);
                                 if (tryCounter >= FirmwareUpgradeConfiguration.VerifyDataRetryCount)
                                 {
                                     throw new System.Exception("Verify: " + ex.Message);
@@ -499,7 +499,7 @@ namespace Selravo.ParameterInterface.Device.Function
                                             }
                                             catch (Exception ex)
                                             {
-                                                OnDebugNewOutput(DebugOutputLevel.Verbose, "Upgrade confirmation exception: " + ex.Message);
+                                                OnDebugNewOutput(DebugOutputLevel.INFO, "Upgrade confirmation exception: " + ex.Message);
                                                 if (retryMinute >= FirmwareUpgradeConfiguration.UpgradeCommandResultPingRetryCount)
                                                 {
                                                     throw new System.Exception("Upgrade: " + ex.Message);
@@ -517,7 +517,7 @@ namespace Selravo.ParameterInterface.Device.Function
                             }
                             catch (Exception ex)
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Error, "Upgrade exception: " + ex.Message);
+                                OnDebugNewOutput(DebugOutputLevel.ERROR, "Upgrade exception: " + ex.Message);
                                 if (tryCounter >= FirmwareUpgradeConfiguration.UpgradeCommandRetryCount)
                                 {
                                     throw new System.Exception("Upgrade: " + ex.Message);
@@ -539,12 +539,12 @@ namespace Selravo.ParameterInterface.Device.Function
             }
             catch (ThreadAbortException)
             {
-                OnDebugNewOutput(DebugOutputLevel.Critical, "Firmware update aborted");
+                OnDebugNewOutput(DebugOutputLevel.ERROR, "Firmware update aborted");
                 NewStatus(new FirmwareUpgradeStatus(FIRMWARE_UPGRADE_STATUS.ERROR, PERECENTAGE_COMPLETE_ERROR, "Upgrade aborted"));
             }
             catch (Exception ex)
             {
-                OnDebugNewOutput(DebugOutputLevel.Critical, "Fatal exception: " + ex.Message);
+                OnDebugNewOutput(DebugOutputLevel.ERROR, "Fatal exception: " + ex.Message);
                 NewStatus(new FirmwareUpgradeStatus(FIRMWARE_UPGRADE_STATUS.ERROR, PERECENTAGE_COMPLETE_ERROR, ex.Message));
             }
         }
@@ -591,7 +591,7 @@ namespace Selravo.ParameterInterface.Device.Function
                                 }
                                 catch (Exception ex)
                                 {
-                                    OnDebugNewOutput(DebugOutputLevel.Error, "Switch to bootloader exception: " + ex.Message);
+                                    OnDebugNewOutput(DebugOutputLevel.ERROR, "Switch to bootloader exception: " + ex.Message);
                                     if (tryCounter >= FirmwareUpgradeConfiguration.SwitchToBootloaderRetryCount)
                                     {
                                         throw new System.Exception("Switch to bootloader exception: " + ex.Message);
@@ -624,7 +624,7 @@ namespace Selravo.ParameterInterface.Device.Function
                         }
                         catch (Exception ex)
                         {
-                            OnDebugNewOutput(DebugOutputLevel.Error, "Readback connecting failed: " + ex.Message);
+                            OnDebugNewOutput(DebugOutputLevel.ERROR, "Readback connecting failed: " + ex.Message);
                             if (tryCounter >= FirmwareUpgradeConfiguration.ConnectToDevicePingRetryCount)
                             {
                                 throw new System.Exception("Connect: " + ex.Message);
@@ -692,7 +692,7 @@ namespace Selravo.ParameterInterface.Device.Function
                             }
                             catch (Exception ex)
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Error, "Readback data exception: " + ex.Message);
+                                OnDebugNewOutput(DebugOutputLevel.ERROR, "Readback data exception: " + ex.Message);
                                 if (tryCounter >= FirmwareUpgradeConfiguration.BlockDataRetryCount)
                                 {
                                     throw new Exception("Readback: " + ex.Message + " 0x" + fileStream.Position.ToString("X8"));
@@ -716,11 +716,11 @@ namespace Selravo.ParameterInterface.Device.Function
             catch (ThreadAbortException)
             {
                 fileStream.Close();
-                OnDebugNewOutput(DebugOutputLevel.Critical, "Firmware readback aborted");
+                OnDebugNewOutput(DebugOutputLevel.ERROR, "Firmware readback aborted");
             }
             catch (Exception ex)
             {
-                OnDebugNewOutput(DebugOutputLevel.Critical, "Firmware readback fatal exception: " + ex.Message);
+                OnDebugNewOutput(DebugOutputLevel.ERROR, "Firmware readback fatal exception: " + ex.Message);
                 NewStatus(new FirmwareUpgradeStatus(FIRMWARE_UPGRADE_STATUS.ERROR, PERECENTAGE_COMPLETE_ERROR, ex.Message));
             }
             // This close runs after both the normal and the error path. An exception from closing
@@ -745,7 +745,7 @@ namespace Selravo.ParameterInterface.Device.Function
             int commanded = 0;
             int commandLength = 0;
 
-            OnDebugNewOutput(DebugOutputLevel.Verbose, "SendSegmentedBlock - Addr: 0x" + startAddress.ToString("X8") + " Len:" + length.ToString());
+            OnDebugNewOutput(DebugOutputLevel.INFO, "SendSegmentedBlock - Addr: 0x" + startAddress.ToString("X8") + " Len:" + length.ToString());
 
             // Byte 0 is left at zero, which marks this as the first frame.
             byte[] initCommand = new byte[7];
@@ -793,7 +793,7 @@ namespace Selravo.ParameterInterface.Device.Function
         /// </summary>
         private void SendBlock(UInt32 startAddress, UInt16 length, UInt16 dataCRC, byte[] blockData)
         {
-            OnDebugNewOutput(DebugOutputLevel.Verbose, "SendBlock - Addr: 0x" + startAddress.ToString("X8") + " Len:" + length.ToString());
+            OnDebugNewOutput(DebugOutputLevel.INFO, "SendBlock - Addr: 0x" + startAddress.ToString("X8") + " Len:" + length.ToString());
 
             byte[] payloadData = new byte[(length + 6)];
             Array.Copy(BitConverter.GetBytes(dataCRC), 0, payloadData, 0, 2);
@@ -1031,7 +1031,7 @@ namespace Selravo.ParameterInterface.Device.Function
             {
                 try
                 {
-                    OnDebugNewOutput(DebugOutputLevel.Verbose, "FW Response: " + BitConverter.ToString((byte[])e.newValue));
+                    OnDebugNewOutput(DebugOutputLevel.INFO, "FW Response: " + BitConverter.ToString((byte[])e.newValue));
                     _bootloaderResponseQueue.Add(BootloadCommandResponse.fromByteArray((byte[])e.newValue));
                 }
                 catch
@@ -1059,9 +1059,9 @@ namespace Selravo.ParameterInterface.Device.Function
         /// time, so the result timeout is a total, not an extra wait after the acknowledge. Frames
         /// with other codes are consumed and dropped.
         /// </summary>
-        private BootloadCommandResponse WaitForResponse(BootloaderCommandCodes responseTypeResult, BootloaderCommandCodes responseTypeAcknowledge, uint resultTimeout, uint acknowledgeTimeout, byte[] expectedResponsePayload = null)
+        private BootloadCommandResponse WaitForResponse(BootloaderCommandCodes responseTypeResult, BootloaderCommandCodes responseTypeAcknowledge, uint resultTimeout, uint acknowledgeTimeout = 0, byte[] expectedResponsePayload = null)
         {
-            DebugOutputLevel outputValue = DebugOutputLevel.Verbose;
+            DebugOutputLevel outputValue = DebugOutputLevel.INFO;
             OnDebugNewOutput(outputValue, "Waiting for " + ((acknowledgeTimeout > 0) ? ("Command acknowledge " + ((byte)responseTypeAcknowledge).ToString("X") + " (" + acknowledgeTimeout.ToString() + " ms) or ") : "") + "Command response " + ((byte)responseTypeResult).ToString("X") + " (" + resultTimeout.ToString() + "ms)" + ((expectedResponsePayload != null) ? ByteArrayToString(expectedResponsePayload, " ExpectedResponsePayload") : ""));
 
             DateTime startTime = DateTime.Now;
@@ -1114,26 +1114,26 @@ namespace Selravo.ParameterInterface.Device.Function
                             {
                                 if (expectedResponsePayload[i] != response.customData[i])
                                 {
-                                    OnDebugNewOutput(DebugOutputLevel.Error, "Command acknowledge - Expected payload mismatch: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
+                                    OnDebugNewOutput(DebugOutputLevel.ERROR, "Command acknowledge - Expected payload mismatch: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
                                     break;
                                 }
                             }
                             if (i == expectedResponsePayload.Length)
                             {
                                 acknowledgeReceived = true;
-                                OnDebugNewOutput(DebugOutputLevel.Verbose, "Command acknowledge received: " + responseTypeAcknowledge.ToString() + ((response.customData != null) ? " with payload: " + BitConverter.ToString(response.customData) : ""));
+                                OnDebugNewOutput(DebugOutputLevel.INFO, "Command acknowledge received: " + responseTypeAcknowledge.ToString() + ((response.customData != null) ? " with payload: " + BitConverter.ToString(response.customData) : ""));
                             }
                         }
                         else
                         {
-                            OnDebugNewOutput(DebugOutputLevel.Error, "Command acknowledge - Expected payload not present: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
+                            OnDebugNewOutput(DebugOutputLevel.ERROR, "Command acknowledge - Expected payload not present: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
                         }
 
                     }
                     else
                     {
                         acknowledgeReceived = true;
-                        OnDebugNewOutput(DebugOutputLevel.Verbose, "Command acknowledge received: " + responseTypeAcknowledge.ToString());
+                        OnDebugNewOutput(DebugOutputLevel.INFO, "Command acknowledge received: " + responseTypeAcknowledge.ToString());
                     }
                 }
                 // A result is accepted even when no acknowledge has arrived yet; that case is only
@@ -1146,7 +1146,7 @@ namespace Selravo.ParameterInterface.Device.Function
                         {
                             if ((responseTypeAcknowledge != BootloaderCommandCodes.NULL) && (acknowledgeTimeout > 0) && !acknowledgeReceived)
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Verbose, "Command response: " + responseTypeResult.ToString() + " received before command acknowledge: " + responseTypeAcknowledge.ToString());
+                                OnDebugNewOutput(DebugOutputLevel.INFO, "Command response: " + responseTypeResult.ToString() + " received before command acknowledge: " + responseTypeAcknowledge.ToString());
                             }
                             // With no expected payload, any frame with the result code ends the
                             // wait.
@@ -1161,26 +1161,26 @@ namespace Selravo.ParameterInterface.Device.Function
                                 {
                                     if (expectedResponsePayload[i] != response.customData[i])
                                     {
-                                        OnDebugNewOutput(DebugOutputLevel.Error, "Command response - Expected payload mismatch: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
+                                        OnDebugNewOutput(DebugOutputLevel.ERROR, "Command response - Expected payload mismatch: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
                                         break;
                                     }
                                 }
                                 if (i == expectedResponsePayload.Length)
                                 {
-                                    OnDebugNewOutput(DebugOutputLevel.Verbose, "Command response received: " + responseTypeResult.ToString() + ((response.customData != null) ? " with payload: " + BitConverter.ToString(response.customData) : ""));
+                                    OnDebugNewOutput(DebugOutputLevel.INFO, "Command response received: " + responseTypeResult.ToString() + ((response.customData != null) ? " with payload: " + BitConverter.ToString(response.customData) : ""));
                                     return response;
                                 }
                             }
                             else
                             {
-                                OnDebugNewOutput(DebugOutputLevel.Error, "Command response - Expected payload not present: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
+                                OnDebugNewOutput(DebugOutputLevel.ERROR, "Command response - Expected payload not present: " + ByteArrayToString(expectedResponsePayload, "ExpectedPayload") + " != " + ByteArrayToString(response.customData, "ReceivedPayload"));
                             }
 
                         }
                     }
                 }
             }
-            OnDebugNewOutput(DebugOutputLevel.Verbose, "Command response received: " + responseTypeResult.ToString());
+            OnDebugNewOutput(DebugOutputLevel.INFO, "Command response received: " + responseTypeResult.ToString());
             return response;
         }
 
@@ -1206,7 +1206,7 @@ namespace Selravo.ParameterInterface.Device.Function
             }
 
             _firmwareUpgradeParameter.Read(commandDataArray);
-            OnDebugNewOutput(DebugOutputLevel.Verbose, "FW Command: " + commandDataArray[0].ToString("X2") + " Payload bytes: " + (commandDataArray.Length - 1).ToString());
+            OnDebugNewOutput(DebugOutputLevel.INFO, "FW Command: " + commandDataArray[0].ToString("X2") + " Payload bytes: " + (commandDataArray.Length - 1).ToString());
         }
 
         /// <summary>
@@ -1216,7 +1216,7 @@ namespace Selravo.ParameterInterface.Device.Function
         private void NewStatus(FirmwareUpgradeStatus newStatus)
         {
             this._firmwareUpgradeStatus = newStatus;
-            OnDebugNewOutput(DebugOutputLevel.Verbose, "New Status: " + newStatus.ToString());
+            OnDebugNewOutput(DebugOutputLevel.INFO, "New Status: " + newStatus.ToString());
             if (this.NewFirmwareUpgradeStatus != null)
             {
                 this.NewFirmwareUpgradeStatus(this, this._firmwareUpgradeStatus);
@@ -1248,7 +1248,7 @@ namespace Selravo.ParameterInterface.Device.Function
                 }
                 catch (Exception e)
                 {
-                    OnDebugNewOutput(DebugOutputLevel.Critical, "Failed to set connection failure allowance: " + e.Message);
+                    OnDebugNewOutput(DebugOutputLevel.ERROR, "Failed to set connection failure allowance: " + e.Message);
                 }
             }
         }

@@ -1060,7 +1060,7 @@ namespace Selravo.ParameterInterface.Device.Function
                                 _listSizeParameter.Read();
                                 break;
                             case ListCommand.ERASE:
-                                if (_listSizeParameter.AccessType != ParameterDataType.AccessType.READ_WRITE)
+                                if (_listSizeParameter.AccessType != Parameter.Access.READWRITE)
                                 {
                                     throw new Exception("List is not eraseable");
                                 }

@@ -1,9 +1,7 @@
 using MelroVel.Component;
 using MelroVel.Diagnostic;
 using System;
-using Selravo.ByteCoding;
 using System.ComponentModel;
-using CymeVio.Communication.ProtocolImplementations.Codecs;
 using System.Text;
 
 namespace Selravo.ParameterInterface.TransactionController.Component

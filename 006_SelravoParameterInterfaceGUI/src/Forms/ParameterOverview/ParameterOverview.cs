@@ -1,6 +1,4 @@
 using Selravo.DataTypes.DotNet;
-using Selravo.Parameter;
-using Selravo.Parameter.Generic;
 using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.GUI.Forms.ParameterOverview;
 using System;

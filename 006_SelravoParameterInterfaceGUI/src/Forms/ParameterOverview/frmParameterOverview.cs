@@ -760,7 +760,7 @@ namespace Selravo.ParameterInterface.GUI.Forms.ParameterOverview
 
         private void btnRefreshAllParameters_Click(object sender, EventArgs e)
         {
-            if (this._forcedParameterRefresher.RefresherStatus != ParameterRefresher.RefresherState.Running)
+            if (this._forcedParameterRefresher.RefresherStatus != ParameterRefresher.RefresherState.ACTIVE)
             {
                 this._forcedParameterRefresher.Start();
             }
@@ -879,7 +879,7 @@ namespace Selravo.ParameterInterface.GUI.Forms.ParameterOverview
         {
             foreach (ParameterOverviewItem parameterOverviewItem in this._parameterOverview.globalParameterList)
             {
-                if (parameterOverviewItem.Parameter.AccessType == Selravo.ParameterInterface.Parameter.Access.ReadWrite)
+                if (parameterOverviewItem.Parameter.AccessType == Selravo.ParameterInterface.Parameter.Access.READWRITE)
                 {
                     parameterOverviewItem.XMLExport = true;
                 }

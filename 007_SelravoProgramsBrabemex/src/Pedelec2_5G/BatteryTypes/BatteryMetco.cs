@@ -1,9 +1,7 @@
 using Selravo.Programs.Brabemex.Pedelec2_5G.Protocol;
-using Selravo.Programs.Brabemex.Pedelec2_5G.Protocol.ListEntries;
 using Selravo.Programs.Brabemex.Pedelec2_5G.Protocol.ParmeterIdentifier;
 using System;
 using System.Text;
-using ParameterInterface = Selravo.ParameterInterface.ParameterInterface;
 using ParmeterIdentifierInterface = Selravo.ParameterInterface.IParameterIdentifier;
 using Parameter = Selravo.ParameterInterface.Parameter;
 using AccessType = Selravo.ParameterInterface.Parameter.Access;
@@ -50,94 +48,94 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.RSOC, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.RSOC, new byte[] { 0x01, 0x16, 0x02, 0x0D, 0x09 } // in % (double)(0x0D)
                 , new byte[] { 0x16, 0x0D }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             // Read as a single byte.
             AddParameter(BATTERY_PARAMETERS.FIRST_CHARGE_YEAR, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.FIRST_CHARGE_YEAR, new byte[] { 0x01, 0xA2, 0x05, 0x00, 0x09 } // Distinguish metco or phylion
                 , new byte[] { 0xA2, 0x00 }
-               ) { }, AccessType.read, typeof(byte)));
+               ) { }, AccessType.READONLY, typeof(byte)));
             AddParameter(BATTERY_PARAMETERS.SECOND_CHARGE_YEAR_OFFSET, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.SECOND_CHARGE_YEAR_OFFSET, new byte[] { 0x01, 0xAC, 0x01, 0xE3, 0x09 } // Distinguish if a 2nd charge has happened (value must be 0!)
                 , new byte[] { 0xAC, 0xE3 }
-               ) { }, AccessType.read, typeof(byte)));
+               ) { }, AccessType.READONLY, typeof(byte)));
          
           
             // Read as a 16-bit value.
             AddParameter(BATTERY_PARAMETERS.SECOND_CHARGE_OFFSET_CYCLECOUNT, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.SECOND_CHARGE_OFFSET_CYCLECOUNT, new byte[] { 0x01, 0xAC, 0x02, 0xE4, 0x09 } // For Metco & Phylion both 0xXX00
                 , new byte[] { 0xAC, 0xE4 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x09, 0x09 } // in mV
                 , new byte[] { 0x16, 0x09 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CURRENT, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CURRENT, new byte[] { 0x01, 0x16, 0x02, 0x0A, 0x09 } // in 100mA
                 , new byte[] { 0x16, 0x0A }
-               ) { }, AccessType.read, typeof(Int16)));
+               ) { }, AccessType.READONLY, typeof(Int16)));
             AddParameter(BATTERY_PARAMETERS.REMAINING_CAPACITY, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.REMAINING_CAPACITY, new byte[] { 0x01, 0x16, 0x02, 0x0F, 0x09 } // in mAh
                 , new byte[] { 0x16, 0x0F }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.FULL_CHARGE_CAPACITY, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.FULL_CHARGE_CAPACITY, new byte[] { 0x01, 0x16, 0x02, 0x10, 0x09 } // in mAh
                 , new byte[] { 0x16, 0x10 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.DESIGN_CAPACITY, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.DESIGN_CAPACITY, new byte[] { 0x01, 0x16, 0x02, 0x18, 0x09 } // in mAh
                 , new byte[] { 0x16, 0x18 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.RAW_CYCLE_COUNT, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.RAW_CYCLE_COUNT, new byte[] { 0x01, 0x16, 0x02, 0x17, 0x09 }
                 , new byte[] { 0x16, 0x17 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL1_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL1_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x3C, 0x09 } // in mV
                 , new byte[] { 0x16, 0x3C }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL2_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL2_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x3D, 0x09 } // in mV
                 , new byte[] { 0x16, 0x3D }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL3_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL3_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x3E, 0x09 } // in mV
                 , new byte[] { 0x16, 0x3E }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL4_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL4_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x3F, 0x09 } // in mV
                 , new byte[] { 0x16, 0x3F }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL5_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL5_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x40, 0x09 } // in mV
                 , new byte[] { 0x16, 0x40 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL6_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL6_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x41, 0x09 } // in mV
                 , new byte[] { 0x16, 0x41 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL7_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL7_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x42, 0x09 } // in mV
                 , new byte[] { 0x16, 0x42 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL8_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL8_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x43, 0x09 } // in mV
                 , new byte[] { 0x16, 0x43 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL9_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL9_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x44, 0x09 } // in mV
                 , new byte[] { 0x16, 0x44 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             AddParameter(BATTERY_PARAMETERS.CELL10_VOLTAGE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.CELL10_VOLTAGE, new byte[] { 0x01, 0x16, 0x02, 0x45, 0x09 } // in mV
                 , new byte[] { 0x16, 0x45 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             // Temperature is registered with two extra arguments (-1, 1) that the other live
             // values do not pass.
             AddParameter(BATTERY_PARAMETERS.TEMPERATURE,
                 new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.TEMPERATURE, new byte[] { 0x01, 0x16, 0x02, 0x4A, 0x09 } // in 0.1 Kelvin
                 , new byte[] { 0x16, 0x4A }
-               ) { }, AccessType.read, typeof(UInt16), -1, 1));
+               ) { }, AccessType.READONLY, typeof(UInt16), -1, 1));
             // Only the "celcius" format is handled, and the name must match exactly. Any other
             // format returns null, so callers get no value rather than the raw reading.
             GetParameterByID(BATTERY_PARAMETERS.TEMPERATURE).DeviceToUnitConversion += (conversionFormat, value) => { if (conversionFormat == "celcius") { return (Convert.ToUInt16(value) - 273); } else { return null; } };
@@ -145,20 +143,20 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.SAFETY_STATUS, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.SAFETY_STATUS, new byte[] { 0x01, 0x16, 0x02, 0x1F, 0x09 } // Bitwise
                 , new byte[] { 0x16, 0x1F }
-               ) { }, AccessType.read, typeof(UInt16), typeof(BATTERY_STATUS_FLAGS), true, 0u, uint.MaxValue));
+               ) { }, AccessType.READONLY, typeof(UInt16), typeof(BATTERY_STATUS_FLAGS), true, 0u, uint.MaxValue));
 
             // This request has four bytes where the other requests have five. The reply is handled
             // by BatteryTime_BytesToObjectCallback and turned into text.
             AddParameter(BATTERY_PARAMETERS.BATTERY_NOW_TIME, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.BATTERY_NOW_TIME, new byte[] { 0x03, 0x65, 0x07, 0x09 } // Get time now of the battery
                 , new byte[] { 0x65, 0x09 }
-               ) { }, AccessType.read, typeof(string))
+               ) { }, AccessType.READONLY, typeof(string))
             { });
             GetParameterByID(BATTERY_PARAMETERS.BATTERY_NOW_TIME).BytesToObjectHandle += new Parameter.BytesToObjectCallback(BatteryTime_BytesToObjectCallback);
             AddParameter(BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_METCO, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_METCO, new byte[] { 0x01, 0xA2, 0x05, 0x0F, 0x09 }
                 , new byte[] { 0xA2, 0x0F }
-               ) { }, AccessType.read, typeof(BatteryMetcoLogReader.MetcoChargeInfo))
+               ) { }, AccessType.READONLY, typeof(BatteryMetcoLogReader.MetcoChargeInfo))
             { });
             // Plain assignment here, not +=, replaces any earlier handler, so only
             // LogEntry_BytesToObjectCallback turns these bytes into a MetcoChargeInfo.
@@ -166,7 +164,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_PHYLION, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_PHYLION, new byte[] { 0x01, 0xA2, 0x05, 0x05, 0x09 }
                 , new byte[] { 0xA2, 0x05 }
-               ) { }, AccessType.read, typeof(BatteryMetcoLogReader.MetcoChargeInfo))
+               ) { }, AccessType.READONLY, typeof(BatteryMetcoLogReader.MetcoChargeInfo))
             { });
             // Same handler as the METCO record. Both suppliers' first-charge records use the same
             // MetcoChargeInfo layout.
@@ -174,7 +172,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL, new byte[] { 0x01, 0xA2, 0x02, 0x03, 0x09 }
                 , new byte[] { 0xA2, 0x03 }
-               ) { }, AccessType.read, typeof(UInt16)));
+               ) { }, AccessType.READONLY, typeof(UInt16)));
             // The raw value is two bytes with the high byte first. See
             // LongestUnchargedInterval_BytesToObjectCallback.
             GetParameterByID(BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL).BytesToObjectHandle += new Parameter.BytesToObjectCallback(LongestUnchargedInterval_BytesToObjectCallback);
@@ -185,7 +183,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.SERIAL_NUMBER, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.SERIAL_NUMBER, new byte[] { 0x01, 0xA0, 0x14, 0x00, 0x09 }
                 , new byte[] { 0xA0, 0x00 }
-               ) { }, AccessType.read, typeof(string)));
+               ) { }, AccessType.READONLY, typeof(string)));
             // The manufacturer is worked out from the serial number each time it changes.
             // FirstChargeInfo depends on that result.
             GetParameterByID(BATTERY_PARAMETERS.SERIAL_NUMBER).NewValueEvent += Battery_NewSerialNumberValueEvent;
@@ -196,7 +194,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             AddParameter(BATTERY_PARAMETERS.BATTERY_TYPE, new Parameter(ParentParameterInterfaceController, this,
                 new MetcoParameterIdentifier(BATTERY_PARAMETERS.BATTERY_TYPE, new byte[] { 0x01, 0xA0, 0x0F, 0x20, 0x09 }
                 , new byte[] { 0xA0, 0x20 }
-               ) { }, AccessType.read, typeof(string)));
+               ) { }, AccessType.READONLY, typeof(string)));
 
             metcoLogReader = new BatteryMetcoLogReader(this, parentPedelec, ParentParameterInterfaceController);
             // An unreadable entry ends the read of the charge history without reporting an error.
@@ -218,7 +216,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             ChargeInformationLog = new ListReader(chargeInfoLogConfig, GetParameterByID(BATTERY_PARAMETERS.CHARGE_LOG_ENTRY), GetParameterByID(BATTERY_PARAMETERS.CHARGE_LOG_SIZE), this);
             AddList(ChargeInformationLog);
             // Simulated parameter for marking the battery as METCO or PHYLION:
-            AddParameter(BATTERY_PARAMETERS.BATTERY_MANUFACTURER, new SimulatedParameter(this, BATTERY_PARAMETERS.BATTERY_MANUFACTURER, (Func<object, object>)null, AccessType.read, typeof(BATTERY_MANUFACTURERS)));
+            AddParameter(BATTERY_PARAMETERS.BATTERY_MANUFACTURER, new SimulatedParameter(this, BATTERY_PARAMETERS.BATTERY_MANUFACTURER, (Func<object, object>)null, AccessType.READONLY, typeof(BATTERY_MANUFACTURERS)));
             // Stays UNKNOWN until Battery_NewSerialNumberValueEvent writes a supplier.
             GetParameterByID(BATTERY_PARAMETERS.BATTERY_MANUFACTURER).ForceValue(BATTERY_MANUFACTURERS.UNKNOWN); // initial value, unknown manufacturer
             ParameterRefresher.ParameterRefresherConfig refresherConfig = new ParameterRefresher.ParameterRefresherConfig();

@@ -39,10 +39,10 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             _readEntryTimeoutTimer.Elapsed += _readEntryTimeoutTimer_Elapsed;
 
             // create simulated parameter to get the amount of log entries that metco BMS supports
-            metcoBattery.AddParameter(Battery.BATTERY_PARAMETERS.CHARGE_LOG_SIZE, new SimulatedParameter(metcoBattery, Battery.BATTERY_PARAMETERS.CHARGE_LOG_SIZE, getLogSizeCount, Parameter.Access.READ_ONLY, typeof(ushort)));
+            metcoBattery.AddParameter(Battery.BATTERY_PARAMETERS.CHARGE_LOG_SIZE, new SimulatedParameter(metcoBattery, Battery.BATTERY_PARAMETERS.CHARGE_LOG_SIZE, getLogSizeCount, Parameter.Access.READONLY, typeof(ushort)));
 
             // create simulated parameter to read single charge log entries
-            _logEntryParameter = new SimulatedParameter(metcoBattery, Battery.BATTERY_PARAMETERS.CHARGE_LOG_ENTRY, getLogEntry, Parameter.Access.READ_ONLY, typeof(byte[]));
+            _logEntryParameter = new SimulatedParameter(metcoBattery, Battery.BATTERY_PARAMETERS.CHARGE_LOG_ENTRY, getLogEntry, Parameter.Access.READONLY, typeof(byte[]));
             metcoBattery.AddParameter(Battery.BATTERY_PARAMETERS.CHARGE_LOG_ENTRY, _logEntryParameter);
 
             // The handler sees every received value, so it filters by identifier type, page range
@@ -107,7 +107,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
                     _readEntryTimeoutTimer.Start();
                 }
 
-                _parentPedelec._transactionController.SendParameterRequest(new MetcoParameterIdentifier(Pedelec.PedelecProtocolID.CANID_METCO_BATTERY_PARAMETER_REQUEST, logEntryMessage));
+                _parentPedelec._transactionController.SendParameterRequest(new MetcoParameterIdentifier(Pedelec.PedelecProtocolID.CANID_METCO_BATTERY_PARAMETER_REQUEST, logEntryMessage, null));
             }
             else
             {
@@ -123,7 +123,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
                 // Stopping here makes the failure status get set once instead of on every
                 // interval.
                 _readEntryTimeoutTimer.Stop();
-                _logEntryParameter.SetStatus(Parameter.ParameterStatus.GET_FAILED, "MetcoLogEntryRead Timeout");
+                _logEntryParameter.SetStatus(Parameter.ParameterStatus.READ_TIMEOUT, "MetcoLogEntryRead Timeout");
             }
         }
 

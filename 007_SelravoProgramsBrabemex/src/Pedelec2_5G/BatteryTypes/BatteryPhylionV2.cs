@@ -39,92 +39,92 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             // parameter ID tells them apart, so each ID must be unique within this battery.
             AddParameter(
                 BATTERY_PARAMETERS.VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CURRENT,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CURRENT), Parameter.Access.Read, typeof(Int16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CURRENT), Parameter.Access.READONLY, typeof(Int16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.RSOC,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.RSOC), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.RSOC), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.REMAINING_CAPACITY,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.REMAINING_CAPACITY), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.REMAINING_CAPACITY), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.FULL_CHARGE_CAPACITY,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FULL_CHARGE_CAPACITY), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FULL_CHARGE_CAPACITY), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.DESIGN_CAPACITY,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.DESIGN_CAPACITY), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.DESIGN_CAPACITY), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.RAW_CYCLE_COUNT,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.RAW_CYCLE_COUNT), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.RAW_CYCLE_COUNT), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL1_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL1_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL1_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL2_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL2_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL2_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL3_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL3_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL3_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL4_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL4_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL4_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL5_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL5_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL5_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL6_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL6_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL6_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL7_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL7_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL7_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
             AddParameter(
                 BATTERY_PARAMETERS.CELL8_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL8_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL8_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
             AddParameter(
                 BATTERY_PARAMETERS.CELL9_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL9_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL9_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL10_VOLTAGE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL10_VOLTAGE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL10_VOLTAGE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             // The trailing -1 and 1 are the same for all four temperature channels. Keep them
             // aligned if one channel changes.
             AddParameter(
                 BATTERY_PARAMETERS.TEMPERATURE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE), Parameter.Access.Read, typeof(UInt16), -1, 1)
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE), Parameter.Access.READONLY, typeof(UInt16), -1, 1)
             );
 
             // The conversion hook can only be attached after AddParameter, because the instance is
@@ -136,12 +136,12 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
             // as the value range.
             AddParameter(
                 BATTERY_PARAMETERS.SAFETY_STATUS,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.SAFETY_STATUS), Parameter.Access.Read, typeof(UInt16), typeof(BATTERY_STATUS_FLAGS), true, 0, 0xFFFFFFFF)
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.SAFETY_STATUS), Parameter.Access.READONLY, typeof(UInt16), typeof(BATTERY_STATUS_FLAGS), true, 0, 0xFFFFFFFF)
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.BATTERY_NOW_TIME,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.BATTERY_NOW_TIME), Parameter.Access.Read, typeof(String))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.BATTERY_NOW_TIME), Parameter.Access.READONLY, typeof(String))
             );
 
             // Replaces the default string decoding. The clock can arrive either as a raw timestamp
@@ -150,12 +150,12 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
             AddParameter(
                 BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_PHYLION,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_PHYLION), Parameter.Access.Read, typeof(ChargeInfo))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FIRST_CHARGE_TIME_AND_STATUS_PHYLION), Parameter.Access.READONLY, typeof(ChargeInfo))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.LONGEST_UNCHARGED_INTERVAL), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             // Only the "days" specifier is served, passing the raw count through unchanged. Other
@@ -172,22 +172,22 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
             AddParameter(
                 BATTERY_PARAMETERS.SERIAL_NUMBER,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.SERIAL_NUMBER), Parameter.Access.Read, typeof(String))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.SERIAL_NUMBER), Parameter.Access.READONLY, typeof(String))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.BATTERY_TYPE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.BATTERY_TYPE), Parameter.Access.Read, typeof(String))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.BATTERY_TYPE), Parameter.Access.READONLY, typeof(String))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CHARGE_LOG_SIZE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CHARGE_LOG_SIZE), Parameter.Access.Read, typeof(UInt16))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CHARGE_LOG_SIZE), Parameter.Access.READONLY, typeof(UInt16))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CHARGE_LOG_ENTRY,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CHARGE_LOG_ENTRY), Parameter.Access.Read, typeof(byte[]))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CHARGE_LOG_ENTRY), Parameter.Access.READONLY, typeof(byte[]))
             );
 
             ParameterInterface.Device.Function.ListReader.ListReaderConfig ChargeInformationLogReaderConfig = new ParameterInterface.Device.Function.ListReader.ListReaderConfig();
@@ -213,32 +213,32 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
             AddParameter(
                 BATTERY_PARAMETERS.MANUFACTURE_DATE,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.MANUFACTURE_DATE), Parameter.Access.Read, typeof(EpochTimestamp32Bit))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.MANUFACTURE_DATE), Parameter.Access.READONLY, typeof(EpochTimestamp32Bit))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.MANUFACTURE_ID,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.MANUFACTURE_ID), Parameter.Access.Read, typeof(String))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.MANUFACTURE_ID), Parameter.Access.READONLY, typeof(String))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.FIRMWARE_VERSION,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FIRMWARE_VERSION), Parameter.Access.Read, typeof(BatteryVersionData))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.FIRMWARE_VERSION), Parameter.Access.READONLY, typeof(BatteryVersionData))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.HARDWARE_VERSION,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.HARDWARE_VERSION), Parameter.Access.Read, typeof(BatteryVersionData))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.HARDWARE_VERSION), Parameter.Access.READONLY, typeof(BatteryVersionData))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.CELL_TYPE_STRING,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL_TYPE_STRING), Parameter.Access.Read, typeof(string))
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.CELL_TYPE_STRING), Parameter.Access.READONLY, typeof(string))
             );
 
             AddParameter(
                 BATTERY_PARAMETERS.TEMPERATURE_2,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_2), Parameter.Access.Read, typeof(UInt16), -1, 1)
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_2), Parameter.Access.READONLY, typeof(UInt16), -1, 1)
             );
 
             var temperature2Parameter = GetParameterByID(BATTERY_PARAMETERS.TEMPERATURE_2);
@@ -246,14 +246,14 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
             AddParameter(
                 BATTERY_PARAMETERS.TEMPERATURE_3,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_3), Parameter.Access.Read, typeof(UInt16), -1, 1)
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_3), Parameter.Access.READONLY, typeof(UInt16), -1, 1)
             );
             var temperature3Parameter = GetParameterByID(BATTERY_PARAMETERS.TEMPERATURE_3);
             temperature3Parameter.DeviceToUnitConversion += KelvinToCelcius;
 
             AddParameter(
                 BATTERY_PARAMETERS.TEMPERATURE_4,
-                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_4), Parameter.Access.Read, typeof(UInt16), -1, 1)
+                new Parameter(ParentParameterInterfaceController, this, new SelravoParameterIdentifier(0x152, 320 + 34, BATTERY_PARAMETERS.TEMPERATURE_4), Parameter.Access.READONLY, typeof(UInt16), -1, 1)
             );
 
             var temperature4Parameter = GetParameterByID(BATTERY_PARAMETERS.TEMPERATURE_4);
@@ -261,7 +261,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
             AddParameter(
                 BATTERY_PARAMETERS.BATTERY_MANUFACTURER,
-                new SimulatedParameter(this, BATTERY_PARAMETERS.BATTERY_MANUFACTURER, null, Parameter.Access.Read, typeof(BATTERY_MANUFACTURERS))
+                new SimulatedParameter(this, BATTERY_PARAMETERS.BATTERY_MANUFACTURER, null, Parameter.Access.READONLY, typeof(BATTERY_MANUFACTURERS))
             );
             // The manufacturer is not read from the pack. It is a simulated parameter fixed to
             // this class's vendor, so every view reports it without any bus traffic.

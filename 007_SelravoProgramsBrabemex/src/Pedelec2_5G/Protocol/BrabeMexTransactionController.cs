@@ -24,6 +24,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
         public delegate void NewCANFrame(CANMessage message);
 
         MultiMessageManager multiMessageBufferManager = null;
+        private new IMessageBasedDataInterface _dataInterface;
         private int BLE_CANFRAME_ID_SIZE = 2;
         private int BLE_PARAMETER_ID_SIZE = 2;
 
@@ -35,6 +36,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
         public BrabeMexTransactionController(IMessageBasedDataInterface dataInterface)
             : base(new UniversalTransactionController.TransactionControllerSettings{ TransmitQueueSendOnReceival = true, TransmitQueueSendTimeout = 1, TransmitQueueSize = 50 }, dataInterface)
         {
+            _dataInterface = dataInterface;
             if (dataInterface.GetMessageType() == typeof(CANMessage))
             {
                 _typeOfConnection = Connection.BikeConnection.ConnectionType.CONNECTION_CAN_BUS;
@@ -127,7 +129,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                 try
                 {
                     IParameterIdentifier parameterIdentifier = null;
-                    MultiMessageBuffer.TransferCodes transferCode = MultiMessageBuffer.TransferCodes.SINGLE;
+                    MultiMessageBuffer.TransferCodes transferCode = MultiMessageBuffer.TransferCodes.CLOSE_TRANSFER;
                     byte[] txData = null;
                     // The first three data bytes are the identifier header; a frame shorter than
                     // that throws and is dropped.
@@ -148,7 +150,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                     MultiMessageBuffer messageBuffer = multiMessageBufferManager.addMessage(transferCode, parameterIdentifier, txData);
                     // Only a fully joined message is raised as a transaction; partial parts stay
                     // buffered.
-                    if (messageBuffer.state == MultiMessageBuffer.MULTIMMESSAGE_STATE.VALIDATED)
+                    if (messageBuffer.state == MultiMessageBuffer.MULTIMMESSAGE_STATE.DATA_COMPLETE)
                     {
                         var newMessage = new ParameterTransaction(messageBuffer.parameterIdentifier, messageBuffer.concatinatedData);
                         NewTransactionReceived(newMessage);
@@ -195,16 +197,16 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                 while (dataTransferred < inputDataSize)
                 {
                     int dataSizeTransfer = inputDataSize - dataTransferred;
-                    MultiMessageBuffer.TransferCodes transferType = MultiMessageBuffer.TransferCodes.SINGLE;
+                    MultiMessageBuffer.TransferCodes transferType = MultiMessageBuffer.TransferCodes.CLOSE_TRANSFER;
                     if (dataSizeTransfer > MAX_COMMA_DATA_SIZE)
                     {
                         // All parts but the last are marked MULTI_FIRST; the final part is
                         // MULTI_LAST.
-                        transferType = MultiMessageBuffer.TransferCodes.MULTI_FIRST;
+                        transferType = MultiMessageBuffer.TransferCodes.APPENDED_TRANSFER;
                         dataSizeTransfer = MAX_COMMA_DATA_SIZE;
                     }
                     else
-                        transferType = MultiMessageBuffer.TransferCodes.MULTI_LAST;
+                        transferType = MultiMessageBuffer.TransferCodes.CLOSE_TRANSFER;
                     commandPayload = new byte[totalData.Length + dataSizeTransfer + commandAdditionalData];
                     Buffer.BlockCopy(totalData, 0, commandPayload, 0, totalData.Length);
                     if (commandAdditionalData > 0)

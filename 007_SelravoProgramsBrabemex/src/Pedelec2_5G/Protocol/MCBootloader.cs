@@ -426,7 +426,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                 logData += " Payload: Null";
 
             Console.WriteLine("MCBootload Send:" + logData);
-            _bike._transactionController.SendParameterRequest(new Brabemex.Pedelec2_5G.Protocol.ParmeterIdentifier.SelravoParameterIdentifier(0x171, 0xFFFF), data);
+            _bike._transactionController.SendParameterRequest(new Brabemex.Pedelec2_5G.Protocol.ParmeterIdentifier.SelravoParameterIdentifier(0x171, 0xFFFF, null), data);
         }
 
         /// <summary>

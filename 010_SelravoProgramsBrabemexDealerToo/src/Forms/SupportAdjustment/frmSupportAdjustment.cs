@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ZedGraph;
-using Selravo.Programs.Brabemex.Pedelec2_5G.Controller.SupportModesManager;
+using static Selravo.Programs.Brabemex.Pedelec2_5G.Controller.SupportModesManager;
 using RalvoLix.Forms;
 using RalvoLix.Helper;
 using ImageRes = Selravo.Programs.Brabemex.DealerTool.Properties.Resources;

@@ -344,7 +344,8 @@ namespace Selravo.ParameterInterface.Device.Function.XML
         /// <param name="ImportCustomItemsFirst">If true the Custom Serialized objects are written first, to enable devices to write parameters using some of these objects in their configuration</param>
         /// <param name="customDeviceXMLImportOrder">List of device orders that should be modified from the import file</param>
         /// <param name="customParameterXMLImportOrder">List of parameter orders that should be modified from the import file</param>
-        public void ImportXMLSettings(List<ParameterInterfaceDevice> devices, XmlDocument xmlDoc, BackgroundWorker backgroundWorker = null, int betweenWritesDelay = 0, bool ImportCustomItemsFirst = false, List<CustomDeviceXMLImportSort> customDeviceXMLImportOrder = null, List<CustomParameterXMLImportSort> customParameterXMLImportOrder = null)
+        /// <param name="ignoreErrors">If true, a single parameter that cannot be found, parsed or written is logged and skipped, and the import goes on</param>
+        public void ImportXMLSettings(List<ParameterInterfaceDevice> devices, XmlDocument xmlDoc, BackgroundWorker backgroundWorker = null, int betweenWritesDelay = 0, bool ImportCustomItemsFirst = false, List<CustomDeviceXMLImportSort> customDeviceXMLImportOrder = null, List<CustomParameterXMLImportSort> customParameterXMLImportOrder = null, bool ignoreErrors = false)
         {
             List<SerializedParameterDevice> exportedParameterList = null;
 
@@ -449,12 +450,14 @@ namespace Selravo.ParameterInterface.Device.Function.XML
                             // If this value exists on the device
                             if (destinationParameter == null)
                             {
+                                if (ignoreErrors) { Console.WriteLine("Import skipped unknown parameter " + exportedParameterValue.ParameterID + " on device: " + device.GetType()); continue; }
                                 Thread.CurrentThread.CurrentCulture = previousCulture;   // Revert serialization back to old culture
                                 throw new Exception("Could not find parameter " + exportedParameterValue.ParameterID.ToString() + " on device: " + device.GetType().ToString());
                             }
 
                             if (exportedParameterValue.Value == null)
                             {
+                                if (ignoreErrors) { Console.WriteLine("Import skipped Null value of parameter " + exportedParameterValue.ParameterID + " on device: " + device.GetType()); continue; }
                                 Thread.CurrentThread.CurrentCulture = previousCulture;   // Revert serialization back to old culture
                                 throw new Exception("Cannot write value Null to parameter " + exportedParameterValue.ParameterID.ToString() + " on device: " + device.GetType().ToString());
                             }
@@ -477,6 +480,7 @@ namespace Selravo.ParameterInterface.Device.Function.XML
                                 }
                                 catch (Exception e)
                                 {
+                                    if (ignoreErrors) { Console.WriteLine("Import skipped parameter " + exportedParameterValue.ParameterID + ": " + e.Message); continue; }
                                     Thread.CurrentThread.CurrentCulture = previousCulture;   // Revert serialization back to old culture
                                     throw new Exception("Failed to generate parameter write context " + destinationParameter.ParameterIdentifier.GetLocalEnumID().ToString() + " Reason: " + e.Message);
                                 }
@@ -549,14 +553,14 @@ namespace Selravo.ParameterInterface.Device.Function.XML
                             backgroundWorker?.ReportProgress((int)devicePercentsToBeTaken,"Writing additional values...");
 
                             // Write data parameters
-                            multiParameterWriter.WriteADictionaryOfParametersBlocking(pwclist, backgroundWorker, (int) (taskProgress + parameterProgressPerDevice), (int) (taskProgress + parameterProgressPerDevice + devicePercentsToBeTaken), betweenWritesDelay);
+                            multiParameterWriter.WriteADictionaryOfParametersBlocking(pwclist, backgroundWorker, (int) (taskProgress + parameterProgressPerDevice), (int) (taskProgress + parameterProgressPerDevice + devicePercentsToBeTaken), betweenWritesDelay, ignoreErrors);
 
                         }
                         else
                         {
 
                             // Write data parameters
-                            multiParameterWriter.WriteADictionaryOfParametersBlocking(pwclist, backgroundWorker, (int) taskProgress, (int) (taskProgress + devicePercentsToBeTaken), betweenWritesDelay);
+                            multiParameterWriter.WriteADictionaryOfParametersBlocking(pwclist, backgroundWorker, (int) taskProgress, (int) (taskProgress + devicePercentsToBeTaken), betweenWritesDelay, ignoreErrors);
                             if (backgroundWorker != null && backgroundWorker.CancellationPending)
                             {
                                 backgroundWorker.ReportProgress((int)taskProgress,"Importing XML cancelled");

@@ -1,6 +1,6 @@
-using Selravo.Machine.CanDriver;
+using MelroVel.DataInterface.Message;
 using Selravo.ParameterInterface;
-using Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
+using static Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
 using System;
 using System.Runtime.CompilerServices;
 

@@ -1,8 +1,8 @@
-using Selravo.Machine.CanDriver;
+using MelroVel.DataInterface.Message;
 using Selravo.ParameterInterface;
 using System;
 using System.Runtime.CompilerServices;
-using Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
+using static Selravo.ParameterInterface.TransactionController.Component.MultiMessageBuffer;
 
 namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol.ParmeterIdentifier
 {

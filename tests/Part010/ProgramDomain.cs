@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+
+namespace Tests.Part010
+{
+    /// <summary>
+    /// Runs test bodies in an application domain that has an entry assembly in the test output
+    /// folder, which holds the dealer tool with its Resources and Branding folders: frmMain, the
+    /// interface configuration and the bike read their files beside the entry assembly, as in the
+    /// program's own folder. The entry assembly is an empty program made here.
+    /// </summary>
+    internal static class ProgramDomain
+    {
+        private static AppDomain _domain;
+
+        public static void Run(CrossAppDomainDelegate body)
+        {
+            if (_domain == null)
+            {
+                string folder = Path.GetDirectoryName(new Uri(typeof(ProgramDomain).Assembly.CodeBase).LocalPath);
+                string host = Path.Combine(folder, "Part010Host.exe");
+                if (!File.Exists(host))
+                {
+                    AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("Part010Host"), AssemblyBuilderAccess.Save, folder);
+                    TypeBuilder type = assembly.DefineDynamicModule("Part010Host", "Part010Host.exe").DefineType("Host", TypeAttributes.Public);
+                    MethodBuilder main = type.DefineMethod("Main", MethodAttributes.Public | MethodAttributes.Static, typeof(void), Type.EmptyTypes);
+                    main.GetILGenerator().Emit(OpCodes.Ret);
+                    type.CreateType();
+                    assembly.SetEntryPoint(main, PEFileKinds.WindowApplication);
+                    assembly.Save("Part010Host.exe");
+                }
+                _domain = AppDomain.CreateDomain("DealerToolProgram", null, new AppDomainSetup { ApplicationBase = folder });
+                _domain.ExecuteAssembly(host);
+            }
+            _domain.DoCallBack(body);
+        }
+    }
+}
