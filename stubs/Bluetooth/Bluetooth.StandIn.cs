@@ -45,24 +45,24 @@ namespace Windows.Devices.Bluetooth.Advertisement
 
     public class BluetoothLEAdvertisementWatcher
     {
-        public const string AdvertisementsVariable = "BLE_STANDIN_ADVERTISEMENTS";
+        private const string AdvertisementsVariable = "BLE_STANDIN_ADVERTISEMENTS";
+        private bool _started;
 
         public BluetoothLEScanningMode ScanningMode { get; set; }
         public bool AllowExtendedAdvertisements { get; set; }
         public BluetoothSignalStrengthFilter SignalStrengthFilter { get; set; } = new BluetoothSignalStrengthFilter();
-        public bool IsStarted { get; private set; }
 
         public event TypedEventHandler<BluetoothLEAdvertisementWatcher, BluetoothLEAdvertisementReceivedEventArgs> Received;
 
         public void Start()
         {
-            IsStarted = true;
+            _started = true;
             string file = Environment.GetEnvironmentVariable(AdvertisementsVariable);
             if (string.IsNullOrEmpty(file) || !File.Exists(file))
                 return;
             foreach (string line in File.ReadAllLines(file))
             {
-                if (!IsStarted)
+                if (!_started)
                     return;
                 string[] fields = line.Split(',');
                 if (fields.Length < 3)
@@ -79,7 +79,7 @@ namespace Windows.Devices.Bluetooth.Advertisement
 
         public void Stop()
         {
-            IsStarted = false;
+            _started = false;
         }
     }
 }

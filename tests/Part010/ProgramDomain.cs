@@ -14,8 +14,12 @@ namespace Tests.Part010
     internal static class ProgramDomain
     {
         private static AppDomain _domain;
+        private static Runner _runner;
 
-        public static void Run(CrossAppDomainDelegate body)
+        /// <summary>
+        /// Runs a static test body there; a failure comes back with its message and stack trace.
+        /// </summary>
+        public static void Run(Action body)
         {
             if (_domain == null)
             {
@@ -33,8 +37,29 @@ namespace Tests.Part010
                 }
                 _domain = AppDomain.CreateDomain("DealerToolProgram", null, new AppDomainSetup { ApplicationBase = folder });
                 _domain.ExecuteAssembly(host);
+                _runner = (Runner)_domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
             }
-            _domain.DoCallBack(body);
+            string failure = _runner.Run(body.Method.DeclaringType.AssemblyQualifiedName, body.Method.Name);
+            if (failure != null)
+            {
+                throw new Xunit.Sdk.XunitException(failure);
+            }
+        }
+
+        private class Runner : MarshalByRefObject
+        {
+            public string Run(string typeName, string methodName)
+            {
+                try
+                {
+                    Type.GetType(typeName).GetMethod(methodName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+                    return null;
+                }
+                catch (TargetInvocationException exception)
+                {
+                    return exception.InnerException.ToString();
+                }
+            }
         }
     }
 }
