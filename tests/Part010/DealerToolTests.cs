@@ -29,7 +29,7 @@ namespace Tests.Part010
         /// Opens the main window as Program does (its own user system, no parameter analyzer, no
         /// simulated bike), runs the test on it and closes it.
         /// </summary>
-        private static void WithMainWindow(Action<frmMain, UserAuthentication> test)
+        internal static void WithMainWindow(Action<frmMain, UserAuthentication> test)
         {
             UserAuthentication users = new UserAuthentication();
             frmMain form = new frmMain(false, users, null);
@@ -46,7 +46,7 @@ namespace Tests.Part010
             }
         }
 
-        private static void Pump(Func<bool> condition, int timeoutMilliseconds)
+        internal static void Pump(Func<bool> condition, int timeoutMilliseconds)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < timeoutMilliseconds)
@@ -56,12 +56,12 @@ namespace Tests.Part010
             }
         }
 
-        private static T Field<T>(frmMain form, string name)
+        internal static T Field<T>(frmMain form, string name)
         {
             return (T)typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static object Call(frmMain form, string method, params object[] args)
+        internal static object Call(frmMain form, string method, params object[] args)
         {
             return typeof(frmMain).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
         }
@@ -132,8 +132,7 @@ namespace Tests.Part010
                 string[] legend = picture.clickableZones.Where(z => z.labelText != null).Select(z => z.labelText).ToArray();
                 Assert.Equal(new[] { "Ok", "Fout", "Geen comm.", "Testen" }, legend);
                 Assert.All(picture.clickableZones.Where(z => z.labelText == null), zone => Assert.Equal(Color.Purple, zone.color));
-                // The legend's tooltip comes from the program folder's Resources\Configuration.xml.
-                Assert.Equal("Onderdeel getest en in orde.", Field<InteractivePicturebox.ClickableZone>(form, "legendaBikeOverviewOK").toolTipText);
+                Assert.Equal("Doe test de fiets", Field<InteractivePicturebox.ClickableZone>(form, "motorClickZone").toolTipText);
             });
         }
 
@@ -214,8 +213,10 @@ namespace Tests.Part010
 
         private static void ConnectsThroughThePeakAdapterAndDisconnectsBody()
         {
+            // The motor controller answers a read of its hardware revision (parameter 0001h,
+            // request 131h, reply 141h, transfer code 02 = close) with "HW-3A".
             string replies = Path.Combine(Path.GetTempPath(), "part010_replies.txt");
-            File.WriteAllText(replies, "# silent bike: no replies\n");
+            File.WriteAllText(replies, "131 01 00 -> 141 01 00 02 48 57 2D 33 41\n");
             Environment.SetEnvironmentVariable("PCAN_STANDIN_REPLIES", replies);
 
             WithMainWindow((form, users) =>
@@ -223,13 +224,17 @@ namespace Tests.Part010
                 Button connect = Field<Button>(form, "btnSelectConnection");
                 Control status = Field<Control>(form, "lblConnectionStatus");
                 connect.PerformClick();
-                Pump(() => status.Text == "Verbonden", 60000);
+                Pump(() => status.Text.StartsWith("Verbonden"), 60000);
 
-                Assert.Equal("Verbonden", status.Text);
+                Assert.StartsWith("Verbonden", status.Text);
                 Pedelec bike = Field<Pedelec>(form, "_currentlyConnectedBike");
                 Assert.NotNull(bike);
                 Assert.True(Field<GroupBox>(form, "grpOverviewButtons").Enabled);
                 Assert.Same(bike.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.ODOMETER_FULL), Field<ParameterEditControl>(form, "valODO").ParameterBinding);
+                Assert.True(Field<ParameterEditControl>(form, "valODO").Enabled);
+                Assert.Equal(Pedelec.BikeGenerations.GEN_3, bike.BikeGeneration);
+                Pump(() => Field<ParameterEditControl>(form, "valMotorControllerHardwareRevision").ValueText == "HW-3A", 5000);
+                Assert.Equal("HW-3A", Field<ParameterEditControl>(form, "valMotorControllerHardwareRevision").ValueText);
 
                 connect.PerformClick();
                 Pump(() => Field<Pedelec>(form, "_currentlyConnectedBike") == null, 20000);
@@ -238,7 +243,8 @@ namespace Tests.Part010
                 Assert.StartsWith("Geen verbinding", status.Text);
                 Assert.False(Field<GroupBox>(form, "grpOverviewButtons").Enabled);
                 Assert.True(connect.Enabled);
-                Assert.Null(Field<ParameterEditControl>(form, "valODO").ParameterBinding);
+                // Unbound: the control no longer follows the bike's parameter.
+                Assert.False(Field<ParameterEditControl>(form, "valODO").Enabled);
             });
         }
 

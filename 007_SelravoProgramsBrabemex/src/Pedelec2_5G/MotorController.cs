@@ -407,7 +407,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             AddMotorControllerParameter(MOTORCONTROLLER_PARAMETERS.ODOMETER_FULL, Parameter.Access.READONLY, typeof(UInt32)).DeviceToUnitConversion += MetersToKilometers;
             AddMotorControllerParameter(MOTORCONTROLLER_PARAMETERS.ODOMETER_MANUFACTURER, Parameter.Access.READONLY, typeof(UInt32)).DeviceToUnitConversion += MetersToKilometers;
             AddMotorControllerParameter(MOTORCONTROLLER_PARAMETERS.ODOMETER_SERVICE, Parameter.Access.READWRITE, typeof(UInt32));
-            AddMotorControllerParameter(MOTORCONTROLLER_PARAMETERS.PULSES_SINCE_LAST_SERVICE_ODO_RESET_RAW, Parameter.Access.READONLY, typeof(UInt32));
+            AddMotorControllerParameter(MOTORCONTROLLER_PARAMETERS.PULSES_SINCE_LAST_SERVICE_ODO_RESET_RAW, Parameter.Access.READWRITE, typeof(UInt32));
 
             // The error status is three UInt16 values (see Pedelec.ErrorInfo): the active error
             // flags, then one error flag with its sub type.

@@ -64,30 +64,34 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
         /// <summary>
         /// Status of the bike connection: shown in lblConnectionStatus; a connected bike puts the
-        /// form in the connected state, a lost or failed one releases the bike.
+        /// form in the connected state, a lost or failed one releases the bike. The bike raises
+        /// the status under its own lock, and releasing it takes that lock too, so the form is
+        /// updated asynchronously on its own thread.
         /// </summary>
         private void NewBikeConnectionStatus(IDataInterface? sender, DataInterfaceStatusEventArgs e)
         {
-            GUIHelper.InvokeIfRequired(this, delegate
+            if (InvokeRequired)
             {
-                interfaceState = e.InterfaceState;
+                BeginInvoke(new Action(() => NewBikeConnectionStatus(sender, e)));
+                return;
+            }
+            interfaceState = e.InterfaceState;
 
-                if (e.IsConnected)
-                {
-                    SetFormInConnectedToBikeState(true, false);
-                }
-                else if (e.IsDisconnected && _currentlyConnectedBike != null)
-                {
-                    SetCurrentlyConnectedBike(null);
-                }
+            if (e.IsConnected)
+            {
+                SetFormInConnectedToBikeState(true, false);
+            }
+            else if (e.IsDisconnected && _currentlyConnectedBike != null)
+            {
+                SetCurrentlyConnectedBike(null);
+            }
 
-                string text = e.InterfaceState == DataInterfaceState.DISCONNECTED ? "Geen verbinding" : e.IsConnected ? "Verbonden" : e.InterfaceState.ToString();
-                if (!String.IsNullOrWhiteSpace(e.ConnectionInformation))
-                {
-                    text += ": " + e.ConnectionInformation;
-                }
-                lblConnectionStatus.Text = text;
-            });
+            string text = e.InterfaceState == DataInterfaceState.DISCONNECTED ? "Geen verbinding" : e.IsConnected ? "Verbonden" : e.InterfaceState.ToString();
+            if (!String.IsNullOrWhiteSpace(e.ConnectionInformation))
+            {
+                text += ": " + e.ConnectionInformation;
+            }
+            lblConnectionStatus.Text = text;
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using System.Xml;
 using RalvoLix.Helper;
 using Selravo.DataTypes.DotNet;
 using Selravo.ParameterInterface;
+using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.Device.Function.XML;
 using Selravo.ParameterInterface.GUI.Controls;
 using Selravo.ParameterInterface.GUI.Forms;
@@ -74,14 +75,18 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             {
                 ParameterSerializer serializer = new ParameterSerializer();
                 serializer.NewExport();
-                serializer.AddToExport(_currentlyConnectedBike.motorController, _currentlyConnectedBike.motorController.Parameters.Values.ToList(), true);
-                serializer.AddToExport(_currentlyConnectedBike.userInterface, _currentlyConnectedBike.userInterface.Parameters.Values.ToList(), true);
+                foreach (ParameterInterfaceDevice device in new ParameterInterfaceDevice[] { _currentlyConnectedBike.motorController, _currentlyConnectedBike.userInterface })
+                {
+                    if (device?.Parameters != null)
+                    {
+                        serializer.AddToExport(device, device.Parameters.Values.ToList(), true);
+                    }
+                }
                 XmlDocument document = serializer.GenerateXMLExport();
 
                 Directory.CreateDirectory(XML_STORAGE_DIRECTORY);
                 string fileName = XML_STORAGE_DIRECTORY + valFrameNumber.ValueText.Trim() + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".xml";
                 document.Save(fileName);
-                MessageBox.Show("XML opgeslagen: " + fileName, "Generate XML", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception exc)
             {
@@ -154,7 +159,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                 return;
             }
 
-            GUIHelper.InvokeIfRequired(this, delegate
+            // Asked without holding up the bike's thread that reported the version.
+            BeginInvoke(new Action(() =>
             {
                 if (firmwareUpdateDialog == null && MessageBox.Show("Firmware update beschikbaar: " + Path.GetFileName(firmwareFile) + Environment.NewLine + "Huidige versie: " + editControl.ValueText + Environment.NewLine + "Nu bijwerken?", "Firmware", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
@@ -162,7 +168,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                     firmwareUpdateDialog.FormClosed += (s, args) => firmwareUpdateDialog = null;
                     _childFormManager.OpenChildForm(firmwareUpdateDialog, this);
                 }
-            });
+            }));
         }
 
         /// <summary>

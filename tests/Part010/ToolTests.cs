@@ -1,0 +1,309 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RalvoLix.UserManagement;
+using Selravo.ParameterInterface.GUI.Forms;
+using Selravo.Programs.Brabemex.DealerTool;
+using Selravo.Programs.Brabemex.DealerTool.Bike;
+using Selravo.Programs.Brabemex.DealerTool.Forms;
+using Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment;
+using Selravo.Programs.Brabemex.Pedelec2_5G.Controller;
+using Selravo.Programs.Brabemex.Pedelec2_5G;
+using Xunit;
+using ZedGraph;
+using static Tests.Part010.DealerToolTests;
+using frmFirmwareUpdate = Selravo.Programs.Brabemex.DealerTool.Forms.frmFirmwareUpdate;
+
+namespace Tests.Part010
+{
+    /// <summary>
+    /// The main window's tools on a bike reached through the PEAK stand-in, logged on as an
+    /// administrator (who sees every tool).
+    /// </summary>
+    public class ToolTests
+    {
+        /// <summary>
+        /// Reply frames of the motor controller (request 131h, reply 141h: parameter id, transfer
+        /// code 02, value): hardware revision (0001h) "HW-3A", hardware version flag (0006h) 0,
+        /// ODO (0010h) 1 200 000 m, maximum speed (0101h) 25.0 km/h, maximum power (0107h) 500 W,
+        /// the write of 24 sensor pulses (0013h) acknowledged with that value, software version
+        /// (0002h) 1.45.6.
+        /// </summary>
+        private const string BIKE_REPLIES =
+            "131 01 00 -> 141 01 00 02 48 57 2D 33 41\n" +
+            "131 06 00 -> 141 06 00 02 00 00\n" +
+            "131 10 00 -> 141 10 00 02 80 4F 12 00\n" +
+            "131 01 01 -> 141 01 01 02 FA 00\n" +
+            "131 07 01 -> 141 07 01 02 F4 01\n" +
+            "131 13 00 02 18 -> 141 13 00 02 18 00 00 00\n" +
+            "131 02 00 -> 141 02 00 02 01 2D 06 00\n";
+
+        private static void WithConnectedBike(Action<frmMain, UserAuthentication, Pedelec> test)
+        {
+            string replies = Path.Combine(Path.GetTempPath(), "part010_tool_replies.txt");
+            File.WriteAllText(replies, BIKE_REPLIES);
+            Environment.SetEnvironmentVariable("PCAN_STANDIN_REPLIES", replies);
+
+            WithMainWindow((form, users) =>
+            {
+                users.ForceAuthenticatedUser(new User("ADMIN", UserManager.UserRoles.ADMIN, ""));
+                Field<Button>(form, "btnSelectConnection").PerformClick();
+                Pump(() => Field<Control>(form, "lblConnectionStatus").Text.StartsWith("Verbonden"), 60000);
+                Pedelec bike = Field<Pedelec>(form, "_currentlyConnectedBike");
+                Assert.NotNull(bike);
+                test(form, users, bike);
+            });
+        }
+
+        private static CheckTheBikeResults.TestResult Rate(Pedelec.PedelecPartStatus status)
+        {
+            return (CheckTheBikeResults.TestResult)typeof(frmCheckTheBike).GetMethod("ToTestResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { status });
+        }
+
+        private static T OpenForm<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().LastOrDefault();
+        }
+
+        // ---- job 4: the service ODO ------------------------------------------------------
+
+        [Fact]
+        public void NextServiceOdoIsTheIntervalAddedToTheOdo()
+        {
+            ProgramDomain.Run(NextServiceOdoIsTheIntervalAddedToTheOdoBody);
+        }
+
+        private static void NextServiceOdoIsTheIntervalAddedToTheOdoBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                // Read without blocking: the bound ODO field takes the new value on this thread.
+                Selravo.ParameterInterface.Parameter odo = bike.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.ODO);
+                odo.Read();
+                Pump(() => odo.Get("") != null, 5000);
+
+                Assert.Equal(1700u, Call(form, "WriteNextServiceODO", "500"));
+                Assert.Throws<System.Reflection.TargetInvocationException>(() => Call(form, "WriteNextServiceODO", "vijfhonderd"));
+            });
+        }
+
+        [Fact]
+        public void SensorChoiceWritesThePulsesAndShowsTheChosenSensor()
+        {
+            ProgramDomain.Run(SensorChoiceWritesThePulsesAndShowsTheChosenSensorBody);
+        }
+
+        private static void SensorChoiceWritesThePulsesAndShowsTheChosenSensorBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                Button left = Field<Button>(form, "SelectSensor2");
+                left.PerformClick();
+                Pump(() => left.BackColor == System.Drawing.Color.LightGreen, 5000);
+
+                Assert.Equal(24u, Convert.ToUInt32(bike.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.PULSES_SINCE_LAST_SERVICE_ODO_RESET_RAW).Get("")));
+                Assert.Equal(System.Drawing.Color.LightGreen, left.BackColor);
+                Assert.NotEqual(System.Drawing.Color.LightGreen, Field<Button>(form, "SelectSensor1").BackColor);
+            });
+        }
+
+        // ---- job 5: check the bike -------------------------------------------------------
+
+        [Fact]
+        public void CheckTheBikeRecordsTheResultsAndMarksTheCheckDone()
+        {
+            ProgramDomain.Run(CheckTheBikeRecordsTheResultsAndMarksTheCheckDoneBody);
+        }
+
+        private static void CheckTheBikeRecordsTheResultsAndMarksTheCheckDoneBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                Field<Button>(form, "btnCheckBike").PerformClick();
+                frmCheckTheBike check = OpenForm<frmCheckTheBike>();
+                Assert.NotNull(check);
+                Pump(() => check.Results != null, 20000);
+
+                Assert.NotNull(check.Results);
+                Assert.True(bike.checkTheBikeHasRunAndCompleted);
+                Assert.Equal(Rate(bike.battery.DeviceStatus), check.Results.TestResultBattery);
+            });
+        }
+
+        [Fact]
+        public void CheckResultsRateEachPartStatus()
+        {
+            Assert.Equal(CheckTheBikeResults.TestResult.PASS, Rate(Pedelec.PedelecPartStatus.OK));
+            Assert.Equal(CheckTheBikeResults.TestResult.FAIL, Rate(Pedelec.PedelecPartStatus.ERRORS));
+            Assert.Equal(CheckTheBikeResults.TestResult.FAIL, Rate(Pedelec.PedelecPartStatus.NO_COMMUNICATION));
+            Assert.Equal(CheckTheBikeResults.TestResult.NR, Rate(Pedelec.PedelecPartStatus.UNKNOWN));
+
+            CheckTheBikeResults results = new CheckTheBikeResults { TestResultMotor = CheckTheBikeResults.TestResult.FAIL, TestResultSpeedSensor = CheckTheBikeResults.TestResult.PASS };
+            CheckTheBikeResults copy = new CheckTheBikeResults();
+            copy.ParseByteArray(results.ToByteArray(), 0);
+            Assert.Equal(results, copy);
+            Assert.Equal(CheckTheBikeResults.TestResult.PASS, copy.TestResultSpeedSensor);
+        }
+
+        // ---- job 7: motor support adjustment ---------------------------------------------
+
+        [Fact]
+        public void SupportCurvePointsStayWithinTheControllerLimits()
+        {
+            ProgramDomain.Run(SupportCurvePointsStayWithinTheControllerLimitsBody);
+        }
+
+        private static void SupportCurvePointsStayWithinTheControllerLimitsBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                SupportModesManager.SupportMode mode = new SupportModesManager.SupportMode(new List<SupportModesManager.SupportModePoint>
+                {
+                    new SupportModesManager.SupportModePoint(5, 100), new SupportModesManager.SupportModePoint(10, 200), new SupportModesManager.SupportModePoint(15, 300)
+                });
+                bike.motorController.SupportModes.Modes = new List<SupportModesManager.SupportMode> { mode };
+
+                using (frmSupportAdjustment adjustment = new frmSupportAdjustment(bike.motorController))
+                {
+                    MethodInfo setPoint = typeof(frmSupportAdjustment).GetMethod("setNewPointLocation", BindingFlags.NonPublic | BindingFlags.Instance);
+                    typeof(frmSupportAdjustment).GetMethod("DrawSupportModesChart", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(adjustment, null);
+                    CurveItem curve = ((ZedGraphControl)adjustment.Controls.Find("zedGraphControl", true)[0]).GraphPane.CurveList[0];
+
+                    // Beyond the maximum speed (25 km/h) and power (500 W).
+                    setPoint.Invoke(adjustment, new object[] { curve, 2, 40.0, 900.0 });
+                    Assert.Equal(25.0, mode.DataPoints[2].SpeedKmH);
+                    Assert.Equal(500, mode.DataPoints[2].Power);
+
+                    // Before the previous point and below zero.
+                    setPoint.Invoke(adjustment, new object[] { curve, 1, 2.0, -50.0 });
+                    Assert.Equal(5.0, mode.DataPoints[1].SpeedKmH);
+                    Assert.Equal(0, mode.DataPoints[1].Power);
+                    Assert.Equal(5.0, curve.Points[1].X);
+                }
+            });
+        }
+
+        // ---- job 12: firmware update ------------------------------------------------------
+
+        [Fact]
+        public void FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefused()
+        {
+            ProgramDomain.Run(FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefusedBody);
+        }
+
+        private static void FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefusedBody()
+        {
+            string firmwareFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FW", "update.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(firmwareFile));
+            File.WriteAllBytes(firmwareFile, new byte[16]);
+            // Answers the update question with Yes.
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (sender, e) =>
+            {
+                Form question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Firmware" && f.Visible);
+                if (question != null)
+                {
+                    question.DialogResult = DialogResult.Yes;
+                }
+            };
+            try
+            {
+                answer.Start();
+                WithConnectedBike((form, users, bike) =>
+                {
+                    bike.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.SOFTWARE_VERSION_RAW).Read();
+                    Pump(() => OpenForm<frmFirmwareUpdate>() != null, 10000);
+                    frmFirmwareUpdate update = OpenForm<frmFirmwareUpdate>();
+                    Assert.NotNull(update);
+                    Assert.Equal(Selravo.DataTypes.DotNet.Trilean.TRUE, bike.FirmwareUpdateAvailable);
+
+                    // The update starts with the default firmware file, which is not there.
+                    Control status = update.Controls.Find("lblStatusText", true)[0];
+                    Pump(() => status.Text.StartsWith("Error"), 10000);
+                    Assert.Equal("Error: File does not exists", status.Text);
+                });
+            }
+            finally
+            {
+                answer.Stop();
+                File.Delete(firmwareFile);
+            }
+        }
+
+        // ---- job 8: generate XML ---------------------------------------------------------
+
+        [Fact]
+        public void GenerateXmlSavesTheBikesParametersInTheXmlFolder()
+        {
+            ProgramDomain.Run(GenerateXmlSavesTheBikesParametersInTheXmlFolderBody);
+        }
+
+        private static void GenerateXmlSavesTheBikesParametersInTheXmlFolderBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                string folder = form.XML_STORAGE_DIRECTORY;
+                DateTime before = DateTime.Now.AddSeconds(-1);
+
+                Field<Button>(form, "btnGenerateXML").PerformClick();
+
+                string file = Directory.GetFiles(folder, "*.xml").Single(f => File.GetLastWriteTime(f) >= before);
+                Assert.Contains("HW-3A", File.ReadAllText(file));
+            });
+        }
+
+        // ---- jobs 9, 10, 11: the tool windows --------------------------------------------
+
+        [Fact]
+        public void ToolButtonsOpenTheirWindowsOnTheBike()
+        {
+            ProgramDomain.Run(ToolButtonsOpenTheirWindowsOnTheBikeBody);
+        }
+
+        private static void ToolButtonsOpenTheirWindowsOnTheBikeBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                Field<Button>(form, "buttonLiveLogging").PerformClick();
+                Assert.Equal("Live Logging", OpenForm<frmChartAndLog>()?.Text);
+
+                Field<Button>(form, "btnMotorControllerErrorLog").PerformClick();
+                Assert.NotNull(OpenForm<frmListViewer>());
+
+                Field<Button>(form, "btnDirectMotorControl").PerformClick();
+                Assert.NotNull(OpenForm<frmMotorConfiguration>());
+            });
+        }
+
+        // ---- job 13: full-screen mode and closing ----------------------------------------
+
+        [Fact]
+        public void FullScreenModeTogglesAndClosingDisconnectsAndClosesTheToolWindows()
+        {
+            ProgramDomain.Run(FullScreenModeTogglesAndClosingDisconnectsAndClosesTheToolWindowsBody);
+        }
+
+        private static void FullScreenModeTogglesAndClosingDisconnectsAndClosesTheToolWindowsBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                ToolStripMenuItem fullScreen = Field<ToolStripMenuItem>(form, "fullscreenModeToolStripMenuItem");
+                fullScreen.PerformClick();
+                Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
+                fullScreen.PerformClick();
+                Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
+
+                Field<Button>(form, "buttonLiveLogging").PerformClick();
+                frmChartAndLog chart = OpenForm<frmChartAndLog>();
+                form.Close();
+                Pump(() => chart.IsDisposed, 5000);
+
+                Assert.True(chart.IsDisposed);
+                Assert.Null(Field<Pedelec>(form, "_currentlyConnectedBike"));
+            });
+        }
+    }
+}
