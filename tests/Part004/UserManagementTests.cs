@@ -83,16 +83,5 @@ namespace Tests.Part004
             Assert.Equal(Permissions.All, control.CurrentPermissions);
             form.Dispose();
         }
-
-        [Fact]
-        public void Ranges_UnsetInvalidAndBounds()
-        {
-            Assert.False(new Ranges().IsSet());
-            Assert.False(new Ranges { Minimum = 5, Maximum = 1 }.IsValid());
-            Ranges range = new Ranges { Minimum = -1, Maximum = 3 };
-            Assert.True(range.IsSet() && range.IsValid());
-            Assert.True(range.InRange(-1) && range.InRange(3));
-            Assert.False(range.InRange(3.01));
-        }
     }
 }

@@ -3,7 +3,10 @@ using System.IO;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Drawing.Printing;
+using System.Text;
 using System.Windows.Forms;
+using RalvoLix.ControlsReflection;
 using RalvoLix.UserManagement;
 using Selravo.ParameterInterface.GUI.Forms;
 using Selravo.Programs.Brabemex.DealerTool;
@@ -41,10 +44,10 @@ namespace Tests.Part010
             "131 13 00 02 18 -> 141 13 00 02 18 00 00 00\n" +
             "131 02 00 -> 141 02 00 02 01 2D 06 00\n";
 
-        private static void WithConnectedBike(Action<frmMain, UserAuthentication, Pedelec> test)
+        private static void WithConnectedBike(Action<frmMain, UserAuthentication, Pedelec> test, string moreReplies = "")
         {
             string replies = Path.Combine(Path.GetTempPath(), "part010_tool_replies.txt");
-            File.WriteAllText(replies, BIKE_REPLIES);
+            File.WriteAllText(replies, BIKE_REPLIES + moreReplies);
             Environment.SetEnvironmentVariable("PCAN_STANDIN_REPLIES", replies);
 
             WithMainWindow((form, users) =>
@@ -148,7 +151,90 @@ namespace Tests.Part010
             Assert.Equal(CheckTheBikeResults.TestResult.PASS, copy.TestResultSpeedSensor);
         }
 
+        // ---- job 6: print the report -----------------------------------------------------
+
+        [Fact]
+        public void ReportPrintsTheOverviewAndTheErrorLogPage()
+        {
+            ProgramDomain.Run(ReportPrintsTheOverviewAndTheErrorLogPageBody);
+        }
+
+        private static void ReportPrintsTheOverviewAndTheErrorLogPageBody()
+        {
+            WithConnectedBike((form, users, bike) =>
+            {
+                // The button asks for a printer in a dialog, then prints the report generated
+                // here; without a printer the document's pages are drawn on a bitmap.
+                Type printerType = typeof(frmMain).Assembly.GetType("Selravo.Programs.Brabemex.DealerTool.Bike.BikeReportPrinter");
+                object printer = Activator.CreateInstance(printerType, bike, users.CurrentAuthenticatedUser, Field<InteractivePicturebox>(form, "_interactiveOverviewPicture"), users);
+                PrintDocument document = new PrintDocument();
+                // frmMain loads the branding from the program's folder, which under the test host
+                // is not the start folder: the shipped file is loaded here as the program does.
+                using (StreamReader branding = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Branding", "Branding.xml")))
+                {
+                    GraphicUserInterfaceControl.BrandingConfig = (InterfaceConfiguration)new System.Xml.Serialization.XmlSerializer(typeof(InterfaceConfiguration)).Deserialize(branding);
+                }
+                printerType.GetMethod("GenerateReport").Invoke(printer, new object[] { document, true });
+
+                MethodInfo printPage = typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance);
+                int pages = 0;
+                using (System.Drawing.Bitmap sheet = new System.Drawing.Bitmap(850, 1100))
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(sheet))
+                {
+                    PrintPageEventArgs page;
+                    do
+                    {
+                        page = new PrintPageEventArgs(graphics, new System.Drawing.Rectangle(100, 100, 650, 900), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
+                        printPage.Invoke(document, new object[] { page });
+                    }
+                    while (++pages < 5 && page.HasMorePages);
+                }
+
+                // The overview page and the manufacturer's error log page.
+                Assert.Equal(2, pages);
+            });
+        }
+
         // ---- job 7: motor support adjustment ---------------------------------------------
+
+        [Fact]
+        public void SupportAdjustmentShowsTheCurvesReadFromTheBike()
+        {
+            ProgramDomain.Run(SupportAdjustmentShowsTheCurvesReadFromTheBikeBody);
+        }
+
+        private static void SupportAdjustmentShowsTheCurvesReadFromTheBikeBody()
+        {
+            // One support mode (count 0110h); each of the 15 x 10 curve points (0111h, mode and
+            // point index) comes in two frames: point p at 2p km/h (20p tenths) and 100 + 10p W.
+            StringBuilder replies = new StringBuilder("131 10 01 -> 141 10 01 02 01 00\n");
+            for (int m = 0; m < 15; m++)
+            {
+                for (int p = 0; p < 10; p++)
+                {
+                    replies.AppendFormat("131 11 01 02 {0:X2} {1:X2} -> 141 11 01 01 {0:X2} {1:X2} {2:X2} 00 {3:X2}\n131 11 01 02 {0:X2} {1:X2} -> 141 11 01 02 00\n", m, p, 20 * p, 100 + 10 * p);
+                }
+            }
+            // A failed read leaves the wait dialog open on its OK button, which returns its result.
+            System.Windows.Forms.Timer failedRead = new System.Windows.Forms.Timer { Interval = 500 };
+            failedRead.Tick += (sender, e) => Application.OpenForms.OfType<RalvoLix.Forms.frmWaitProgressDialog>().SelectMany(d => d.Controls.OfType<Button>()).FirstOrDefault(b => b.Text == "OK" && b.Visible)?.PerformClick();
+            failedRead.Start();
+            WithConnectedBike((form, users, bike) =>
+            {
+                Field<Button>(form, "btnMotorSupportAdjustment").PerformClick();
+                frmSupportAdjustment adjustment = OpenForm<frmSupportAdjustment>();
+                Assert.NotNull(adjustment);
+                GraphPane chart = ((ZedGraphControl)adjustment.Controls.Find("zedGraphControl", true)[0]).GraphPane;
+                Pump(() => chart.CurveList.Count > 0, 30000);
+
+                CurveItem curve = Assert.Single(chart.CurveList);
+                Assert.Equal(10, curve.Points.Count);
+                Assert.Equal(18.0, curve.Points[9].X);
+                Assert.Equal(190.0, curve.Points[9].Y);
+                Assert.Single(adjustment.Controls.Find("pnlSupportModes", true)[0].Controls.Cast<Control>());
+            }, replies.ToString());
+            failedRead.Stop();
+        }
 
         [Fact]
         public void SupportCurvePointsStayWithinTheControllerLimits()

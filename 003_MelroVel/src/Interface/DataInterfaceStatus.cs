@@ -4,7 +4,7 @@ using System.Linq;
 namespace MelroVel.Interface
 {
     /// <summary>
-    /// The first three values are main states; the last two extend them. Only one value is stored
+    /// The first three values are main states; the others extend them. Only one value is stored
     /// at a time.
     /// </summary>
     public enum DataInterfaceState

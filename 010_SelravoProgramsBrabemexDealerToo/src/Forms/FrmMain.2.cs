@@ -46,7 +46,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                     _currentlyConnectedBike.motorController.ActualErrorStateChangeEvent += motorController_ActualErrorStateChangeEvent;
                     _currentlyConnectedBike.DiagnosticsTests.DiagnosticRunComplete += new DiagnosticsManager.DiagnusticRunCompleteEvent(DiagnosticsTests_DiagnosticRunComplete);
 
-                    // Setting DETECTING here happens before the handler below is attached, so this
+                    // Setting UNKNOWN (detecting) here happens before the handler below is attached, so this
                     // change cannot reach that handler. The zone colour changes only on a later
                     // status change.
                     _currentlyConnectedBike.motorController.FagSensorStatus = Pedelec.PedelecPartStatus.UNKNOWN;

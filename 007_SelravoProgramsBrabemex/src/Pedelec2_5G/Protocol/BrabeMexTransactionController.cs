@@ -200,8 +200,8 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                     MultiMessageBuffer.TransferCodes transferType = MultiMessageBuffer.TransferCodes.CLOSE_TRANSFER;
                     if (dataSizeTransfer > MAX_COMMA_DATA_SIZE)
                     {
-                        // All parts but the last are marked MULTI_FIRST; the final part is
-                        // MULTI_LAST.
+                        // All parts but the last are marked APPENDED_TRANSFER; the final part is
+                        // CLOSE_TRANSFER.
                         transferType = MultiMessageBuffer.TransferCodes.APPENDED_TRANSFER;
                         dataSizeTransfer = MAX_COMMA_DATA_SIZE;
                     }
