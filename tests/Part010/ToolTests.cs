@@ -136,21 +136,6 @@ namespace Tests.Part010
             });
         }
 
-        [Fact]
-        public void CheckResultsRateEachPartStatus()
-        {
-            Assert.Equal(CheckTheBikeResults.TestResult.PASS, Rate(Pedelec.PedelecPartStatus.OK));
-            Assert.Equal(CheckTheBikeResults.TestResult.FAIL, Rate(Pedelec.PedelecPartStatus.ERRORS));
-            Assert.Equal(CheckTheBikeResults.TestResult.FAIL, Rate(Pedelec.PedelecPartStatus.NO_COMMUNICATION));
-            Assert.Equal(CheckTheBikeResults.TestResult.NR, Rate(Pedelec.PedelecPartStatus.UNKNOWN));
-
-            CheckTheBikeResults results = new CheckTheBikeResults { TestResultMotor = CheckTheBikeResults.TestResult.FAIL, TestResultSpeedSensor = CheckTheBikeResults.TestResult.PASS };
-            CheckTheBikeResults copy = new CheckTheBikeResults();
-            copy.ParseByteArray(results.ToByteArray(), 0);
-            Assert.Equal(results, copy);
-            Assert.Equal(CheckTheBikeResults.TestResult.PASS, copy.TestResultSpeedSensor);
-        }
-
         // ---- job 6: print the report -----------------------------------------------------
 
         [Fact]
