@@ -1141,6 +1141,8 @@ namespace Selravo.ParameterInterface.Device.Function
             Console.WriteLine(GetType().Name + "[" + Settings.ListName + "] - " + MethodBase.GetCurrentMethod().Name + " - NewListStatus: " + newStatus + " LocalSize: " + ListData.Count + " RemoteSize: " + _remoteListSize);
             lock (this)
             {
+                // The status is set before any waiter is released, so a released waiter sees it.
+                Status = newStatus;
                 // IDLE and ERROR end the operation: the measurement is closed first, since it
                 // needs the reading index, then all operation state is reset and waiters are
                 // released.
@@ -1156,7 +1158,6 @@ namespace Selravo.ParameterInterface.Device.Function
                     _currentReadingIndex = long.MinValue;
                     _operationDoneResetEvent.Set(); //Break wait
                 }
-                Status = newStatus;
                 if (NewListStatusEvent != null)
                 {
                     // Handlers are started asynchronously with BeginInvoke, so they run outside
