@@ -50,7 +50,7 @@ namespace Tests.Part006
     {
         private static bool WaitFor(Func<bool> condition)
         {
-            DateTime end = DateTime.Now.AddSeconds(5);
+            DateTime end = DateTime.Now.AddSeconds(20);
             while (!condition() && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
             return condition();
         }

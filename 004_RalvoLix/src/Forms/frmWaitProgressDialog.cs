@@ -25,7 +25,7 @@ namespace RalvoLix.Forms
         private readonly Label lblStatus;
         private readonly Button btnCancel;
         private readonly Button btnClose;
-        private DialogResult _result = DialogResult.None;
+        private volatile DialogResult _result = DialogResult.None;
 
         /// <param name="cancelAction">Called when the user presses Cancel; null hides the button.</param>
         /// <param name="showCancelButton">Shows the Cancel button (when there is a cancel action).</param>
@@ -77,6 +77,9 @@ namespace RalvoLix.Forms
 
         public void RunWorkerCompletedHandler(object sender, RunWorkerCompletedEventArgs e)
         {
+            // The result is known before the handle is checked, so a dialog shown in between finds
+            // it in OnShown, and one shown before gets it through its own thread.
+            _result = e.Error != null ? DialogResult.Abort : e.Cancelled ? DialogResult.Cancel : DialogResult.OK;
             RunOnDialogThread(() =>
             {
                 btnCancel.Visible = false;
@@ -84,17 +87,14 @@ namespace RalvoLix.Forms
 
                 if (e.Error != null)
                 {
-                    _result = DialogResult.Abort;
                     lblStatus.Text = "Error: " + e.Error.Message;
                 }
                 else if (e.Cancelled)
                 {
-                    _result = DialogResult.Cancel;
                     lblStatus.Text = "Cancelled";
                 }
                 else
                 {
-                    _result = DialogResult.OK;
                     progressBar.Value = progressBar.Maximum;
                     if (e.Result != null)
                         lblStatus.Text = e.Result.ToString();
