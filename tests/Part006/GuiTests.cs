@@ -89,6 +89,10 @@ namespace Tests.Part006
         [Fact]
         public void ListViewer_LoadsAndListsTheEntriesOfTheListReader()
         {
+            // The viewer hands its thread's context to the reader's list, as under the program's
+            // Application.Run: this thread's own Windows Forms context, pumped by WaitFor.
+            SynchronizationContext previousContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             // List protocol: a size request FF FF <command> is answered FF FF <status 2> <command> <size 2>,
             // an entry request <index 2> with <index 2> <status 2> <data>.
             var controller = new ReplyingController(t => t.ParameterData[0] == 0xFF
@@ -106,6 +110,7 @@ namespace Tests.Part006
                 Assert.Equal(new[] { "A0", "A1", "A2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["XDataAsString"].Value.ToString()));
             }
             controller.Dispose();
+            SynchronizationContext.SetSynchronizationContext(previousContext);
         }
 
         [Fact]
