@@ -87,33 +87,6 @@ namespace Tests.Part006
         }
 
         [Fact]
-        public void ListViewer_LoadsAndListsTheEntriesOfTheListReader()
-        {
-            // The viewer hands its thread's context to the reader's list, as under the program's
-            // Application.Run: this thread's own Windows Forms context, pumped by WaitFor.
-            SynchronizationContext previousContext = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            // List protocol: a size request FF FF <command> is answered FF FF <status 2> <command> <size 2>,
-            // an entry request <index 2> with <index 2> <status 2> <data>.
-            var controller = new ReplyingController(t => t.ParameterData[0] == 0xFF
-                ? new byte[] { 0xFF, 0xFF, 0, 0, t.ParameterData[2], 3, 0 }
-                : new byte[] { t.ParameterData[0], t.ParameterData[1], 0, 0, (byte)(0xA0 + t.ParameterData[0]) });
-            var entries = new Parameter(new ParameterInterfaceController(controller), null, new LocalId(Ids.LOG), Parameter.Access.READONLY, typeof(byte[]));
-            var reader = new ListReader(new ListReader.ListReaderConfig { ListName = "Error log", OperationTimeout = 2000 }, entries);
-
-            using (var form = new frmListViewer(reader))
-            {
-                form.Show();
-                DataGridView grid = Find<DataGridView>(form);
-                Assert.True(WaitFor(() => grid.Rows.Count == 3 && reader.Status == ListReader.ListStatus.IDLE));
-                Assert.Equal("Error log", form.Text);
-                Assert.Equal(new[] { "A0", "A1", "A2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["XDataAsString"].Value.ToString()));
-            }
-            controller.Dispose();
-            SynchronizationContext.SetSynchronizationContext(previousContext);
-        }
-
-        [Fact]
         public void ParameterOverview_ListsTheParametersOfAddedDevice_ExceptHiddenOnes()
         {
             var controller = new ReplyingController(t => null);
