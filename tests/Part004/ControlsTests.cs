@@ -25,108 +25,120 @@ namespace Tests.Part004
         [Fact]
         public void BarLevel_ColorRanges_FirstMatchingValueOrPercentageRangeWins()
         {
-            BarLevelControl bar = new BarLevelControl { Size = new Size(152, 267), BarFillColor = Color.Green };
-            bar.BarColorRange = new List<BarLevelControl.ColorRange>
+            UiThread.Run(() =>
             {
-                new BarLevelControl.ColorRange(80, 100, Color.Red),
-                new BarLevelControl.ColorRange(70, 100, Color.Blue),
-                new BarLevelControl.ColorRange(20, 30, Color.Yellow, true),
-            };
+                BarLevelControl bar = new BarLevelControl { Size = new Size(152, 267), BarFillColor = Color.Green };
+                bar.BarColorRange = new List<BarLevelControl.ColorRange>
+                {
+                    new BarLevelControl.ColorRange(80, 100, Color.Red),
+                    new BarLevelControl.ColorRange(70, 100, Color.Blue),
+                    new BarLevelControl.ColorRange(20, 30, Color.Yellow, true),
+                };
 
-            bar.BarValue = 90;
-            Assert.Equal(Color.Red.ToArgb(), FillColorNearBottom(bar).ToArgb());
-            bar.BarValue = 75;
-            Assert.Equal(Color.Blue.ToArgb(), FillColorNearBottom(bar).ToArgb());
-            bar.BarValue = 60;
-            Assert.Equal(Color.Green.ToArgb(), FillColorNearBottom(bar).ToArgb());
+                bar.BarValue = 90;
+                Assert.Equal(Color.Red.ToArgb(), FillColorNearBottom(bar).ToArgb());
+                bar.BarValue = 75;
+                Assert.Equal(Color.Blue.ToArgb(), FillColorNearBottom(bar).ToArgb());
+                bar.BarValue = 60;
+                Assert.Equal(Color.Green.ToArgb(), FillColorNearBottom(bar).ToArgb());
 
-            // Percentage of the span: 110 of 0..400 is 27.5 %.
-            bar.BarMaximum = 400;
-            bar.BarValue = 300;
-            Assert.Equal(Color.Green.ToArgb(), FillColorNearBottom(bar).ToArgb());
-            bar.BarValue = 110;
-            Assert.Equal(Color.Yellow.ToArgb(), FillColorNearBottom(bar).ToArgb());
+                // Percentage of the span: 110 of 0..400 is 27.5 %.
+                bar.BarMaximum = 400;
+                bar.BarValue = 300;
+                Assert.Equal(Color.Green.ToArgb(), FillColorNearBottom(bar).ToArgb());
+                bar.BarValue = 110;
+                Assert.Equal(Color.Yellow.ToArgb(), FillColorNearBottom(bar).ToArgb());
+            });
         }
 
         [Fact]
         public void SerialTerminal_HexMode_BreaksLinesAtColumnCountAndOnNewlineByte()
         {
-            SerialTerminalControl terminal = new SerialTerminalControl(new SerialTerminalControl.SerialTerminalDisplayConfig
+            UiThread.Run(() =>
             {
-                DisplayTimestamp = false,
-                HexadecimalModeEnable = true,
-                HexadecimalModeColumnSize = 4,
-                HexadecimalModeNewlineAfterByte = 0x02,
+                SerialTerminalControl terminal = new SerialTerminalControl(new SerialTerminalControl.SerialTerminalDisplayConfig
+                {
+                    DisplayTimestamp = false,
+                    HexadecimalModeEnable = true,
+                    HexadecimalModeColumnSize = 4,
+                    HexadecimalModeNewlineAfterByte = 0x02,
+                });
+                FastConsoleTextbox console = terminal.Controls.OfType<FastConsoleTextbox>().Single();
+
+                terminal.DataReceived(new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0xAB });
+
+                Assert.Equal(new[] { "0x01 ", "0x02 0x03 0x04 0x05 ", "0x06 0xAB " },
+                    console.GetAllTextAsString().Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None));
+                terminal.Dispose();
             });
-            FastConsoleTextbox console = terminal.Controls.OfType<FastConsoleTextbox>().Single();
-
-            terminal.DataReceived(new byte[] { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0xAB });
-
-            Assert.Equal(new[] { "0x01 ", "0x02 0x03 0x04 0x05 ", "0x06 0xAB " },
-                console.GetAllTextAsString().Split(new[] { System.Environment.NewLine }, System.StringSplitOptions.None));
-            terminal.Dispose();
         }
 
         [Fact]
         public void WizardPages_PrePageChangeVeto_KeepsPage_AndEndReportsFinished()
         {
-            WizardPages wizard = new WizardPages();
-            for (int i = 0; i < 3; i++) wizard.TabPages.Add(new TabPage("Page " + i));
-            bool allow = false;
-            WizardPages.WizardPagesEventArgs last = null;
-            wizard.PrePageChangeCall = (s, e) => { last = e; return allow; };
+            UiThread.Run(() =>
+            {
+                WizardPages wizard = new WizardPages();
+                for (int i = 0; i < 3; i++) wizard.TabPages.Add(new TabPage("Page " + i));
+                bool allow = false;
+                WizardPages.WizardPagesEventArgs last = null;
+                wizard.PrePageChangeCall = (s, e) => { last = e; return allow; };
 
-            wizard.GoToNextPage();
-            Assert.Equal(0, wizard.SelectedIndex);
-            Assert.Equal(1, last.nextStepIndex);
+                wizard.GoToNextPage();
+                Assert.Equal(0, wizard.SelectedIndex);
+                Assert.Equal(1, last.nextStepIndex);
 
-            allow = true;
-            wizard.GoToNextPage(2);
-            Assert.Equal(2, wizard.SelectedIndex);
+                allow = true;
+                wizard.GoToNextPage(2);
+                Assert.Equal(2, wizard.SelectedIndex);
 
-            wizard.GoToNextPage();
-            Assert.Equal(2, wizard.SelectedIndex);
-            Assert.True(last.isWizardFinished);
+                wizard.GoToNextPage();
+                Assert.Equal(2, wizard.SelectedIndex);
+                Assert.True(last.isWizardFinished);
 
-            wizard.GoToPreviousPage(5);
-            Assert.Equal(0, wizard.SelectedIndex);
+                wizard.GoToPreviousPage(5);
+                Assert.Equal(0, wizard.SelectedIndex);
+            });
         }
 
         [Fact]
         public void GraphicUserInterface_ResourceConfiguration_AppliesDefaultChangeSetToNamedForm()
         {
-            string dir = Path.Combine(Application.StartupPath, "Resources");
-            string file = Path.Combine(dir, "Configuration.xml");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(file,
-                "<Configuration>" +
-                "<ChangeSet name=\"other\"><Form name=\"frmMain\"><Property name=\"Text\" type=\"System.String\">Wrong</Property></Form></ChangeSet>" +
-                "<ChangeSet name=\"default\">" +
-                "<Form name=\"frmOther\"><Property name=\"Text\" type=\"System.String\">Wrong</Property></Form>" +
-                "<Form name=\"frmMain\">" +
-                "<Property name=\"Text\" type=\"System.String\">Dealer tool</Property>" +
-                "<Control name=\"lblInner\"><Property name=\"Width\" type=\"System.Int32\">123</Property></Control>" +
-                "<CustomProperty name=\"tip\" type=\"System.String\">Hello</CustomProperty>" +
-                "</Form></ChangeSet></Configuration>");
-            try
+            UiThread.Run(() =>
             {
-                Form form = new Form { Name = "frmMain", Text = "start" };
-                Panel panel = new Panel();
-                panel.Controls.Add(new Label { Name = "lblInner", Width = 10 });
-                form.Controls.Add(panel);
+                string dir = Path.Combine(Application.StartupPath, "Resources");
+                string file = Path.Combine(dir, "Configuration.xml");
+                Directory.CreateDirectory(dir);
+                File.WriteAllText(file,
+                    "<Configuration>" +
+                    "<ChangeSet name=\"other\"><Form name=\"frmMain\"><Property name=\"Text\" type=\"System.String\">Wrong</Property></Form></ChangeSet>" +
+                    "<ChangeSet name=\"default\">" +
+                    "<Form name=\"frmOther\"><Property name=\"Text\" type=\"System.String\">Wrong</Property></Form>" +
+                    "<Form name=\"frmMain\">" +
+                    "<Property name=\"Text\" type=\"System.String\">Dealer tool</Property>" +
+                    "<Control name=\"lblInner\"><Property name=\"Width\" type=\"System.Int32\">123</Property></Control>" +
+                    "<CustomProperty name=\"tip\" type=\"System.String\">Hello</CustomProperty>" +
+                    "</Form></ChangeSet></Configuration>");
+                try
+                {
+                    Form form = new Form { Name = "frmMain", Text = "start" };
+                    Panel panel = new Panel();
+                    panel.Controls.Add(new Label { Name = "lblInner", Width = 10 });
+                    form.Controls.Add(panel);
 
-                GraphicUserInterfaceControl.ApplyResourceConfiguration(form, "default");
+                    GraphicUserInterfaceControl.ApplyResourceConfiguration(form, "default");
 
-                Assert.Equal("Dealer tool", form.Text);
-                Assert.Equal(123, panel.Controls[0].Width);
-                Assert.Equal("Hello", GraphicUserInterfaceControl.ResourceConfig.GetChangeSetByName("default")
-                    .GetInterfaceFormChanges("frmMain").GetCustomProperty("tip").Value);
-                form.Dispose();
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+                    Assert.Equal("Dealer tool", form.Text);
+                    Assert.Equal(123, panel.Controls[0].Width);
+                    Assert.Equal("Hello", GraphicUserInterfaceControl.ResourceConfig.GetChangeSetByName("default")
+                        .GetInterfaceFormChanges("frmMain").GetCustomProperty("tip").Value);
+                    form.Dispose();
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            });
         }
     }
 }

@@ -53,35 +53,38 @@ namespace Tests.Part004
         [Fact]
         public void RegisteredControl_FollowsUser_ThroughOwnOrDependentRole()
         {
-            UserManager manager = CreateManagerWithDealerLoggedOn(out _);
-            Ranges dealerRange = new Ranges { Minimum = 10, Maximum = 20 };
-            UserControlPermissions control = new UserControlPermissions();
-            control.UserPermissionsList.Add(new UserPermission { UserRole = Roles.DEALER, UserPermissions = Permissions.OPERATIONAL_READ, UserRange = dealerRange });
-            control.UserPermissionsList.Add(new UserPermission { UserRole = Roles.EMPLOYEE, UserPermissions = Permissions.OPERATIONAL_READWRITE });
-            Panel panel = new Panel();
-            panel.Controls.Add(control);
-            Form form = new Form();
-            form.Controls.Add(panel);
-            int changes = 0;
-            control.PermissionChanged += (s, e) => changes++;
+            UiThread.Run(() =>
+            {
+                UserManager manager = CreateManagerWithDealerLoggedOn(out _);
+                Ranges dealerRange = new Ranges { Minimum = 10, Maximum = 20 };
+                UserControlPermissions control = new UserControlPermissions();
+                control.UserPermissionsList.Add(new UserPermission { UserRole = Roles.DEALER, UserPermissions = Permissions.OPERATIONAL_READ, UserRange = dealerRange });
+                control.UserPermissionsList.Add(new UserPermission { UserRole = Roles.EMPLOYEE, UserPermissions = Permissions.OPERATIONAL_READWRITE });
+                Panel panel = new Panel();
+                panel.Controls.Add(control);
+                Form form = new Form();
+                form.Controls.Add(panel);
+                int changes = 0;
+                control.PermissionChanged += (s, e) => changes++;
 
-            manager.RegisterAllUserPermissionControls(form.Controls);
-            Assert.Equal(Permissions.OPERATIONAL_READ, control.CurrentPermissions);
-            Assert.Same(dealerRange, control.CurrentValueRange);
+                manager.RegisterAllUserPermissionControls(form.Controls);
+                Assert.Equal(Permissions.OPERATIONAL_READ, control.CurrentPermissions);
+                Assert.Same(dealerRange, control.CurrentValueRange);
 
-            // A distributor has no entry of its own and gets the one of its dependent role.
-            Assert.True(manager.AuthenticateUser("DISTRIBUTOR", "distri-test"));
-            Assert.Equal(Permissions.OPERATIONAL_READ, control.CurrentPermissions);
+                // A distributor has no entry of its own and gets the one of its dependent role.
+                Assert.True(manager.AuthenticateUser("DISTRIBUTOR", "distri-test"));
+                Assert.Equal(Permissions.OPERATIONAL_READ, control.CurrentPermissions);
 
-            // A role the list does not name is not limited.
-            manager.ForceAuthenticatedUser(manager.GetUserByRole(Roles.MANUFACTURER));
-            Assert.Equal(Permissions.All, control.CurrentPermissions);
-            Assert.Equal(2, changes);
+                // A role the list does not name is not limited.
+                manager.ForceAuthenticatedUser(manager.GetUserByRole(Roles.MANUFACTURER));
+                Assert.Equal(Permissions.All, control.CurrentPermissions);
+                Assert.Equal(2, changes);
 
-            manager.DeRegisterAllUserPermissionControls(form.Controls);
-            manager.ForceAuthenticatedUser(manager.GetUserByRole(Roles.DEALER));
-            Assert.Equal(Permissions.All, control.CurrentPermissions);
-            form.Dispose();
+                manager.DeRegisterAllUserPermissionControls(form.Controls);
+                manager.ForceAuthenticatedUser(manager.GetUserByRole(Roles.DEALER));
+                Assert.Equal(Permissions.All, control.CurrentPermissions);
+                form.Dispose();
+            });
         }
     }
 }

@@ -63,49 +63,80 @@ namespace Tests.Part006
         [Fact]
         public void EditControl_ShowsBoundValue_WritesEditedValue_AndRefusesUnparsableText()
         {
-            // The device confirms every write by echoing the written bytes.
-            var written = new List<byte[]>();
-            var controller = new ReplyingController(t => { if (t.IsWriteRequest) written.Add(t.ParameterData); return t.ParameterData; });
-            var speed = new TestDevice(new ParameterInterfaceController(controller)).Parameters[Ids.SPEED];
-            speed.ForceValue(7);
+            UiThread.Run(() =>
+            {
+                // The device confirms every write by echoing the written bytes.
+                var written = new List<byte[]>();
+                var controller = new ReplyingController(t => { if (t.IsWriteRequest) written.Add(t.ParameterData); return t.ParameterData; });
+                var speed = new TestDevice(new ParameterInterfaceController(controller)).Parameters[Ids.SPEED];
+                speed.ForceValue(7);
 
-            var edit = new ParameterEditControl { AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE, ParameterBinding = speed };
-            Assert.Equal("7", edit.ValueText);
+                var edit = new ParameterEditControl { AppearanceType = ParameterEditControl.APPEARANCE_TYPE.SINGLE_LINE, ParameterBinding = speed };
+                Assert.Equal("7", edit.ValueText);
 
-            edit.ValueText = "42";
-            edit.SetValueToDevice();
-            Assert.True(WaitFor(() => written.Count == 1 && edit.ValueText == "42" && edit.ValueStatus == ParameterEditControl.VALUESTATUS.OK));
-            Assert.Equal(BitConverter.GetBytes(42), written[0]);
-            Assert.Equal(42, speed.Get(""));
+                edit.ValueText = "42";
+                edit.SetValueToDevice();
+                Assert.True(WaitFor(() => written.Count == 1 && edit.ValueText == "42" && edit.ValueStatus == ParameterEditControl.VALUESTATUS.OK));
+                Assert.Equal(BitConverter.GetBytes(42), written[0]);
+                Assert.Equal(42, speed.Get(""));
 
-            edit.ValueText = "fast";
-            edit.SetValueToDevice();
-            Assert.Equal(ParameterEditControl.VALUESTATUS.REJECTED, edit.ValueStatus);
-            Assert.Equal(42, speed.Get(""));
-            Assert.Single(written);
-            controller.Dispose();
+                edit.ValueText = "fast";
+                edit.SetValueToDevice();
+                Assert.Equal(ParameterEditControl.VALUESTATUS.REJECTED, edit.ValueStatus);
+                Assert.Equal(42, speed.Get(""));
+                Assert.Single(written);
+                controller.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ListViewer_LoadsAndListsTheEntriesOfTheListReader()
+        {
+            UiThread.Run(() =>
+            {
+                // List protocol: a size request FF FF <command> is answered FF FF <status 2> <command> <size 2>,
+                // an entry request <index 2> with <index 2> <status 2> <data>.
+                var controller = new ReplyingController(t => t.ParameterData[0] == 0xFF
+                    ? new byte[] { 0xFF, 0xFF, 0, 0, t.ParameterData[2], 3, 0 }
+                    : new byte[] { t.ParameterData[0], t.ParameterData[1], 0, 0, (byte)(0xA0 + t.ParameterData[0]) });
+                var entries = new Parameter(new ParameterInterfaceController(controller), null, new LocalId(Ids.LOG), Parameter.Access.READONLY, typeof(byte[]));
+                var reader = new ListReader(new ListReader.ListReaderConfig { ListName = "Error log", OperationTimeout = 2000 }, entries);
+
+                using (var form = new frmListViewer(reader))
+                {
+                    form.Show();
+                    DataGridView grid = Find<DataGridView>(form);
+                    Assert.True(WaitFor(() => grid.Rows.Count == 3 && reader.Status == ListReader.ListStatus.IDLE));
+                    Assert.Equal("Error log", form.Text);
+                    Assert.Equal(new[] { "A0", "A1", "A2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["XDataAsString"].Value.ToString()));
+                }
+                controller.Dispose();
+            });
         }
 
         [Fact]
         public void ParameterOverview_ListsTheParametersOfAddedDevice_ExceptHiddenOnes()
         {
-            var controller = new ReplyingController(t => null);
-            var device = new TestDevice(new ParameterInterfaceController(controller));
-            var overview = new ParameterOverview(device.ParentParameterInterfaceController);
-            overview.AddDevice(device, "", new List<Enum> { Ids.NAME });
-            overview.AddDevice(device, "M ");
-
-            using (var form = new frmParameterOverview(overview))
+            UiThread.Run(() =>
             {
-                form.Show();
-                DataGridView grid = Find<DataGridView>(form);
-                Assert.True(WaitFor(() => grid.Rows.Count == 3));
-                var names = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["ParameterIdentifierName"].Value.ToString()).OrderBy(n => n);
-                Assert.Equal(new[] { "Motor: M NAME", "Motor: M SPEED", "Motor: SPEED" }, names);
-            }
-            Assert.Same(device.Parameters[Ids.SPEED], overview.FindParameterWrapper(device.Parameters[Ids.SPEED].ParameterIdentifier).Parameter);
-            overview.Dispose();
-            controller.Dispose();
+                var controller = new ReplyingController(t => null);
+                var device = new TestDevice(new ParameterInterfaceController(controller));
+                var overview = new ParameterOverview(device.ParentParameterInterfaceController);
+                overview.AddDevice(device, "", new List<Enum> { Ids.NAME });
+                overview.AddDevice(device, "M ");
+
+                using (var form = new frmParameterOverview(overview))
+                {
+                    form.Show();
+                    DataGridView grid = Find<DataGridView>(form);
+                    Assert.True(WaitFor(() => grid.Rows.Count == 3));
+                    var names = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["ParameterIdentifierName"].Value.ToString()).OrderBy(n => n);
+                    Assert.Equal(new[] { "Motor: M NAME", "Motor: M SPEED", "Motor: SPEED" }, names);
+                }
+                Assert.Same(device.Parameters[Ids.SPEED], overview.FindParameterWrapper(device.Parameters[Ids.SPEED].ParameterIdentifier).Parameter);
+                overview.Dispose();
+                controller.Dispose();
+            });
         }
     }
 }

@@ -57,19 +57,22 @@ namespace Tests.Part009
         [Fact]
         public void DeviceChosenInSelectionDialogLetsTheConfigCreateItsInterface()
         {
-            Advertise("C0:FF:EE:00:00:07, Moku 7, -60");
-            var config = new BLEDeviceInterfaceConfig();
-            Assert.Throws<NotSupportedException>(() => config.DataInterfaceFactory());
-
-            using (var dialog = (Form)config.DeviceSelectionDialogFactory())
+            UiThread.Run(() =>
             {
-                dialog.Show();
-                ((Button)dialog.AcceptButton).PerformClick();
-                Assert.Equal(DialogResult.OK, dialog.DialogResult);
-            }
+                Advertise("C0:FF:EE:00:00:07, Moku 7, -60");
+                var config = new BLEDeviceInterfaceConfig();
+                Assert.Throws<NotSupportedException>(() => config.DataInterfaceFactory());
 
-            Assert.Equal(0xC0FFEE000007UL, config.DeviceConfig.BLEAddress);
-            Assert.IsType<BLEDeviceInterface>(config.DataInterfaceFactory());
+                using (var dialog = (Form)config.DeviceSelectionDialogFactory())
+                {
+                    dialog.Show();
+                    ((Button)dialog.AcceptButton).PerformClick();
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+
+                Assert.Equal(0xC0FFEE000007UL, config.DeviceConfig.BLEAddress);
+                Assert.IsType<BLEDeviceInterface>(config.DataInterfaceFactory());
+            });
         }
 
         [Fact]

@@ -17,9 +17,15 @@ namespace Tests.Part010
         private static Runner _runner;
 
         /// <summary>
-        /// Runs a static test body there; a failure comes back with its message and stack trace.
+        /// Runs a static test body there, on the tests' Windows Forms thread; a failure comes back
+        /// with its message and stack trace.
         /// </summary>
         public static void Run(Action body)
+        {
+            UiThread.Run(() => RunInDomain(body));
+        }
+
+        private static void RunInDomain(Action body)
         {
             if (_domain == null)
             {
