@@ -334,6 +334,19 @@ namespace Tests.Part010
             ProgramDomain.Run(ToolButtonsOpenTheirWindowsOnTheBikeBody);
         }
 
+        /// <summary>
+        /// The controller's error log: size (0030h) 2, entries (0031h, read with their index) of
+        /// index, status 0, Unix time, error flag and sub type, each in three frames (01: more follows).
+        /// </summary>
+        private const string ERROR_LOG_REPLIES =
+            "131 30 00 -> 141 30 00 02 02 00\n" +
+            "131 31 00 02 00 00 -> 141 31 00 01 00 00 00 00 00\n" +
+            "131 31 00 02 00 00 -> 141 31 00 01 10 5E 5F 10 00\n" +
+            "131 31 00 02 00 00 -> 141 31 00 02 01 00\n" +
+            "131 31 00 02 01 00 -> 141 31 00 01 01 00 00 00 00\n" +
+            "131 31 00 02 01 00 -> 141 31 00 01 20 5E 5F 04 00\n" +
+            "131 31 00 02 01 00 -> 141 31 00 02 00 00\n";
+
         private static void ToolButtonsOpenTheirWindowsOnTheBikeBody()
         {
             WithConnectedBike((form, users, bike) =>
@@ -342,11 +355,15 @@ namespace Tests.Part010
                 Assert.Equal("Live Logging", OpenForm<frmChartAndLog>()?.Text);
 
                 Field<Button>(form, "btnMotorControllerErrorLog").PerformClick();
-                Assert.NotNull(OpenForm<frmListViewer>());
+                frmListViewer errorLog = OpenForm<frmListViewer>();
+                DataGridView entries = (DataGridView)typeof(frmListViewer).GetField("listViewDataGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(errorLog);
+                Pump(() => entries.Rows.Count == 2, 20000);
+                Assert.Equal(new object[] { new MotorController.ErrorValue(MotorController.ErrorValue.Error.Speed_Sensor_Error, 1), new MotorController.ErrorValue(MotorController.ErrorValue.Error.Motor_Error, 0) },
+                    entries.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["Error"].Value));
 
                 Field<Button>(form, "btnDirectMotorControl").PerformClick();
                 Assert.NotNull(OpenForm<frmMotorConfiguration>());
-            });
+            }, ERROR_LOG_REPLIES);
         }
 
         // ---- job 13: full-screen mode and closing ----------------------------------------
