@@ -142,13 +142,14 @@ namespace Tests.Part007
         }
 
         [Fact]
-        public void MCBootloader_RefusesErrorResultOfBootStart()
+        public void MCBootloader_RefusesAMissingFileAndAnErrorResultOfBootStart()
         {
             string firmware = Path.GetTempFileName();
             try
             {
                 // The controller answers the boot start command (B0) with result -2.
                 Pedelec bike = ConnectBike(null, new[] { "171 B0 -> 181 B0 FE FF" });
+                Assert.Equal("File does not exists", Assert.ThrowsAny<Exception>(() => new MCBootloader(bike).DoBootload(firmware + ".missing")).Message);
                 Exception e = Assert.ThrowsAny<Exception>(() => new MCBootloader(bike).DoBootload(firmware));
                 Assert.Equal("Boot start error (-2)", e.Message);
             }

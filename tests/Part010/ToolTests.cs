@@ -259,17 +259,32 @@ namespace Tests.Part010
 
         // ---- job 12: firmware update ------------------------------------------------------
 
+        /// <summary>
+        /// The motor controller's bootloader (request 171h, reply 181h: command, result 0): boot
+        /// start (B0), the end frame (B1 FF) of each block answered with the block's address 0,
+        /// image check (B2) and upgrade (B3).
+        /// </summary>
+        private const string BOOTLOADER_REPLIES =
+            "171 B0 -> 181 B0 00 00\n" +
+            "171 B1 FF -> 181 B1 00 00 00 00 00 00\n" +
+            "171 B2 -> 181 B2 00 00\n" +
+            "171 B3 -> 181 B3 00 00\n";
+
         [Fact]
-        public void FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefused()
+        public void FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgrade()
         {
-            ProgramDomain.Run(FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefusedBody);
+            ProgramDomain.Run(FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgradeBody);
         }
 
-        private static void FirmwareFileInTheFwFolderIsOfferedAndAMissingFileIsRefusedBody()
+        private static void FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgradeBody()
         {
             string firmwareFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FW", "update.bin");
             Directory.CreateDirectory(Path.GetDirectoryName(firmwareFile));
             File.WriteAllBytes(firmwareFile, new byte[16]);
+            // The update window starts at once with its default file.
+            string defaultFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Selravo EDS DealerTool", "Firmware", "Telrovan_v3_4_1_Application.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(defaultFile));
+            File.WriteAllBytes(defaultFile, Enumerable.Range(0, 16).Select(i => (byte)i).ToArray());
             // Answers the update question with Yes.
             System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
             answer.Tick += (sender, e) =>
@@ -291,16 +306,19 @@ namespace Tests.Part010
                     Assert.NotNull(update);
                     Assert.Equal(Selravo.DataTypes.DotNet.Trilean.TRUE, bike.FirmwareUpdateAvailable);
 
-                    // The update starts with the default firmware file, which is not there.
+                    // The window closes itself ten seconds after the upgrade's last step.
                     Control status = update.Controls.Find("lblStatusText", true)[0];
-                    Pump(() => status.Text.StartsWith("Error"), 10000);
-                    Assert.Equal("Error: File does not exists", status.Text);
-                });
+                    Pump(() => status.Text.StartsWith("Upgrade complete") || status.Text.StartsWith("Error"), 20000);
+                    Assert.Equal("Upgrade complete, wait for reboot....", status.Text);
+                    Pump(() => update.IsDisposed, 15000);
+                    Assert.True(update.IsDisposed);
+                }, BOOTLOADER_REPLIES);
             }
             finally
             {
                 answer.Stop();
                 File.Delete(firmwareFile);
+                File.Delete(defaultFile);
             }
         }
 
