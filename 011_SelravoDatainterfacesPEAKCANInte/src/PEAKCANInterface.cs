@@ -159,9 +159,9 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
 
                 try
                 {
-                    messageHandlingThread.Interrupt();
-                    // Gives the thread 100 ms to finish after the interrupt. A forced disconnect
-                    // skips the wait and aborts at once.
+                    // The thread polls allThreadAbort every 1 ms, so it is not interrupted: under
+                    // Mono an interrupt that reaches a thread as it ends kills the process. It gets
+                    // 100 ms to finish; a forced disconnect skips the wait and aborts at once.
                     if (force || !messageHandlingThread.Join(100))
                     {
                         messageHandlingThread.Abort();
@@ -173,10 +173,9 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                 try
                 {
                     // Wakes the read thread if it is blocked in WaitOne, so it can see
-                    // allThreadAbort and return.
+                    // allThreadAbort and return; not interrupted, as above.
                     messageReceivedEvent.Set();
                     messageReceivedEvent.Close();
-                    messageReadThread.Interrupt();                    
                     if (force || !messageReadThread.Join(100))
                     {
                         messageReadThread.Abort();
@@ -443,8 +442,7 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                         }
                     }
                 }
-                // Polls the queue every 1 ms when it is empty. DisconnectInterface interrupts
-                // this wait; the loop then ends on allThreadAbort.
+                // Polls the queue every 1 ms when it is empty; the loop ends on allThreadAbort.
                 try { Thread.Sleep(1); } catch (ThreadInterruptedException) { }
             }               
         }

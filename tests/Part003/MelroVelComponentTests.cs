@@ -68,6 +68,32 @@ namespace Tests.Part003
         }
 
         [Fact]
+        public void DosingQueue_DisposeWhileItsWorkerWaits_NeverEndsTheProgram()
+        {
+            // Under Mono an interrupt that reaches the worker as it ends kills the whole process
+            // (the test host only reports it).
+            Exception unhandled = null;
+            UnhandledExceptionEventHandler handler = (sender, e) => unhandled = unhandled ?? (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += handler;
+            try
+            {
+                for (int i = 0; i < 300; i++)
+                {
+                    DosingQueue<int> queue = new DosingQueue<int>(10, 1);
+                    queue.AddItemToQueue(i);
+                    Thread.Sleep(i % 3);
+                    queue.Dispose();
+                }
+            }
+            finally
+            {
+                Thread.Sleep(100);
+                AppDomain.CurrentDomain.UnhandledException -= handler;
+            }
+            Assert.Null(unhandled);
+        }
+
+        [Fact]
         public void XMLSigner_SignedDocumentVerifies_TamperedOneDoesNot()
         {
             using (RSA key = RSA.Create())

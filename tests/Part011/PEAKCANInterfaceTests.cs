@@ -73,6 +73,32 @@ namespace Tests.Part011
         }
 
         [Fact]
+        public void RepeatedDisconnect_NeverEndsTheProgram()
+        {
+            // Under Mono an interrupt that reaches a worker thread as it ends kills the whole process
+            // (the test host only reports it).
+            Exception unhandled = null;
+            UnhandledExceptionEventHandler handler = (sender, e) => unhandled = unhandled ?? (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += handler;
+            try
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    _can.Connect();
+                    Thread.Sleep(i % 5);
+                    _can.Disconnect();
+                }
+            }
+            finally
+            {
+                Thread.Sleep(100);
+                AppDomain.CurrentDomain.UnhandledException -= handler;
+            }
+            Assert.Null(unhandled);
+            Assert.Equal(DataInterfaceState.DISCONNECTED, _can.GetStatus().InterfaceState);
+        }
+
+        [Fact]
         public void SentMessage_ReachesAdapterWithIdAndData()
         {
             // The adapter answers only a frame with id 123 whose data starts with 01 02.

@@ -48,7 +48,8 @@ namespace MelroVel.Component
 
             try
             {
-                queueControllerThread.Interrupt(); //Wake accelerated it waiting for work (if it was)
+                // Not interrupted: NextItemReadyNow wakes its wait and the idle loop sleeps 1 ms,
+                // and under Mono an interrupt that reaches a thread as it ends kills the process.
                 if (!queueControllerThread.Join(100))
                     queueControllerThread.Abort();
             }

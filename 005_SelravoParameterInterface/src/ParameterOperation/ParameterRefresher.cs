@@ -426,12 +426,15 @@ namespace Selravo.ParameterInterface.ParameterOperation
             _waitEvent.Close();
 
             //terminate refresher thread
-            backgroundRefreshThread.Interrupt();
-            // Interrupt wakes a sleeping or waiting thread; if it still has not ended within 100
-            // ms, e.g. inside a long blocking read, it is aborted.
+            // A thread still waiting after 100 ms is woken by Interrupt; one that ended by then
+            // gets none, as under Mono an interrupt that reaches a thread as it ends kills the
+            // process. If it still has not ended 100 ms later, e.g. inside a long blocking read,
+            // it is aborted.
             if (!backgroundRefreshThread.Join(100))
             {
-                backgroundRefreshThread.Abort();
+                backgroundRefreshThread.Interrupt();
+                if (!backgroundRefreshThread.Join(100))
+                    backgroundRefreshThread.Abort();
             }
         }
 

@@ -76,13 +76,15 @@ namespace MelroVel.Diagnostic.Test
                 {
                     try
                     {
-                        // Interrupt wakes the thread from Sleep; the worker's catch turns that
-                        // into an exit.
-                        backgroundRefreshThread.Interrupt();
-                        // Waits at most 100 ms before forcing the thread down.
+                        // A thread still in Sleep after 100 ms is woken by Interrupt, which the
+                        // worker's catch turns into an exit; one that ended by then gets none, as
+                        // under Mono an interrupt that reaches a thread as it ends kills the
+                        // process. Another 100 ms, then the thread is forced down.
                         if (!backgroundRefreshThread.Join(100))
                         {
-                            backgroundRefreshThread.Abort();
+                            backgroundRefreshThread.Interrupt();
+                            if (!backgroundRefreshThread.Join(100))
+                                backgroundRefreshThread.Abort();
                         }
                         // Skipped if Abort throws, leaving the old thread referenced so a later
                         // start does nothing.
