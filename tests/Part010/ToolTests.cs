@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Drawing.Printing;
 using System.Text;
 using System.Windows.Forms;
+using MelroVel.Interface;
 using RalvoLix.ControlsReflection;
 using RalvoLix.UserManagement;
 using Selravo.ParameterInterface.GUI.Forms;
@@ -271,27 +272,38 @@ namespace Tests.Part010
             "171 B3 -> 181 B3 00 00\n";
 
         [Fact]
-        public void FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgrade()
+        public void OfferedFirmwareFileIsTheOneTheUpdateWritesToTheUpgrade()
         {
-            ProgramDomain.Run(FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgradeBody);
+            ProgramDomain.Run(OfferedFirmwareFileIsTheOneTheUpdateWritesToTheUpgradeBody);
         }
 
-        private static void FirmwareFileInTheFwFolderIsOfferedAndTheUpdateRunsToTheUpgradeBody()
+        private static void OfferedFirmwareFileIsTheOneTheUpdateWritesToTheUpgradeBody()
         {
-            string firmwareFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "FW", "update.bin");
+            // The update window's file; a file in FW/ is only what its browse button shows.
+            string firmwareFile = frmFirmwareUpdate.DEFAULT_FIRMWARE_FILE;
+            byte[] firmware = Enumerable.Range(0x30, 16).Select(i => (byte)i).ToArray();
             Directory.CreateDirectory(Path.GetDirectoryName(firmwareFile));
-            File.WriteAllBytes(firmwareFile, new byte[16]);
-            // The update window starts at once with its default file.
-            string defaultFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Selravo EDS DealerTool", "Firmware", "Telrovan_v3_4_1_Application.bin");
-            Directory.CreateDirectory(Path.GetDirectoryName(defaultFile));
-            File.WriteAllBytes(defaultFile, Enumerable.Range(0, 16).Select(i => (byte)i).ToArray());
-            // Answers the update question with Yes.
+            File.WriteAllBytes(firmwareFile, firmware);
+            string offered = null;
+            // The bootloader's data segments (171h: B1, sequence 1 to 253, then the bytes).
+            List<byte> written = new List<byte>();
+            InterfaceSnifferHook segments = (sender, data) =>
+            {
+                CANMessage frame = (CANMessage)data;
+                if (frame.Identifier == 0x171 && frame.Data.Length > 2 && frame.Data[0] == 0xB1 && frame.Data[1] >= 1 && frame.Data[1] <= 253)
+                    lock (written) written.AddRange(frame.Data.Skip(2));
+            };
+            // Answers the update question with Yes, watching what the bike's interface sends from then on.
             System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 };
             answer.Tick += (sender, e) =>
             {
                 Form question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Firmware" && f.Visible);
                 if (question != null)
                 {
+                    // Mono's message box keeps its text in this field.
+                    offered = (string)question.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(question);
+                    frmMain main = Application.OpenForms.OfType<frmMain>().First();
+                    ((IDataInterface)typeof(frmMain).GetProperty("DataInterface", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).SnifferTransmitHook += segments;
                     question.DialogResult = DialogResult.Yes;
                 }
             };
@@ -305,11 +317,13 @@ namespace Tests.Part010
                     frmFirmwareUpdate update = OpenForm<frmFirmwareUpdate>();
                     Assert.NotNull(update);
                     Assert.Equal(Selravo.DataTypes.DotNet.Trilean.TRUE, bike.FirmwareUpdateAvailable);
+                    Assert.StartsWith("Firmware update beschikbaar: Telrovan_v3_4_1_Application.bin", offered);
 
                     // The window closes itself ten seconds after the upgrade's last step.
                     Control status = update.Controls.Find("lblStatusText", true)[0];
                     Pump(() => status.Text.StartsWith("Upgrade complete") || status.Text.StartsWith("Error"), 20000);
                     Assert.Equal("Upgrade complete, wait for reboot....", status.Text);
+                    lock (written) Assert.Equal(firmware, written.ToArray());
                     Pump(() => update.IsDisposed, 15000);
                     Assert.True(update.IsDisposed);
                 }, BOOTLOADER_REPLIES);
@@ -318,7 +332,6 @@ namespace Tests.Part010
             {
                 answer.Stop();
                 File.Delete(firmwareFile);
-                File.Delete(defaultFile);
             }
         }
 

@@ -31,6 +31,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
         private string _defaultFileLocation;
 
         /// <summary>
+        /// The firmware file the update writes as soon as the window opens.
+        /// </summary>
+        public static readonly string DEFAULT_FIRMWARE_FILE = Path.Combine(
+                Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
+                "Selravo EDS DealerTool\\Firmware\\Telrovan_v3_4_1_Application.bin");
+
+        /// <summary>
         /// main backgroundworker for erasing and programming
         /// </summary>
         private BackgroundWorker backgroundWorker = null;
@@ -55,13 +62,9 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             backgroundWorker.RunWorkerCompleted += BackgroundWorker_RunWorkerCompleted;
             backgroundWorker.DoWork += BackgroundWorker_DoWork;
 
-            string defaultFile = Path.Combine(
-                Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                "Selravo EDS DealerTool\\Firmware\\Telrovan_v3_4_1_Application.bin");
-
             // The update starts on construction with no user action, and the path reaches DoWork
             // as e.Argument.
-            backgroundWorker.RunWorkerAsync(defaultFile);
+            backgroundWorker.RunWorkerAsync(DEFAULT_FIRMWARE_FILE);
 
             InitializeComponent();
         }

@@ -142,8 +142,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
         }
 
         /// <summary>
-        /// With the motor controller's software version known, a firmware file in the program's
-        /// FW folder is offered once per connection as an update.
+        /// With the motor controller's software version known, the firmware file that the update
+        /// window writes is offered once per connection as an update, when it is there.
         /// </summary>
         private void newSoftwareValue(ParameterEditControl editControl, Parameter parameter)
         {
@@ -152,9 +152,9 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
                 return;
             }
 
-            string? firmwareFile = Directory.Exists(FIRMWARE_STORAGE_DIRECTORY) ? Directory.GetFiles(FIRMWARE_STORAGE_DIRECTORY, "*.bin").FirstOrDefault() : null;
-            _currentlyConnectedBike.FirmwareUpdateAvailable = firmwareFile != null ? Trilean.TRUE : Trilean.FALSE;
-            if (firmwareFile == null)
+            string firmwareFile = frmFirmwareUpdate.DEFAULT_FIRMWARE_FILE;
+            _currentlyConnectedBike.FirmwareUpdateAvailable = File.Exists(firmwareFile) ? Trilean.TRUE : Trilean.FALSE;
+            if (_currentlyConnectedBike.FirmwareUpdateAvailable == Trilean.FALSE)
             {
                 return;
             }
