@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using MelroVel.Interface;
 using Selravo.Datainterfaces.PEAKCANInterface;
 using Selravo.Programs.Brabemex.Connection;
 using Selravo.Programs.Brabemex.Pedelec2_5G;
@@ -42,7 +43,7 @@ namespace Tests.Part007
             Environment.SetEnvironmentVariable("PCAN_STANDIN_REPLIES", _repliesFile);
 
             BikeConnection.LoadAvailableBikeConnections();
-            PEAKCANInterfaceConfig config = BikeConnection.GetConnectionDataInterfaceSettings(BikeConnection.ConnectionType.CONNECTION_CAN_BUS);
+            IDataInterfaceConfig config = BikeConnection.GetConnectionDataInterfaceSettings(BikeConnection.ConnectionType.CONNECTION_CAN_BUS);
             PEAKCANInterface dataInterface = (PEAKCANInterface)config.DataInterfaceFactory();
             _bike = new Pedelec(dataInterface, () => { onInitComplete?.Invoke(_bike); _initComplete.Set(); });
             _bike.Connect();

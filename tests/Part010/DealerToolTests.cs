@@ -9,7 +9,10 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using RalvoLix.UserManagement;
+using Selravo.Datainterfaces.BLEInterface.GUI;
+using Selravo.Datainterfaces.BluetoothLowEnergy.Tunnel;
 using Selravo.ParameterInterface.GUI.Controls;
+using Selravo.Programs.Brabemex.Connection;
 using Selravo.Programs.Brabemex.DealerTool;
 using Selravo.Programs.Brabemex.DealerTool.Forms;
 using Selravo.Programs.Brabemex.Pedelec2_5G;
@@ -246,6 +249,64 @@ namespace Tests.Part010
                 // Unbound: the control no longer follows the bike's parameter.
                 Assert.False(Field<ParameterEditControl>(form, "valODO").Enabled);
             });
+        }
+
+        [Fact]
+        public void ConnectsOverBluetoothToTheChosenBikeAndDisconnects()
+        {
+            ProgramDomain.Run(ConnectsOverBluetoothToTheChosenBikeAndDisconnectsBody);
+        }
+
+        private static void ConnectsOverBluetoothToTheChosenBikeAndDisconnectsBody()
+        {
+            // One advertised bike. Its motor controller answers a read of the hardware revision as
+            // the tunnel carries it: the CAN id (131h, reply 141h) little-endian, then the CAN data.
+            string advertisements = Path.Combine(Path.GetTempPath(), "part010_advertisements.txt");
+            string replies = Path.Combine(Path.GetTempPath(), "part010_ble_replies.txt");
+            File.WriteAllText(advertisements, "C0:FF:EE:00:00:01, Moku 1, -60\n");
+            File.WriteAllText(replies, "31 01 01 00 -> 41 01 01 00 02 48 57 2D 33 41\n");
+            Environment.SetEnvironmentVariable("BLE_STANDIN_ADVERTISEMENTS", advertisements);
+            Environment.SetEnvironmentVariable("BLE_STANDIN_REPLIES", replies);
+            // Answers the connection question with Bluetooth (No) and selects the bike in the device selection dialog.
+            System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 100 };
+            driver.Tick += (sender, e) =>
+            {
+                Form question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Verbinding" && f.Visible);
+                if (question != null)
+                {
+                    question.DialogResult = DialogResult.No;
+                }
+                frmBLEDeviceSelectionDialog dialog = Application.OpenForms.OfType<frmBLEDeviceSelectionDialog>().FirstOrDefault(f => f.Visible);
+                dialog?.AcceptButton.PerformClick();
+            };
+            try
+            {
+                driver.Start();
+                WithMainWindow((form, users) =>
+                {
+                    // The plug-in step that LoadAvailableBikeConnections takes on Windows 10 and later.
+                    typeof(BikeConnection).GetMethod("LoadBikeConnectionPlugin", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "BluetoothBike.dll" });
+                    Button connect = Field<Button>(form, "btnSelectConnection");
+                    Control status = Field<Control>(form, "lblConnectionStatus");
+                    connect.PerformClick();
+                    Pump(() => status.Text.StartsWith("Verbonden"), 60000);
+
+                    Assert.StartsWith("Verbonden", status.Text);
+                    Assert.IsType<BLETunnelInterface>(typeof(frmMain).GetProperty("DataInterface", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                    Pump(() => Field<ParameterEditControl>(form, "valMotorControllerHardwareRevision").ValueText == "HW-3A", 5000);
+                    Assert.Equal("HW-3A", Field<ParameterEditControl>(form, "valMotorControllerHardwareRevision").ValueText);
+
+                    connect.PerformClick();
+                    Pump(() => Field<Pedelec>(form, "_currentlyConnectedBike") == null, 20000);
+                    Assert.StartsWith("Geen verbinding", status.Text);
+                });
+            }
+            finally
+            {
+                driver.Stop();
+                Environment.SetEnvironmentVariable("BLE_STANDIN_ADVERTISEMENTS", null);
+                Environment.SetEnvironmentVariable("BLE_STANDIN_REPLIES", null);
+            }
         }
 
         // ---- rules -------------------------------------------------------------------------

@@ -43,14 +43,13 @@ namespace Selravo.Programs.Brabemex.Connection
         }
 
         /// <summary>
-        /// Returns the config of the first matching connection; throws for types not loaded. The
-        /// cast fails for a connection whose config is not a PEAKCANInterfaceConfig.
+        /// Returns the config of the first matching connection; throws for types not loaded.
         /// </summary>
-        public static PEAKCANInterfaceConfig GetConnectionDataInterfaceSettings(ConnectionType connectionType)
+        public static IDataInterfaceConfig GetConnectionDataInterfaceSettings(ConnectionType connectionType)
         {
             foreach (IBikeConnection bikeConnection in availableBikeConnections)
             {
-                if (bikeConnection.GetConnectionType() == connectionType) { return (PEAKCANInterfaceConfig)bikeConnection.GetDataInterfaceConfig(); }
+                if (bikeConnection.GetConnectionType() == connectionType) { return bikeConnection.GetDataInterfaceConfig(); }
             }
             throw new Exception("Unsupported connection type");
         }

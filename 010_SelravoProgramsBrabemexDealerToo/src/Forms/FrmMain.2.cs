@@ -502,9 +502,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
 
 
-                        // The cast requires the factory to produce a PEAKCANInterface. Any other
-                        // type throws before a bike is created.
-                        DataInterface = (Datainterfaces.PEAKCANInterface.PEAKCANInterface)DataInterfaceConfig.DataInterfaceFactory();
+                        DataInterface = DataInterfaceConfig.DataInterfaceFactory();
                         Console.WriteLine(this.GetType().Name + " - " + System.Reflection.MethodBase.GetCurrentMethod().Name + " Creating bike with Datainterface Type:" + DataInterface.GetType().Name);
                         // PedelecInitateCompleteHandler is passed in here, and the bike invokes it
                         // once initialisation completes.

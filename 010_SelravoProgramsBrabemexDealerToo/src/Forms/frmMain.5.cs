@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using RalvoLix.Helper;
 using Selravo.DataTypes.DotNet;
+using Selravo.Datainterfaces.PEAKCANInterface;
 using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.Device.Function.XML;
@@ -143,11 +144,12 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
         /// <summary>
         /// With the motor controller's software version known, the firmware file that the update
-        /// window writes is offered once per connection as an update, when it is there.
+        /// window writes is offered once per connection as an update, when it is there. The update
+        /// runs over CAN only, so a Bluetooth connection gets no offer.
         /// </summary>
         private void newSoftwareValue(ParameterEditControl editControl, Parameter parameter)
         {
-            if (_currentlyConnectedBike == null || _currentlyConnectedBike.FirmwareUpdateAvailable != Trilean.UNKNOWN)
+            if (_currentlyConnectedBike == null || _currentlyConnectedBike.FirmwareUpdateAvailable != Trilean.UNKNOWN || !(DataInterface is PEAKCANInterface canInterface))
             {
                 return;
             }
@@ -164,7 +166,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             {
                 if (firmwareUpdateDialog == null && MessageBox.Show("Firmware update beschikbaar: " + Path.GetFileName(firmwareFile) + Environment.NewLine + "Huidige versie: " + editControl.ValueText + Environment.NewLine + "Nu bijwerken?", "Firmware", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    firmwareUpdateDialog = new frmFirmwareUpdate(_currentlyConnectedBike, FIRMWARE_STORAGE_DIRECTORY, DataInterface);
+                    firmwareUpdateDialog = new frmFirmwareUpdate(_currentlyConnectedBike, FIRMWARE_STORAGE_DIRECTORY, canInterface);
                     firmwareUpdateDialog.FormClosed += (s, args) => firmwareUpdateDialog = null;
                     _childFormManager.OpenChildForm(firmwareUpdateDialog, this);
                 }

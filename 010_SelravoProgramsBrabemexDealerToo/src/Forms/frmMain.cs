@@ -77,9 +77,9 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
         private UserAuthentication? _userAuthenticator = null;
 
-        private PEAKCANInterfaceConfig DataInterfaceConfig { get; set; }
+        private IDataInterfaceConfig DataInterfaceConfig { get; set; }
 
-        private PEAKCANInterface DataInterface { get; set; }
+        private IDataInterface DataInterface { get; set; }
 
         private MotorController.MOTOR_POSITION _previousMotorPosition;
         private MotorController.BATTERY_POSITION _previousBatteryPosition;
