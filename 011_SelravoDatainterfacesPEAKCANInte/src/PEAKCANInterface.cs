@@ -442,8 +442,8 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                         }
                     }
                 }
-                // Polls the queue every 1 ms when it is empty; the loop ends on allThreadAbort.
-                try { Thread.Sleep(1); } catch (ThreadInterruptedException) { }
+                // Polls the queue every 1 ms when it is empty.
+                Thread.Sleep(1);
             }               
         }
 
