@@ -70,12 +70,8 @@ namespace Tests.Part003
         [Fact]
         public void DosingQueue_DisposeWhileItsWorkerWaits_NeverEndsTheProgram()
         {
-            // Under Mono an interrupt that reaches the worker as it ends kills the whole process
-            // (the test host only reports it).
-            Exception unhandled = null;
-            UnhandledExceptionEventHandler handler = (sender, e) => unhandled = unhandled ?? (Exception)e.ExceptionObject;
-            AppDomain.CurrentDomain.UnhandledException += handler;
-            try
+            // Under Mono an interrupt that reaches the worker as it ends kills the whole process.
+            Assert.Null(UnhandledExceptions.During(() =>
             {
                 for (int i = 0; i < 300; i++)
                 {
@@ -84,13 +80,7 @@ namespace Tests.Part003
                     Thread.Sleep(i % 3);
                     queue.Dispose();
                 }
-            }
-            finally
-            {
-                Thread.Sleep(100);
-                AppDomain.CurrentDomain.UnhandledException -= handler;
-            }
-            Assert.Null(unhandled);
+            }));
         }
 
         [Fact]

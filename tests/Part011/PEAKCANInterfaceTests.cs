@@ -75,12 +75,8 @@ namespace Tests.Part011
         [Fact]
         public void RepeatedDisconnect_NeverEndsTheProgram()
         {
-            // Under Mono an interrupt that reaches a worker thread as it ends kills the whole process
-            // (the test host only reports it).
-            Exception unhandled = null;
-            UnhandledExceptionEventHandler handler = (sender, e) => unhandled = unhandled ?? (Exception)e.ExceptionObject;
-            AppDomain.CurrentDomain.UnhandledException += handler;
-            try
+            // Under Mono an interrupt that reaches a worker thread as it ends kills the whole process.
+            Assert.Null(UnhandledExceptions.During(() =>
             {
                 for (int i = 0; i < 200; i++)
                 {
@@ -88,13 +84,7 @@ namespace Tests.Part011
                     Thread.Sleep(i % 5);
                     _can.Disconnect();
                 }
-            }
-            finally
-            {
-                Thread.Sleep(100);
-                AppDomain.CurrentDomain.UnhandledException -= handler;
-            }
-            Assert.Null(unhandled);
+            }));
             Assert.Equal(DataInterfaceState.DISCONNECTED, _can.GetStatus().InterfaceState);
         }
 
