@@ -317,7 +317,6 @@ namespace Tests.Part010
                     frmFirmwareUpdate update = OpenForm<frmFirmwareUpdate>();
                     Assert.NotNull(update);
                     Assert.Equal(Selravo.DataTypes.DotNet.Trilean.TRUE, bike.FirmwareUpdateAvailable);
-                    Assert.StartsWith("Firmware update beschikbaar: Telrovan_v3_4_1_Application.bin", offered);
 
                     // The window closes itself ten seconds after the upgrade's last step.
                     Control status = update.Controls.Find("lblStatusText", true)[0];
@@ -326,6 +325,7 @@ namespace Tests.Part010
                     lock (written) Assert.Equal(firmware, written.ToArray());
                     Pump(() => update.IsDisposed, 15000);
                     Assert.True(update.IsDisposed);
+                    Assert.StartsWith("Firmware update beschikbaar: Telrovan_v3_4_1_Application.bin" + Environment.NewLine + "Huidige versie: 1.45.6" + Environment.NewLine, offered);
                 }, BOOTLOADER_REPLIES);
             }
             finally

@@ -145,11 +145,13 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
         /// <summary>
         /// With the motor controller's software version known, the firmware file that the update
         /// window writes is offered once per connection as an update, when it is there. The update
-        /// runs over CAN only, so a Bluetooth connection gets no offer.
+        /// runs over CAN only, so a Bluetooth connection gets no offer. The binding's NewValue
+        /// before the version was read leaves the offer for the next one.
         /// </summary>
         private void newSoftwareValue(ParameterEditControl editControl, Parameter parameter)
         {
-            if (_currentlyConnectedBike == null || _currentlyConnectedBike.FirmwareUpdateAvailable != Trilean.UNKNOWN || !(DataInterface is PEAKCANInterface canInterface))
+            if (_currentlyConnectedBike == null || _currentlyConnectedBike.FirmwareUpdateAvailable != Trilean.UNKNOWN || !(DataInterface is PEAKCANInterface canInterface)
+                || parameter.LastReceivedValueTimestamp == DateTime.MinValue)
             {
                 return;
             }
