@@ -81,7 +81,9 @@ namespace Tests.Part007
                 bike.motorController.ActualErrorStateChangeEvent += () => Interlocked.Increment(ref errorEvents);
             }, new[] { "131 20 00 02 -> 141 20 00 01 10 00 10 00 02", "131 20 00 02 -> 141 20 00 02 00" });
 
-            Assert.True(WaitFor(() => _bike.motorController.SpeedSensorStatus == Pedelec.PedelecPartStatus.ERRORS));
+            // The error state event comes last, after the part statuses and their events.
+            Assert.True(WaitFor(() => Volatile.Read(ref errorEvents) > 0));
+            Assert.Equal(Pedelec.PedelecPartStatus.ERRORS, _bike.motorController.SpeedSensorStatus);
             Assert.Equal(Tuple.Create(Pedelec.PedelecPartStatus.ERRORS, Pedelec.PedelecPartStatus.UNKNOWN), speedChanges.Single());
             Assert.Equal(1, errorEvents);
             MotorController.ErrorValue error = _bike.motorController.ActiveErrorStatus.Single();
