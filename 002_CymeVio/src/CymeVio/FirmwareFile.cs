@@ -44,7 +44,8 @@ namespace CymeVio
                 // Example: a section at 0x1000 with length 0x10 covers 0x1000-0x100F, and data at
                 // 0x1010 extends it.
                 if ((address >= section.SectionStartAddress && address <= (section.SectionStartAddress + section.SectionLength)) ||
-                   ((address+data.Length >= section.SectionStartAddress && (address + data.Length) <= (section.SectionStartAddress + section.SectionLength))))
+                   ((address+data.Length >= section.SectionStartAddress && (address + data.Length) <= (section.SectionStartAddress + section.SectionLength))) ||
+                   (address <= section.SectionStartAddress && (address + data.Length) >= (section.SectionStartAddress + section.SectionLength)))
                 {
                     destinationSection = section;
                     Console.WriteLine("\t\t Data overlaps section @ Addr: " + destinationSection.SectionStartAddress.ToString("X8") + " Length: " + destinationSection.SectionLength.ToString());
@@ -99,9 +100,10 @@ namespace CymeVio
                 Console.WriteLine("\t Found Section: Addr: " + section.SectionStartAddress.ToString("X8") + " till " + (section.SectionStartAddress + section.SectionLength).ToString("X8") + " (Length: " + section.SectionLength.ToString() + ")");
                     
                 // A section is used if its start or its end falls inside [address, address +
-                // dataSizeLimit].
-                if ((section.SectionStartAddress >= address && section.SectionStartAddress <= (address + dataSizeLimit)) || 
-                    ((section.SectionStartAddress + section.SectionLength) >= address && (section.SectionStartAddress + section.SectionLength) <= (address + dataSizeLimit)))
+                // dataSizeLimit], or if it contains address.
+                if ((section.SectionStartAddress >= address && section.SectionStartAddress <= ((ulong)address + dataSizeLimit)) || 
+                    ((section.SectionStartAddress + section.SectionLength) >= address && (section.SectionStartAddress + section.SectionLength) <= ((ulong)address + dataSizeLimit)) ||
+                    (section.SectionStartAddress <= address && (section.SectionStartAddress + section.SectionLength) >= address))
                 {
                     uint startSkipIndex, append, skipIndex = 0, endSkipLength = 0;
 
