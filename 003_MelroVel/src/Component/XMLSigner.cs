@@ -37,8 +37,7 @@ namespace MelroVel.Component
 
             //add key to signature
             KeyInfo keyInfo = new KeyInfo();
-            // The public key is embedded so verifiers without the key can still check the
-            // signature.
+            // The public key is embedded in the signature's key info.
             keyInfo.AddClause(new RSAKeyValue(_rsaKey));
             signedXml.KeyInfo = keyInfo;
 
@@ -86,7 +85,7 @@ namespace MelroVel.Component
             sx.LoadXml((XmlElement)nodeList[0]);
 
             //Verify signature against the configured key, not a key embedded in the document
-            bool signatureValid = _rsaKey != null ? sx.CheckSignature(_rsaKey) : sx.CheckSignature();
+            bool signatureValid = _rsaKey != null && sx.CheckSignature(_rsaKey);
             if (!signatureValid)
                 throw new Exception("XML Signature invalid");
 
