@@ -203,7 +203,7 @@ namespace MelroVel.DataInterface
                             StatusCheckTimer.Start();
                         }
                     }
-                    else if (StatusCheckTimer != null)
+                    else if (!statusCheckOn && StatusCheckTimer != null)
                     {
                         //Link down, disable status timer
                         StatusCheckTimer.Stop();
@@ -384,7 +384,7 @@ namespace MelroVel.DataInterface
                     {
                         ReconnectTimer = new System.Timers.Timer()
                         {
-                            Interval = delay
+                            Interval = Math.Max(delay, 1u)
                         };
                         ReconnectTimer.Elapsed += DoReconnect;
                         ReconnectTimer.Start();
