@@ -123,7 +123,14 @@ namespace MelroVel.Diagnostic.Test
                     }
 
                     /* Notify completion */
-                    DiagnosticRunComplete?.Invoke(this);
+                    try
+                    {
+                        DiagnosticRunComplete?.Invoke(this);
+                    }
+                    catch (Exception)
+                    {
+                        // Subscriber exception must not end the checking loop
+                    }
 
                     /* Wait for next check */
                     Thread.Sleep(diagnosticTestInterval);
@@ -227,14 +234,15 @@ namespace MelroVel.Diagnostic.Test
         public string[] GetActiveDiagnosticsTexts(bool includeDiagnosticID, int[] filterList = null, bool exclusivelyIncludeFilterList = false)
         {
             /* Dynamic array for return */
-            string[] activeDiagnostics = new string[GetActiveDiagnosticInfoCount()];
-            // The array is sized before the lock is taken, so the worker can change active flags
-            // in between. Filtered-out items leave null slots at the end of the array.
+            string[] activeDiagnostics;
+            // The array is sized under the same lock as the fill loop, so count and entries agree.
+            // It is trimmed afterwards to the entries kept by the filter.
             int index = 0;
 
             /* Object shared with access from multiple threads */
             lock (DiagnosticTestItems)
             {
+                activeDiagnostics = new string[GetActiveDiagnosticInfoCount()];
                 foreach (DiagnosticTestItem diagnostic in DiagnosticTestItems)
                 {
                     if (diagnostic.isDiagnosticActive())
@@ -269,7 +277,8 @@ namespace MelroVel.Diagnostic.Test
                 }
             }
 
-            // Unfilled slots stay null. Example: 3 active and 1 filtered gives one trailing null.
+            // Trim to the entries actually stored, so filtered-out items leave no null slots.
+            Array.Resize(ref activeDiagnostics, index);
             return activeDiagnostics;
         }
 
