@@ -28,8 +28,9 @@ namespace MelroVel.Helper
                 if (completedTask == task)
                 {
                     timeoutCancellationTokenSource.Cancel();
-                    // Returning without awaiting means a faulted or cancelled task does not
-                    // rethrow here; the generic version awaits and does rethrow.
+                    // Awaiting the finished task rethrows its exception, as the generic version
+                    // does.
+                    await task;
                     return;
                 }
                 // Reached when the delay wins; the source is disposed as the using block unwinds.
