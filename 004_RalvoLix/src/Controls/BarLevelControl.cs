@@ -271,9 +271,9 @@ namespace RalvoLix.Controls
                 {
                     if(range.isPercentage == true)
                     {
-                        // The percentage is the value divided by the span, so with range 0..200 a
-                        // value of 50 gives 25.
-                        double percentage = this.BarValue / (this.BarMaximum - this.BarMinimum) * 100;
+                        // The percentage is the value's offset from the minimum divided by the span,
+                        // so with range 0..200 a value of 50 gives 25.
+                        double percentage = (this.BarValue - this.BarMinimum) / (this.BarMaximum - this.BarMinimum) * 100;
 
                         if(percentage >= range.minimum && percentage <= range.maximum)
                         {
@@ -320,7 +320,10 @@ namespace RalvoLix.Controls
 
             if (this._valueNameEnabled == true)
             {
-                pe.Graphics.DrawString(this.ValueName, font, new SolidBrush(foreColor), this._valueNameX, this._valueNameY);
+                using (Brush brushName = new SolidBrush(foreColor))
+                {
+                    pe.Graphics.DrawString(this.ValueName, font, brushName, this._valueNameX, this._valueNameY);
+                }
             }
 
             int barValueLocation = 0;
@@ -389,8 +392,13 @@ namespace RalvoLix.Controls
 
                     // Labels use the border colour, so they grey out along with the border when
                     // the control is disabled.
-                    pe.Graphics.DrawString(display, markerFont, new SolidBrush(borderColor), lineEndX, lineCurrentY - 8);
+                    using (Brush brushLabel = new SolidBrush(borderColor))
+                    {
+                        pe.Graphics.DrawString(display, markerFont, brushLabel, lineEndX, lineCurrentY - 8);
+                    }
                 }
+
+                markerFont.Dispose();
             }
 
             if (this._thresholdMarkers != null)
@@ -409,6 +417,9 @@ namespace RalvoLix.Controls
                     pe.Graphics.DrawLine(penBorder, lineStartX, lineCurrentY, lineEndX, lineCurrentY);
                 }
             }
+
+            brushFill.Dispose();
+            penBorder.Dispose();
         }
 
         private int GetBarValueLocation(double value)
