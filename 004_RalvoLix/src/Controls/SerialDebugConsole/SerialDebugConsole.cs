@@ -518,6 +518,10 @@ namespace RalvoLix.Controls.SerialDebugConsole
             DebugChannelEditDialog dcEditDialog = new DebugChannelEditDialog(newDebugChannel);
             if (dcEditDialog.ShowDialog() == DialogResult.OK)
             {
+                if (_debugChannels == null)
+                {
+                    _debugChannels = new List<DebugChannel>();
+                }
                 _debugChannels.Add(newDebugChannel);
                 ReloadAllDebugChannels();
             }
