@@ -219,6 +219,7 @@ namespace RalvoLix.Controls
         if (Clipboard.ContainsText())
         {
           LocalUserInput(Clipboard.GetText());
+          e.SuppressKeyPress = true;
         }
       }
     }
