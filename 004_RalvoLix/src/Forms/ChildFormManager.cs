@@ -267,16 +267,17 @@ namespace RalvoLix.Forms
                 {
                     Application.EnableVisualStyles();
                     Application.SetCompatibleTextRenderingDefault(false);
-                    // The form is created and registered inside one lock so a concurrent
-                    // identifier check cannot miss it between creation and registration.
+                    // The form and its context are built outside the lock, because building the
+                    // context may wait on the opener's thread; only registration takes the lock.
+                    newChildForm = creationFunction();
+                    ChildFormContext newContext = newChildForm != null ? new ChildFormContext(newChildForm, openerForm, uniqueIdentifier, Thread.CurrentThread) : null;
                     lock (this._openChildForms)
                     {
-                        newChildForm = creationFunction();
                         // A creation function may return null; nothing is registered and the
                         // thread ends without running a message loop.
-                        if(newChildForm != null)
+                        if(newContext != null)
                         {
-                            this._openChildForms.Add(new ChildFormContext(newChildForm, openerForm, uniqueIdentifier, Thread.CurrentThread));
+                            this._openChildForms.Add(newContext);
                         }
                     }
                     if (newChildForm != null)
@@ -480,10 +481,13 @@ namespace RalvoLix.Forms
 
                 // The opener's handle is read on its own thread; the child's thread may differ
                 // from the opener's.
-                GUIHelper.InvokeIfRequired(openerForm, (MethodInvoker)delegate
+                if (openerForm != null)
                 {
-                    this.openerHandle = openerForm.Handle;
-                });
+                    GUIHelper.InvokeIfRequired(openerForm, (MethodInvoker)delegate
+                    {
+                        this.openerHandle = openerForm.Handle;
+                    });
+                }
             }
 
             internal bool IsOpenedBy(Form form)
