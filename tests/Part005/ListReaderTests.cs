@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using MelroVel.Helper;
 using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.Device.Function;
 using Xunit;
@@ -42,6 +43,26 @@ namespace Tests.Part005
                 Assert.Equal(i, entry.EntryIndex);
                 Assert.Equal((0xA0 + i).ToString("X2"), entry.XDataAsString);
             }
+            Assert.Equal(ListReader.ListStatus.IDLE, reader.Status);
+            controller.Dispose();
+        }
+
+        [Fact]
+        public async Task EraseAndRefresh_EndWhenTheDeviceConfirms_AndTheRefreshReadsTheListAgain()
+        {
+            var reader = NewReader(request =>
+                request[0] == 0xFF
+                    ? new byte[] { 0xFF, 0xFF, 0, 0, request[2], 2, 0 }
+                    : new byte[] { request[0], request[1], 0, 0, (byte)(0xA0 + request[0]) },
+                out var controller);
+            reader.Settings.IsDeviceEraseable = true;
+            reader.Settings.IsDeviceRefreshable = true;
+
+            await reader.EraseListOnDevice().TimeoutAfter(TimeSpan.FromSeconds(20));
+            Assert.Equal(ListReader.ListStatus.IDLE, reader.Status);
+
+            await reader.RefreshListOnDevice().TimeoutAfter(TimeSpan.FromSeconds(20));
+            Assert.Equal(2, reader.ListData.Count);
             Assert.Equal(ListReader.ListStatus.IDLE, reader.Status);
             controller.Dispose();
         }

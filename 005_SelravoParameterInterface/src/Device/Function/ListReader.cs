@@ -658,15 +658,18 @@ namespace Selravo.ParameterInterface.Device.Function
             _abortOperation = false;
             await Task.Run(() =>
             {
-                // Unlike erase, this runs without the lock or a reset of the event, so a done
-                // signal left over from an earlier operation can end the wait early.
-                if (Settings.IsDeviceRefreshable)
+                // Like erase, the event is reset under the lock before the command goes out.
+                lock (this)
                 {
-                    DoListCommandRequest(ListCommand.REFRESH);
-                }
-                else
-                {
-                    throw new NotSupportedException("Refresh not supported");
+                    _operationDoneResetEvent.Reset();
+                    if (Settings.IsDeviceRefreshable)
+                    {
+                        DoListCommandRequest(ListCommand.REFRESH);
+                    }
+                    else
+                    {
+                        throw new NotSupportedException("Refresh not supported");
+                    }
                 }
                 WaitForOperationDone();
             });
@@ -777,6 +780,10 @@ namespace Selravo.ParameterInterface.Device.Function
                                 {
                                     object sizeData = ByteDataToIndexType(response.ResponseParameter, 0);
                                     SetNewRemoteListSize(Convert.ToInt64(sizeData));
+                                }
+                                else if (response.Command == ListCommand.ERASE || response.Command == ListCommand.REFRESH)
+                                {
+                                    OnNewListStatus(ListStatus.IDLE);
                                 }
                             }
                             else
