@@ -547,7 +547,7 @@ namespace Selravo.ParameterInterface
 
             // Do it finally
             ParameterInterface.TransactionController.DoWriteTransaction(this);
-            if (AccessType == Access.WRITEONLY)
+            if (disableWriteRetries || AccessType == Access.WRITEONLY)
             {
                 RaiseNewStatusEvent(ParameterStatus.OK, ""); // no confirmation
             }
@@ -559,6 +559,10 @@ namespace Selravo.ParameterInterface
             // missed. WriteSuccessfull sets it only while it is non-null.
             _waitForWriteConfirmationBlockEvent = new ManualResetEvent(false);
             Write(newValue, disableWriteRetries: false, unitSpecifier: unitSpecifier );
+            if (AccessType == Access.WRITEONLY)
+            {
+                _waitForWriteConfirmationBlockEvent.Set(); // no confirmation
+            }
 
             UInt32 writeTimeout = WriteTimeout;
             // Waits for the first send plus every retry. With the defaults this is 8000 * (5 + 1)

@@ -37,7 +37,7 @@ namespace Tests.Part005
         }
 
         [Fact]
-        public void SilentDevice_ReadTimesOut_AndWriteIsRetriedUntilTimeout()
+        public void SilentDevice_ReadTimesOut_WriteIsRetriedUntilTimeout_AndAWriteWithoutRetriesWaitsForNoReply()
         {
             var link = new TestStreamLink((id, payload) => null);
             var controller = new TestStreamController(link);
@@ -52,6 +52,10 @@ namespace Tests.Part005
             Assert.Throws<TimeoutException>(() => speed.WriteBlocking((ushort)7));
             Assert.Equal(Parameter.ParameterStatus.WRITE_TIMEOUT, speed.Status);
             Assert.True(Wait.For(() => link.Requests.Count(r => r.Length == 2) >= 2), "the unconfirmed write is sent again");
+
+            speed.Write((ushort)8, disableWriteRetries: true);
+            Assert.Equal(Parameter.ParameterStatus.OK, speed.Status);
+            speed.Read();
             controller.Dispose();
         }
     }
