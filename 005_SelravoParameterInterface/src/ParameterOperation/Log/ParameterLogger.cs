@@ -145,18 +145,17 @@ namespace Selravo.ParameterInterface.ParameterOperation.Log
                 string fileName = FileHelper.FilterFileName(Path.GetFileNameWithoutExtension(filePath));
                 string fileExtension = Path.GetExtension(filePath);
                 // A bare file name with no directory gives an empty directory name, so the path
-                // starts with a backslash and Directory.Exists and CreateDirectory receive an
-                // empty string.
-                string validatedFilePath = directoryName + "\\" + fileName + fileExtension;
+                // is just the file name and no directory is created.
+                string validatedFilePath = Path.Combine(directoryName ?? "", fileName + fileExtension);
 
 
-                if (!Directory.Exists(directoryName))
+                if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
                 {
                     Directory.CreateDirectory(directoryName);
                 }
                 // Passing false to the StreamWriter overwrites any existing file at this path
-                // instead of appending to it. A stream that was already open is replaced here
-                // without being closed.
+                // instead of appending to it. A stream that was already open is closed first.
+                CloseLogFile();
                 _csvFileStream = new StreamWriter(validatedFilePath, false);
                 _csvFilePath = validatedFilePath;
                 // The header is built from the parameters added so far. Parameters added after
@@ -229,10 +228,10 @@ namespace Selravo.ParameterInterface.ParameterOperation.Log
         {
             lock (this)
             {
+                // The automatic log timer is stopped along with the stream.
+                SetAutomaticLogTimer(0);
                 if (_csvFileStream != null)
                 {
-                    // The timer is not stopped here. Later ticks hit a null stream in
-                    // WriteLogFileEntry, and its catch turns that into a console message.
                     _csvFileStream.Close();
                     _csvFileStream = null;
                 }
