@@ -175,7 +175,10 @@ namespace Selravo.ParameterInterface.ParameterOperation
                     }
                     catch
                     {
-
+                        if (attempt == _readRetries)
+                        {
+                            _currentParameterReadStatus = ParameterReadStatus.FAILED;
+                        }
                     }
                 }
 
@@ -191,9 +194,7 @@ namespace Selravo.ParameterInterface.ParameterOperation
                     return;
                 }
 
-                // Only a READ_TIMEOUT status or a cancellation sets FAILED; if every attempt threw
-                // without such an event, the status stays WAITING_FOR_RESPONSE and the parameter
-                // counts as read.
+                // A READ_TIMEOUT status, a cancellation, or every attempt throwing sets FAILED.
                 if(_currentParameterReadStatus == ParameterReadStatus.FAILED)
                 {
                     // This exception ends DoWork and reaches the completion handler through
