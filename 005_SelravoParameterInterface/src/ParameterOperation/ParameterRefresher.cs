@@ -373,6 +373,10 @@ namespace Selravo.ParameterInterface.ParameterOperation
             lock (this)
             {
                 _refreshCycleID = 0;
+                foreach (RefreshParameterContext rpc in _parameterRefreshList)
+                {
+                    rpc.lastRefreshCycleID = 0;
+                }
                 Resume();
                 Statistics.RefresherStartTime = DateTime.Now;
                 SetNewRefesherState(RefresherState.ACTIVE);
