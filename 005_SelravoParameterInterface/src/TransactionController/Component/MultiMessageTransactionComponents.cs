@@ -187,14 +187,18 @@ namespace Selravo.ParameterInterface.TransactionController.Component
         {
             PruneBuffers();
 
-            MultiMessageBuffer bufferContainingData = findUncompletedMultiMessageBuffer(parameterIdentifier);
-
-            if (bufferContainingData == null)
+            MultiMessageBuffer bufferContainingData;
+            lock (_multiMessageBuffers)
             {
-                bufferContainingData = new MultiMessageBuffer();
-                _multiMessageBuffers.Add(bufferContainingData);
+                bufferContainingData = findUncompletedMultiMessageBuffer(parameterIdentifier);
+
+                if (bufferContainingData == null)
+                {
+                    bufferContainingData = new MultiMessageBuffer();
+                    _multiMessageBuffers.Add(bufferContainingData);
+                }
+                bufferContainingData.addMessage(transferCode, parameterIdentifier, messagePayload);
             }
-            bufferContainingData.addMessage(transferCode, parameterIdentifier, messagePayload);
             return bufferContainingData;
         }
 
