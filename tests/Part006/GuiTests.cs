@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using RalvoLix.UserManagement;
 using Selravo.ParameterInterface;
 using Selravo.ParameterInterface.Device;
 using Selravo.ParameterInterface.Device.Function;
@@ -61,7 +62,7 @@ namespace Tests.Part006
         }
 
         [Fact]
-        public void EditControl_ShowsBoundValue_WritesEditedValue_AndRefusesUnparsableText()
+        public void EditControl_ShowsBoundValue_WritesEditedValue_AndRefusesUnparsableTextWithOrWithoutARange()
         {
             UiThread.Run(() =>
             {
@@ -80,6 +81,11 @@ namespace Tests.Part006
                 Assert.Equal(BitConverter.GetBytes(42), written[0]);
                 Assert.Equal(42, speed.Get(""));
 
+                edit.ValueText = "fast";
+                edit.SetValueToDevice();
+                Assert.Equal(ParameterEditControl.VALUESTATUS.REJECTED, edit.ValueStatus);
+
+                edit.CurrentValueRange = new Ranges { Minimum = 0, Maximum = 100 };
                 edit.ValueText = "fast";
                 edit.SetValueToDevice();
                 Assert.Equal(ParameterEditControl.VALUESTATUS.REJECTED, edit.ValueStatus);

@@ -830,9 +830,9 @@ namespace Selravo.ParameterInterface.GUI.Controls
                                                     ? this.TextBoxForeColorOverride
                                                     : Color.FromArgb(255, 0, 0, 0);
                     }
-                    // When only a combobox exists the control's own background is reset, undoing
+                    // When neither field exists the control's own background is reset, undoing
                     // the red set for an error without a field.
-                    if (this.txtObjectValue == null && this.comboBox != null)
+                    if (this.txtObjectValue == null && this.comboBox == null)
                     {
                         if (this.ParentForm != null)
                         {
@@ -1124,6 +1124,7 @@ namespace Selravo.ParameterInterface.GUI.Controls
                             {
                                 try
                                 {
+                                    this.trackBar.Value = (int)Math.Round(Convert.ToDouble(val) * Math.Pow(10, this._trackbarNumberOfPrecisionDigits));
                                     this.trackBar.BackColor = Color.White;
                                 }
                                 catch
@@ -1166,6 +1167,8 @@ namespace Selravo.ParameterInterface.GUI.Controls
                                 }
 
                                 this.comboBox.SelectedIndex = idx;
+                                // The index is kept so a failed write can restore the selection.
+                                this._previousValue = idx;
                                 this.ValueStatus = ParameterEditControl.VALUESTATUS.OK;
                             }
 
@@ -1231,7 +1234,17 @@ namespace Selravo.ParameterInterface.GUI.Controls
                 if (this.NewValueTextSet != null) this.NewValueTextSet(this, this.ValueText);
                 // An out-of-range value leaves the status at PROCESSING; IsInsideRanges has
                 // already told the user.
-                if (IsInsideRanges() == false) return;
+                bool insideRanges;
+                try
+                {
+                    insideRanges = IsInsideRanges();
+                }
+                catch
+                {
+                    this.ValueStatus = VALUESTATUS.REJECTED;
+                    return;
+                }
+                if (insideRanges == false) return;
 
                 if (this._parameterBinding != null)
                 {
@@ -1447,14 +1460,13 @@ namespace Selravo.ParameterInterface.GUI.Controls
                 this.ValueStatus = ParameterEditControl.VALUESTATUS.PROCESSING;
                 // The selected display text is mapped back to its enum value.
                 Enum sel = Parameter.Parameter.enumFromPrettyString(this._comboboxOptionsEnum, this.comboBox.Text);
-                // The index is kept so a failed write can restore the selection.
-                this._previousValue = this.comboBox.SelectedIndex;
                 this._parameterBinding.Write(sel, this._disableWriteRetries, this._formatSpecifier);
                 if (this.NewValueTextSet != null) this.NewValueTextSet(this, null);
             }
             catch
             {
                 this.ValueStatus = VALUESTATUS.EXCEPTION;
+                this.comboBox.Enabled = true;
             }
 
         }
