@@ -139,11 +139,12 @@ namespace Selravo.ParameterInterface.GUI.Controls
             {
                 lock (this)
                 {
-                    // The previous items are disposed, which unsubscribes them from their
-                    // parameters and disposes their queues.
+                    // Previous items that are not in the new list are disposed, which unsubscribes
+                    // them from their parameters and disposes their queues.
                     if (_monitoringItems != null)
                         foreach (var mi in _monitoringItems)
-                            mi.Dispose();
+                            if (value == null || !value.Contains(mi))
+                                mi.Dispose();
 
                     if (value != null)
                     {
@@ -174,7 +175,10 @@ namespace Selravo.ParameterInterface.GUI.Controls
             // BeginInvoke runs the handlers asynchronously on a thread-pool thread, so subscribers
             // must marshal to the UI thread themselves. The collection passed is a read-only view
             // of the live list, or null when there are no items.
-            this.MonitoringItemsChanged?.BeginInvoke(this, MonitoringItems, null, null);
+            var handlers = this.MonitoringItemsChanged;
+            if (handlers != null)
+                foreach (MonitoringItemsChangedEvent handler in handlers.GetInvocationList())
+                    handler.BeginInvoke(this, MonitoringItems, null, null);
         }
 
         public override bool AllowDrop
@@ -786,7 +790,8 @@ namespace Selravo.ParameterInterface.GUI.Controls
         public void RemoveMonitoringItem(ParameterMonitoringItem item)
         {
             // Remove does nothing if the item is not in the list; the chart is rebuilt either way.
-            this._monitoringItems.Remove(item);
+            if (this._monitoringItems.Remove(item))
+                item.Dispose();
             try
             {
                 this.GenerateGraphArea();
@@ -1205,6 +1210,12 @@ namespace Selravo.ParameterInterface.GUI.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (_monitoringItems != null)
+                    this.MonitoringItems = null;
+                this._combinedContextMenu.Dispose();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
