@@ -236,6 +236,10 @@ namespace Selravo.ParameterInterface.GUI.Controls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _ParameterRefresher != null)
+            {
+                _ParameterRefresher.NewStatusEvent -= new ParameterRefresher.NewStatus(_ParameterRefresher_NewStatusEvent);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
