@@ -251,7 +251,14 @@ namespace Selravo.ParameterInterface.GUI.Forms.ParameterOverview
         /// </summary>
         private void OnNotifyPropertyChanged([CallerMemberName] string propertyName = "")
         {
-            PropertyChanged?.BeginInvoke(this, new PropertyChangedEventArgs(propertyName), null, null);
+            var handler = PropertyChanged;
+            if (handler != null)
+            {
+                foreach (PropertyChangedEventHandler h in handler.GetInvocationList())
+                {
+                    h.BeginInvoke(this, new PropertyChangedEventArgs(propertyName), null, null);
+                }
+            }
         }
 
         /// <summary>
@@ -325,7 +332,7 @@ namespace Selravo.ParameterInterface.GUI.Forms.ParameterOverview
         /// </summary>
         private object _parameter_debugObjectToBytesEvent(Parameter sender, byte[] newValueData, int offset)
         {
-            byte[] subArr = new byte[newValueData.Length];
+            byte[] subArr = new byte[newValueData.Length - offset];
             Buffer.BlockCopy(newValueData, offset, subArr, 0, subArr.Length);
             _lastWrittenValueBytes = subArr;
 
@@ -356,7 +363,7 @@ namespace Selravo.ParameterInterface.GUI.Forms.ParameterOverview
             // A null payload keeps the previous bytes but still counts as a response.
             if (newValueData != null)
             {
-                byte[] subArr = new byte[newValueData.Length];
+                byte[] subArr = new byte[newValueData.Length - offset];
                 Buffer.BlockCopy(newValueData, offset, subArr, 0, subArr.Length);
                 _lastReceivedValueBytes = subArr;
             }
