@@ -34,12 +34,11 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
 
         public byte[] ToByteArray()
         {
-            // The serialized form is four bytes: Major, Minor, then Build as a little-endian
-            // 16-bit value. The build number's high byte is always zero.
-            byte[] bytes = new byte[] { Major, Minor, 0, 0 };
+            // The serialized form is three bytes: Major, Minor, then Build, matching
+            // ParseByteArray and the documentation.
+            byte[] bytes = new byte[] { Major, Minor, 0 };
             byte[] build16 = BitConverter.GetBytes((Int16)Build);
             bytes[2] = build16[0];
-            bytes[3] = build16[1];
             return bytes;
         }
 
