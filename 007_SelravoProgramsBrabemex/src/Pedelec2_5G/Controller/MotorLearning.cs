@@ -156,6 +156,10 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Controller
                         case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_RatedFlux: RaiseStatusEvent(MOTOR_LEARNER_STATE.LEARNING, 5, ESTIMATOR_PROGRESS_STEPS_COUNT); break;
                         case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_Ls: RaiseStatusEvent(MOTOR_LEARNER_STATE.LEARNING, 6, ESTIMATOR_PROGRESS_STEPS_COUNT); break;
                         case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_RampDown: RaiseStatusEvent(MOTOR_LEARNER_STATE.LEARNING, 7, ESTIMATOR_PROGRESS_STEPS_COUNT); break;
+                        // Intermediate stages without their own step keep the last reported step.
+                        case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_IdRated:
+                        case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_LockRotor:
+                        case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_Rr: RaiseStatusEvent(MOTOR_LEARNER_STATE.LEARNING, LearningStatus.currentStep, ESTIMATOR_PROGRESS_STEPS_COUNT); break;
                         case MotorController.MOTOR_ESTIMATOR_STATE.EST_State_Idle:
                         default:
                             // While initializing, idle estimator readings are expected before
@@ -249,11 +253,12 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Controller
         }
         public void RunWorkerCompletedEventHandler(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The result text is built but not used.
+            // The result text is reported as error information when the write fails.
             string resultString = "MultiParameterWriterCompleted - ";
             if (e.Error != null)
             {
                 resultString += "Error: " + e.Error.Message;
+                RaiseStatusEvent(MOTOR_LEARNER_STATE.ERROR, 0, ESTIMATOR_PROGRESS_STEPS_COUNT, resultString);
             } else
             {
                 resultString += "Result: " + e.Result;
