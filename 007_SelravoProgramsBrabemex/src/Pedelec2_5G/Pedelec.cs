@@ -409,7 +409,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
             _bikeInitiateComplete = false;
             try
             {
-                if ((bikeInitThread != null) && (bikeInitThread.IsAlive))
+                if ((bikeInitThread != null) && (bikeInitThread.IsAlive) && (bikeInitThread != Thread.CurrentThread))
                     bikeInitThread.Abort();
             }
             catch { }
