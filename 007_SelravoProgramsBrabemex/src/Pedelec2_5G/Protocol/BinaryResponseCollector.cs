@@ -16,6 +16,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
         private Byte[] _dataWaitingFor = null;
         private Byte[] _dataWaitingForMask = null;
         private Byte[] _dataReceived = null;
+        private Byte[] _dataMatched = null;
         private ManualResetEvent _waitLineReceived = new ManualResetEvent(false);
         bool _aborting = false;
 
@@ -59,7 +60,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
             _dataWaitingForMask = dataWaitingForMask;
             if (!isDataInReceivedBuffer())
             {
-                // Returns the whole last frame, not only the matched bytes; callers read the
+                // Returns the whole matching frame, not only the matched bytes; callers read the
                 // result code from it.
                 if (!_waitLineReceived.WaitOne(timeout))
                     throw new Exception("Wait timeout");
@@ -68,8 +69,10 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                 if (_aborting)
                     throw new Exception("Aborted");
             }
+            else
+                _dataMatched = _dataReceived;
 
-            return _dataReceived;
+            return _dataMatched;
         }
 
         public void dataReceived(Byte[] frameData)
@@ -82,6 +85,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                     _dataReceived = frameData;
                     if ((_dataWaitingFor != null) && (isDataInReceivedBuffer()))
                     {
+                        _dataMatched = frameData;
                         _waitLineReceived.Set();
                         // Clearing the pattern after a match stops later frames from setting the
                         // event again for the same wait.
