@@ -115,7 +115,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.Protocol
                 if (result < 0)
                     throw new Exception("Boot start error (" + result + ")");
 
-                dataFile = new System.IO.FileStream(FirmwareFile, System.IO.FileMode.Open);
+                dataFile = new System.IO.FileStream(FirmwareFile, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 ReportBootloadProgress(backgroundWorker, PERECENTAGE_COMPLETE_UPLOAD_START, "Updating firmware data...");
 
