@@ -100,7 +100,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Bike
                 pagenumber++;
                 pages.Add(pagenumber);
             }
-            // Each call adds this handler once more to the document's PrintPage event.
+            // The handler is detached first so that it is attached to the document's PrintPage event only once.
+            printDocument.PrintPage -= printDocument_PrintPage;
             printDocument.PrintPage += printDocument_PrintPage;
         }
 
@@ -300,7 +301,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Bike
                     // using functions below, every parameter is printed on its own section
                     {
                         string textToPrint;
-                        if (_pedelec.motorController != null)
+                        if (_pedelec.motorController != null && _pedelec.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.GeneratedFrameNumber) != null)
                         {
                             textToPrint = "Framenumber: " + GetParameterValueAsString(_pedelec.motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.GeneratedFrameNumber));
                         }
