@@ -193,6 +193,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
 
         private void SupportModeNumberOfPointsChangedEvent(SupportMode curve, int newNumberOfPoints)
         {
+            unsavedChangesPending = true;
             if(curve.DataPoints.Count > newNumberOfPoints)
             {
                 // Shrinking removes the trailing points. With 10 points and a new count of 7,
@@ -483,9 +484,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
             if (motorController.SupportModes.Modes.Count < 15)
             {
                 List<SupportModePoint> list = new List<SupportModePoint>();
-                // The parameter object is cast straight to string here, while the constructor
-                // calls ReadBlocking. A non-string value throws InvalidCastException, and this
-                // handler does not catch it.
+                // The parameter's implicit string conversion gives the value text that the
+                // constructor's ReadBlocking stored.
                 double devMaxPower = Convert.ToDouble((string)motorController.GetParameterByID(Pedelec2_5G.MotorController.MOTORCONTROLLER_PARAMETERS.THEORETICAL_MAXIMUM_POWER));
                 double devMaxSpeed = Convert.ToDouble((string)motorController.GetParameterByID(Pedelec2_5G.MotorController.MOTORCONTROLLER_PARAMETERS.MAXIMUM_SPEED));
                 
