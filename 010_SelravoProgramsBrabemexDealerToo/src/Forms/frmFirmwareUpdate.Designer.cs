@@ -96,6 +96,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(544, 111);
+            this.Controls.Add(this.btnBrowseFile);
             this.Controls.Add(this.prgLoadingStatusBar);
             this.Controls.Add(this.lblStatusText);
             this.Controls.Add(this.picLoadingSpinner);
