@@ -105,13 +105,15 @@ namespace Selravo.Programs.Brabemex.DealerTool
             }
             catch (Exception ex)
             {
-                // Execution continues after this message, so the window still opens without the
-                // platform DLL path.
+                // Execution stops after this message, so the window does not open without the
+                // platform DLL path. Only where the system has no SetDllDirectory at all (Mono
+                // outside Windows) does it go on.
                 System.Windows.Forms.MessageBox.Show("Het plaform dll pad kon niet niet worden geset, Het programma wordt afgebroken." + Environment.NewLine + Environment.NewLine + ex.Message, " DLL platform pad error",
                     System.Windows.Forms.MessageBoxButtons.OK,
                     System.Windows.Forms.MessageBoxIcon.Hand
                 );
-
+                if (!(ex is EntryPointNotFoundException || ex is DllNotFoundException))
+                    return;
             }
 
          
