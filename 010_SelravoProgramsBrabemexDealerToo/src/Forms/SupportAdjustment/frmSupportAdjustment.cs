@@ -563,7 +563,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
                     XmlSerializer serializer = new XmlSerializer(this.motorController.SupportModes.Modes.GetType());
-                    FileStream reader = new FileStream(ofd.FileName, FileMode.Open);
+                    FileStream reader = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read);
                     // Modes is only replaced after deserialization succeeds. A file that does not
                     // parse throws, and the current list stays as it was.
                     this.motorController.SupportModes.Modes = (List<SupportMode>)serializer.Deserialize(reader);
