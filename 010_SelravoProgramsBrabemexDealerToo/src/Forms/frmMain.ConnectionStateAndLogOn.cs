@@ -120,7 +120,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
         /// </summary>
         private void DiagnosticsTests_DiagnosticRunComplete(DiagnosticsManager sender)
         {
-            string advice = String.Join(Environment.NewLine, sender.GetActiveDiagnosticsTexts(false).Where(text => text != null));
+            string advice = String.Join(Environment.NewLine, sender.GetActiveDiagnosticsTexts(false));
             GUIHelper.InvokeIfRequired(textBoxAdvise, delegate
             {
                 textBoxAdvise.Text = advice;
