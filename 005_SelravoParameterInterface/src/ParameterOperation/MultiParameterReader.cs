@@ -123,7 +123,7 @@ namespace Selravo.ParameterInterface.ParameterOperation
 
             foreach (ParameterReadContext readContext in parametersToRead)
             {
-                Parameter parameterToWrite = readContext.parameter;
+                Parameter parameterToRead = readContext.parameter;
                 Object objectToRead = readContext.readParameter;
 
                 if (worker.CancellationPending)
@@ -134,8 +134,8 @@ namespace Selravo.ParameterInterface.ParameterOperation
                 }
 
                 /** Handle parameter events **/
-                parameterToWrite.NewValueEvent += Parameter_NewValueEvent;
-                parameterToWrite.NewStatusEvent += Parameter_NewStatusEvent;
+                parameterToRead.NewValueEvent += Parameter_NewValueEvent;
+                parameterToRead.NewStatusEvent += Parameter_NewStatusEvent;
 
                 // The status is reset per parameter so that a result from the previous parameter
                 // cannot count for this one.
@@ -148,7 +148,7 @@ namespace Selravo.ParameterInterface.ParameterOperation
                 // more attempt, up to ReadRetries + 1 attempts in total.
                 for (int attempt = 0; attempt <= _readRetries; attempt++)
                 {
-                    String parameterText = "Reading parameter: " + parameterToWrite.ParameterIdentifier;
+                    String parameterText = "Reading parameter: " + parameterToRead.ParameterIdentifier;
                     if (attempt > 0)
                     {
                         parameterText += " (Retry: " + attempt + ")";
@@ -158,15 +158,15 @@ namespace Selravo.ParameterInterface.ParameterOperation
                     try
                     {
                         // The read blocking waits for the reply event
-                        if (parameterToWrite.AccessType != Parameter.Access.WRITEONLY)
+                        if (parameterToRead.AccessType != Parameter.Access.WRITEONLY)
                         {
-                            parameterToWrite.ReadBlocking(objectToRead, "");
+                            parameterToRead.ReadBlocking(objectToRead, "");
                         }
                         else
                         {
                             // Write-only parameters use the non-blocking Read, so completion then
                             // depends only on events that may arrive after this loop moves on.
-                            parameterToWrite.Read(objectToRead);
+                            parameterToRead.Read(objectToRead);
                         }
 
                         // The first attempt that does not throw ends the retries, even if the
@@ -184,8 +184,8 @@ namespace Selravo.ParameterInterface.ParameterOperation
 
                 // The events are unsubscribed before the status is checked, so late replies cannot
                 // change the result for the next parameter.
-                parameterToWrite.NewValueEvent -= Parameter_NewValueEvent;
-                parameterToWrite.NewStatusEvent -= Parameter_NewStatusEvent;
+                parameterToRead.NewValueEvent -= Parameter_NewValueEvent;
+                parameterToRead.NewStatusEvent -= Parameter_NewStatusEvent;
 
                 if (worker.CancellationPending)
                 {
@@ -199,12 +199,12 @@ namespace Selravo.ParameterInterface.ParameterOperation
                 {
                     // This exception ends DoWork and reaches the completion handler through
                     // RunWorkerCompletedEventArgs.Error.
-                    throw new Exception("Failed to Read parameter: " + parameterToWrite.ParameterIdentifier);
+                    throw new Exception("Failed to Read parameter: " + parameterToRead.ParameterIdentifier);
                 }
 
                 currentProgress += progressPerParameter;
 
-                worker.ReportProgress(currentProgress, "Reading parameter " + parameterToWrite.ParameterIdentifier + " succeeded");
+                worker.ReportProgress(currentProgress, "Reading parameter " + parameterToRead.ParameterIdentifier + " succeeded");
             }
 
             worker.ReportProgress(100, "Reading parameters completed!");
