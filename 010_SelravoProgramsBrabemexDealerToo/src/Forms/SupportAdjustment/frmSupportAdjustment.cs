@@ -360,7 +360,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
 
             // The limit of 15 matches the check in btnAddSupportMode_Click and the 15 distinct
             // colours in GetCurveColor.
-            btnAddSupportMode.Enabled = (motorController.SupportModes.Modes.Count < 15);
+            btnAddSupportMode.Enabled = (motorController.SupportModes.Modes.Count < MAXIMUM_SUPPORT_MODES);
             btnRemoveSuportMode.Enabled = (motorController.SupportModes.Modes.Count > 0);
 
             //Redraw curves
@@ -481,7 +481,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
         {
             unsavedChangesPending = true;
 
-            if (motorController.SupportModes.Modes.Count < 15)
+            if (motorController.SupportModes.Modes.Count < MAXIMUM_SUPPORT_MODES)
             {
                 List<SupportModePoint> list = new List<SupportModePoint>();
                 // The parameter's implicit string conversion gives the value text that the
@@ -493,7 +493,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
                 {
                     SupportMode lastCurve = motorController.SupportModes.Modes.Last();
                     //Copy Coordinates from last curve with a power offset
-                    for (int i = 0; i < 10; i++)
+                    for (int i = 0; i < MAXIMUM_POINTS_PER_MODE; i++)
                     {
                         if (i < lastCurve.DataPoints.Count)
                         {
@@ -512,7 +512,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms.SupportAdjustment
                 } else
                 {
                     //Create new curve
-                    for (int i = 0; i < 10; i++)
+                    for (int i = 0; i < MAXIMUM_POINTS_PER_MODE; i++)
                     {
                         // Modes.Count is always 0 in this branch, so every point starts at 0 W.
                         // The speed step is rounded with banker's rounding, so a maximum speed of
