@@ -612,7 +612,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Bike
 
                     // Counts printed rows so that at most RECENT_ERRORLOG_COUNT (10) entries
                     // appear.
-                    int RECENT_ERRORLOG_COUNT_grap = 0;
+                    int errorLogEntriesPrinted = 0;
 
 
                     if (_pedelec.motorController != null)
@@ -641,8 +641,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Bike
                                     }
                                     // Null entries print as "Not available" and still count
                                     // towards the limit of 10.
-                                    RECENT_ERRORLOG_COUNT_grap++;
-                                    if (RECENT_ERRORLOG_COUNT_grap >= this.RECENT_ERRORLOG_COUNT)
+                                    errorLogEntriesPrinted++;
+                                    if (errorLogEntriesPrinted >= this.RECENT_ERRORLOG_COUNT)
                                     {
                                         break;
                                     }
