@@ -36,10 +36,7 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G.BatteryTypes
         {
             // The serialized form is three bytes: Major, Minor, then Build, matching
             // ParseByteArray and the documentation.
-            byte[] bytes = new byte[] { Major, Minor, 0 };
-            byte[] build16 = BitConverter.GetBytes((Int16)Build);
-            bytes[2] = build16[0];
-            return bytes;
+            return new byte[] { Major, Minor, Build };
         }
 
         /// <summary>
