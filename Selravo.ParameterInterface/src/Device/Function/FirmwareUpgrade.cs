@@ -433,7 +433,6 @@ namespace Selravo.ParameterInterface.Device.Function
                             {
                                 NewStatus(new FirmwareUpgradeStatus(FIRMWARE_UPGRADE_STATUS.VERIFIYING_DATA_ON_TARGET, PERECENTAGE_COMPLETE_VERIFY_START, "", startTime, FirmwareUpgradeConfiguration.VerifyDataRetryCount, tryCounter));
 
-                                Buffer.BlockCopy(BitConverter.GetBytes(dataTotalCounter), 0, commandPayload, 2, 4);
                                 ClearResponseBuffer();
                                 SendBootloaderCommand(BootloaderCommandCodes.BOOTLOAD_CMD_VERIFY_IMAGE, commandPayload);
                                 response = WaitForResponse(BootloaderCommandCodes.BOOTLOAD_RESULT_VERIFY_IMAGE, BootloaderCommandCodes.BOOTLOAD_ACK_VERIFY_IMAGE, FirmwareUpgradeConfiguration.VerifyDataResultTimeout, FirmwareUpgradeConfiguration.VerifyDataAckTimeout);
