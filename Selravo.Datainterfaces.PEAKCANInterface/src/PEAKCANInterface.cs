@@ -284,38 +284,46 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
                 // The request uses the same ID, 0x290, that the reply is matched against as 656.
                 CANMessage canMessage = new CANMessage(0x290, messageData);
                 canMessage.IsExtended = true;
-                SendMessage(canMessage);
-                try
+                lock (this)
                 {
-                    TPCANStatus result = TPCANStatus.PCAN_ERROR_OK;
-                    TPCANMsg CANMsg;
-                    TPCANTimestamp CANTimeStamp;
-                    int Id = 0;
-                    StopWatch.Start();
-                    // This reads the channel directly and competes with the receive thread for
-                    // incoming frames.
-                    while (Id != 656)
+                    SendMessage(canMessage);
+                    try
                     {
-                        result = PCANBasic.Read((UInt16)_config.InterfaceChannel, out CANMsg, out CANTimeStamp);
-                        if (CANMsg.DATA != null)
+                        TPCANStatus result = TPCANStatus.PCAN_ERROR_OK;
+                        TPCANMsg CANMsg;
+                        TPCANTimestamp CANTimeStamp;
+                        int Id = 0;
+                        StopWatch.Start();
+                        // The receive thread reads under the same lock, so it can't take the reply
+                        // from this loop; other frames read here are queued for the distributing
+                        // thread as the receive thread queues them.
+                        while (Id != 656)
                         {
-                            Id = (int)CANMsg.ID;
-                            if (result == TPCANStatus.PCAN_ERROR_OK && CANMsg.ID == 656)
-                            {                                
-                                return CANMsg.DATA[0];
-                                }
-                            else if (StopWatch.ElapsedMilliseconds >= 1000)
+                            result = PCANBasic.Read((UInt16)_config.InterfaceChannel, out CANMsg, out CANTimeStamp);
+                            if (CANMsg.DATA != null)
                             {
-                                Id = 656;
-                                StopWatch.Stop();
-                                return Id;
-                                }
+                                Id = (int)CANMsg.ID;
+                                if (result == TPCANStatus.PCAN_ERROR_OK && CANMsg.ID == 656)
+                                {                                
+                                    return CANMsg.DATA[0];
+                                    }
+                                else if (result == TPCANStatus.PCAN_ERROR_OK)
+                                    receivedMessageQueue.Enqueue(CANMsg);
+                                else
+                                    Thread.Sleep(1);
+                                if (StopWatch.ElapsedMilliseconds >= 1000)
+                                {
+                                    Id = 656;
+                                    StopWatch.Stop();
+                                    return Id;
+                                    }
+                            }
                         }
                     }
-                }
-                catch
-                {
-                    return -9000;
+                    catch
+                    {
+                        return -9000;
+                    }
                 }
             }
             return -10;            

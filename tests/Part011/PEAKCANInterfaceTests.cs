@@ -103,6 +103,20 @@ namespace Tests.Part011
         }
 
         [Fact]
+        public void BatteryStateOfHealth_IsTheBatterysReply_AndFramesBeforeItStillReachTheHandler()
+        {
+            // The battery (0290h) answers with 90 %, after six frames of another node.
+            ConnectWithReplies("00000290 -> 7E8 01", "00000290 -> 7E8 02", "00000290 -> 7E8 03", "00000290 -> 7E8 04", "00000290 -> 7E8 05", "00000290 -> 7E8 06", "00000290 -> 00000290 5A");
+
+            Assert.Equal(90, _can.batteryStateOfHealth());
+            for (byte i = 1; i <= 6; i++)
+            {
+                Assert.True(_received.TryTake(out CANMessage other, 2000));
+                Assert.Equal(new byte[] { i }, other.Data);
+            }
+        }
+
+        [Fact]
         public void ReceivedFrames_ReachHandlerAsCANMessagesInOrder()
         {
             ConnectWithReplies("* -> 18FF0001 01 02 03", "* -> 7E8 04");
