@@ -44,11 +44,11 @@ namespace Selravo.Datainterfaces.PEAKCANInterface
             BAUDRATE_95KILOBIT = 0xC34E,
             BAUDRATE_83KILOBIT = 0x852B,
             BAUDRATE_50KILOBIT = 0x472F,
-            BAUDRATE_47KILOBIT = 0x141C,
+            BAUDRATE_47KILOBIT = 0x1414,
             BAUDRATE_33KILOBIT = 0x8B2F,
             BAUDRATE_20KILOBIT = 0x532F,
             BAUDRATE_10KILOBIT = 0x672F,
-            BAUDRATE_5KILOBIT = 0x7F2F,
+            BAUDRATE_5KILOBIT = 0x7F7F,
         }
 
         public PEAKCANInterfaceConfig _config;        
