@@ -67,6 +67,8 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
             backgroundWorker.RunWorkerAsync(DEFAULT_FIRMWARE_FILE);
 
             InitializeComponent();
+            // No other file can be chosen until this run completes.
+            btnBrowseFile.Enabled = false;
         }
 
         private void btnBrowseFile_Click(object sender, EventArgs e)
@@ -78,8 +80,9 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
             if (selectFileDialog.ShowDialog() == DialogResult.OK)
             {
-                // Each chosen file gets a fresh worker with the same handlers. The field then
-                // refers only to the latest worker, and FormClosing checks only that one.
+                // Each chosen file gets a fresh worker with the same handlers. The button stays
+                // disabled until it completes, so the field always refers to the running worker.
+                btnBrowseFile.Enabled = false;
                 backgroundWorker = new BackgroundWorker();
                 backgroundWorker.WorkerReportsProgress = true;
                 backgroundWorker.WorkerSupportsCancellation = true;
