@@ -41,6 +41,16 @@ namespace Tests.Part002
         }
 
         [Fact]
+        public void GetData_PutsEachByteAtItsAddress_AndFillsTheGapsBeforeAndBetweenSections()
+        {
+            FirmwareFile file = new FirmwareFile();
+            file.AddData(0x1004, new byte[] { 1, 2 });
+            file.AddData(0x1008, new byte[] { 3 });
+
+            Assert.Equal(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 1, 2, 0xFF, 0xFF, 3 }, file.GetData(0x1000, 16));
+        }
+
+        [Fact]
         public void HexFile_MalformedRecord_IsNotTakenAndEndsReading()
         {
             string path = Path.Combine(_dir, "bad.hex");

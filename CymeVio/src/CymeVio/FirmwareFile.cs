@@ -120,13 +120,18 @@ namespace CymeVio
                     
                     // The next write offset is the end of the data so far plus the gap after the
                     // previous section. Example: a previous section at 0x1000 of length 0x10 ends
-                    // at 0x1010; the next section at 0x1020 gives a gap of 0x10.
+                    // at 0x1010; the next section at 0x1020 gives a gap of 0x10. A first section
+                    // that starts above address is written after the gap from address.
                     append = (uint)combinedData.Length;
                     if (lastSectionUsed != null)
                     {
                         // Fill gap
                         uint gapSize = section.SectionStartAddress - (lastSectionUsed.SectionStartAddress + lastSectionUsed.SectionLength);
                         append += gapSize;
+                    }
+                    else if (section.SectionStartAddress > address)
+                    {
+                        append += section.SectionStartAddress - address;
                     }
                         
                     // Trims the section's tail so the result does not exceed dataSizeLimit.
