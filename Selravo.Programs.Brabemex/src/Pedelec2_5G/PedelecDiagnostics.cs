@@ -354,15 +354,14 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
                 delegate (DiagnosticsManager parent, DiagnosticTestItem self, object context)
                 {
                     Pedelec powerSource = (Pedelec)context;
-                    // Only the first entry of ActiveErrorStatus is examined. The rule fires when
-                    // that entry's subtype equals HmiErrorSubTypes.Unknown, without checking its
-                    // ErrorType. An empty list gives false.
+                    // The rule fires when an active HMI error carries the Unknown subtype. An
+                    // empty list gives false.
                     if (powerSource.userInterface.DeviceStatus == Pedelec.PedelecPartStatus.ERRORS)
                         foreach (MotorController.ErrorValue error in powerSource.motorController.ActiveErrorStatus)
                         {
-                            if (error.ErrorSubType != (int)MotorController.HmiErrorSubTypes.Unknown)
-                                break;
-                            return true;
+                            if (error.ErrorType.HasFlag(MotorController.ErrorValue.Error.Hmi_Error))
+                                if (error.ErrorSubType == (int)MotorController.HmiErrorSubTypes.Unknown)
+                                    return true;
                         }
                     return false;
                 }));
@@ -372,15 +371,13 @@ namespace Selravo.Programs.Brabemex.Pedelec2_5G
                 delegate (DiagnosticsManager parent, DiagnosticTestItem self, object context)
                 {
                     Pedelec powerSource = (Pedelec)context;
-                    // As in rule 301, only the first active error is examined, and it must carry
-                    // the NoHmiAvailable subtype. A different first entry or an empty list gives
-                    // false.
+                    // As in rule 301, for an active HMI error with the NoHmiAvailable subtype.
                     if (powerSource.userInterface.DeviceStatus == Pedelec.PedelecPartStatus.ERRORS)
                         foreach (MotorController.ErrorValue error in powerSource.motorController.ActiveErrorStatus)
                         {
-                            if (error.ErrorSubType != (int)MotorController.HmiErrorSubTypes.NoHmiAvailable)
-                                break;
-                            return true;
+                            if (error.ErrorType.HasFlag(MotorController.ErrorValue.Error.Hmi_Error))
+                                if (error.ErrorSubType == (int)MotorController.HmiErrorSubTypes.NoHmiAvailable)
+                                    return true;
                         }
                     return false;
                 }));
