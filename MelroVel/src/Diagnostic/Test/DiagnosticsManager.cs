@@ -302,8 +302,8 @@ namespace MelroVel.Diagnostic.Test
                         DiagnosticTestItem existingDiagnostic = GetDiagnosticTestItemByID(description.DiagnosticID);
 
                         // Only existing diagnostics are updated; nothing new is created from the
-                        // file.
-                        if (existingDiagnostic != null)
+                        // file, and an entry without a description keeps the diagnostic's text.
+                        if (existingDiagnostic != null && description.Description != null)
                             existingDiagnostic.setDescription(description.Description);
                     }
                     catch
