@@ -96,6 +96,24 @@ namespace Tests.Part006
         }
 
         [Fact]
+        public void GroupBoxStatus_DoubleClickRereadsABoundReadableParameter()
+        {
+            UiThread.Run(() =>
+            {
+                var requests = new List<ParameterTransaction>();
+                var controller = new ReplyingController(t => { lock (requests) requests.Add(t); return null; });
+                var name = new TestDevice(new ParameterInterfaceController(controller)).Parameters[Ids.NAME];
+
+                using (var box = new ParameterGroupBoxStatusControl { ParameterBinding = name })
+                {
+                    typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                    Assert.True(WaitFor(() => { lock (requests) return requests.Count == 1 && !requests[0].IsWriteRequest; }));
+                }
+                controller.Dispose();
+            });
+        }
+
+        [Fact]
         public void ListViewer_LoadsAndListsTheEntriesOfTheListReader()
         {
             UiThread.Run(() =>

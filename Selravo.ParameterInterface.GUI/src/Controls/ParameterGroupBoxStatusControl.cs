@@ -206,10 +206,10 @@ namespace Selravo.ParameterInterface.GUI.Controls
         {
             if (_parameterBinding != null)
             {
-                // A manual re-read is offered only for these access types; other types ignore the
+                // A manual re-read is offered only for readable parameters; other types ignore the
                 // double-click.
-                if (_parameterBinding.AccessType == Parameter.Access.WRITEONLY ||
-                    _parameterBinding.AccessType == Parameter.Access.REPORT_ONLY)
+                if (_parameterBinding.AccessType == Parameter.Access.READONLY ||
+                    _parameterBinding.AccessType == Parameter.Access.READWRITE)
                 {
                     _currentStatus = Status.Processing;
                     // Frame changes repaint only the icon box; the handler must be stopped again
