@@ -285,11 +285,15 @@ namespace Tests.Part010
             Directory.CreateDirectory(Path.GetDirectoryName(firmwareFile));
             File.WriteAllBytes(firmwareFile, firmware);
             string offered = null;
+            bool? browseEnabledAtFirstReport = null;
             // The bootloader's data segments (171h: B1, sequence 1 to 253, then the bytes).
             List<byte> written = new List<byte>();
             InterfaceSnifferHook segments = (sender, data) =>
             {
                 CANMessage frame = (CANMessage)data;
+                // Each progress report of the update sends 665h first (on the window's thread).
+                if (frame.Identifier == 665 && browseEnabledAtFirstReport == null)
+                    browseEnabledAtFirstReport = OpenForm<frmFirmwareUpdate>()?.Controls.Find("btnBrowseFile", true)[0].Enabled;
                 if (frame.Identifier == 0x171 && frame.Data.Length > 2 && frame.Data[0] == 0xB1 && frame.Data[1] >= 1 && frame.Data[1] <= 253)
                     lock (written) written.AddRange(frame.Data.Skip(2));
             };
@@ -325,6 +329,8 @@ namespace Tests.Part010
                     lock (written) Assert.Equal(firmware, written.ToArray());
                     Pump(() => update.IsDisposed, 15000);
                     Assert.True(update.IsDisposed);
+                    // No second file could be chosen while the update ran, from its very start.
+                    Assert.False(browseEnabledAtFirstReport);
                     Assert.StartsWith("Firmware update beschikbaar: Telrovan_v3_4_1_Application.bin" + Environment.NewLine + "Huidige versie: 1.45.6" + Environment.NewLine, offered);
                 }, BOOTLOADER_REPLIES);
             }
@@ -393,7 +399,11 @@ namespace Tests.Part010
                     entries.Rows.Cast<DataGridViewRow>().Select(row => row.Cells["Error"].Value));
 
                 Field<Button>(form, "btnDirectMotorControl").PerformClick();
-                Assert.NotNull(OpenForm<frmMotorConfiguration>());
+                frmMotorConfiguration motor = OpenForm<frmMotorConfiguration>();
+                Assert.NotNull(motor);
+                // The motor learning's LQ shows its own parameter, not LD's.
+                Func<string, Selravo.ParameterInterface.Parameter> binding = name => ((Selravo.ParameterInterface.GUI.Controls.ParameterEditControl)motor.Controls.Find(name, true)[0]).ParameterBinding;
+                Assert.NotSame(binding("valMotorMonitoringLD"), binding("valMotorMonitoringLQ"));
             }, ERROR_LOG_REPLIES);
         }
 

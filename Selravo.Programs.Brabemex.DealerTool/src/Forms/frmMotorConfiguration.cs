@@ -195,7 +195,7 @@ namespace Selravo.Programs.Brabemex.DealerTool.Forms
 
             valMotorMonitoringFlux.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_HFI_FILTER_LOW_PASS_558);
             valMotorMonitoringLD.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_HFI_FILTER_HIGH_PASS_6163);
-            valMotorMonitoringLQ.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_HFI_FILTER_HIGH_PASS_6163);
+            valMotorMonitoringLQ.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_MOTOR_BOOST_CURRENT_784);
             valMotorMonitoringStatorResistance.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_MOTOR_BOOST_ENABLE_555);
 
             motorConfigurationLd.ParameterBinding = _motorController.GetParameterByID(MotorController.MOTORCONTROLLER_PARAMETERS.MotorController_ESTIMATED_MOTOR_FLUX_4098);
