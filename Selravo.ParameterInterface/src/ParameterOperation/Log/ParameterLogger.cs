@@ -113,6 +113,9 @@ namespace Selravo.ParameterInterface.ParameterOperation.Log
             lock (this)
             {
                 _loggedParameters.Add(parameterLogItem);
+                // An open log gets the header again, so the rows that follow line up with it.
+                if (IsActive())
+                    WriteLogHeader();
             }
         }
 
@@ -158,9 +161,8 @@ namespace Selravo.ParameterInterface.ParameterOperation.Log
                 CloseLogFile();
                 _csvFileStream = new StreamWriter(validatedFilePath, false);
                 _csvFilePath = validatedFilePath;
-                // The header is built from the parameters added so far. Parameters added after
-                // this call get values in each row but no header column, so rows no longer line up
-                // with the header.
+                // The header is built from the parameters added so far. A parameter added after
+                // this call writes the header again.
                 WriteLogHeader();
                 // This runs after the stream is assigned because SetAutomaticLogTimer only starts
                 // a timer when IsActive sees an open stream.
