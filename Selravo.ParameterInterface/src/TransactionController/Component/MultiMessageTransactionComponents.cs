@@ -77,7 +77,8 @@ namespace Selravo.ParameterInterface.TransactionController.Component
             if (_parameterIdentifier == null)
             {
                 _parameterIdentifier = parameterIdentifier;
-                _sourceIdentifier = sourceIdentifier;
+                // The identifier's transaction source ID; without one it stays at the max value.
+                _sourceIdentifier = Convert.ToUInt32(parameterIdentifier.GetTransactionSourceID() ?? UInt32.MaxValue);
             }
             else
             {
