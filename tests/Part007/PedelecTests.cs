@@ -96,30 +96,30 @@ namespace Tests.Part007
         public void Diagnostics_RunToActiveAdvice_WhereverTheErrorIsListed_AndKeepTheirTextsWhereAnImportHasNone()
         {
             int runs = 0;
-            // Flags Speed_Sensor_Error and Hmi_Error, detail Speed_Sensor_Error / LostOfSignal; the
+            // Flags Speed_Sensor_Error and Hmi_Error, detail Speed_Sensor_Error / Disturbance; the
             // display reports errors.
             ConnectBike(bike =>
             {
                 bike.userInterface.DeviceStatus = Pedelec.PedelecPartStatus.ERRORS;
                 bike.DiagnosticsTests.DiagnosticRunComplete += sender => Interlocked.Increment(ref runs);
-            }, new[] { "131 20 00 02 -> 141 20 00 01 50 00 10 00 02", "131 20 00 02 -> 141 20 00 02 00" });
+            }, new[] { "131 20 00 02 -> 141 20 00 01 50 00 10 00 01", "131 20 00 02 -> 141 20 00 02 00" });
 
-            // Runs every 2 s; the speed sensor's lost signal gives advice 602, not 601 (disturbance),
-            // and the HMI error listed after it (sub type Unknown) gives 301, not 302.
+            // Runs every 2 s; the speed sensor's disturbance gives advice 601, not 602 (lost signal),
+            // and the HMI error listed after it (sub type Unknown) gives 301, not 302 (no display).
             Assert.True(WaitFor(() => _bike.motorController.ActiveErrorStatus.Count == 2));
             int runsWithError = runs;
             Assert.True(WaitFor(() => runs > runsWithError, 6000));
-            Assert.True(_bike.DiagnosticsTests.IsDiagnosticActive(602));
-            Assert.False(_bike.DiagnosticsTests.IsDiagnosticActive(601));
+            Assert.True(_bike.DiagnosticsTests.IsDiagnosticActive(601));
+            Assert.False(_bike.DiagnosticsTests.IsDiagnosticActive(602));
             Assert.True(_bike.DiagnosticsTests.IsDiagnosticActive(301));
             Assert.False(_bike.DiagnosticsTests.IsDiagnosticActive(302));
             Assert.False(_bike.DiagnosticsTests.IsDiagnosticActive(3));
 
             string advices = Path.GetTempFileName();
-            File.WriteAllText(advices, "<ArrayOfConfigurableUserDescription><ConfigurableUserDescription><DiagnosticID>602</DiagnosticID></ConfigurableUserDescription></ArrayOfConfigurableUserDescription>");
+            File.WriteAllText(advices, "<ArrayOfConfigurableUserDescription><ConfigurableUserDescription><DiagnosticID>601</DiagnosticID></ConfigurableUserDescription></ArrayOfConfigurableUserDescription>");
             _bike.DiagnosticsTests.ImportDiagnosticDescriptionsXML(advices);
             File.Delete(advices);
-            Assert.Contains("[602] Controleer Snelheids sensor. Zorg ervoor dat de magneet en sensor goed uitgelijnd zijn. Anders: vervang snelheids sensor.", _bike.DiagnosticsTests.GetActiveDiagnosticsTexts(true));
+            Assert.Contains("[601] Controleer snelheids sensor. Zorg ervoor dat de magneet en sensor goed uitgelijnd zijn. Anders: vervang snelheids sensor.", _bike.DiagnosticsTests.GetActiveDiagnosticsTexts(true));
         }
 
         [Fact]
